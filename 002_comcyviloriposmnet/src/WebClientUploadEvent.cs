@@ -1,0 +1,4 @@
+namespace com.cyvilor.iposm.net
+{
+    public delegate void WebClientUploadEvent(object sender, UploadEventArgs e);
+}

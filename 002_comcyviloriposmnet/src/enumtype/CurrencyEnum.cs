@@ -1,0 +1,9 @@
+namespace com.cyvilor.iposm.net.enumtype
+{
+    public enum CurrencyEnum
+    {
+        CNY,
+
+        CMY,
+    }
+}

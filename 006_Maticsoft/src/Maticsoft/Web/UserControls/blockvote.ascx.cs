@@ -1,0 +1,18 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+namespace Maticsoft.Web.UserControls
+{
+    public partial class blockvote:tuanWeb.BaseUserControl
+    {
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+        }
+    }
+}

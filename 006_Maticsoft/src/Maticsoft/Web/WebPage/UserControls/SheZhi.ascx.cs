@@ -1,0 +1,17 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+
+
+namespace Maticsoft.Web.WebPage.UserControls
+{
+    public partial class SheZhi : System.Web.UI.UserControl
+    {
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+        }
+    }
+}

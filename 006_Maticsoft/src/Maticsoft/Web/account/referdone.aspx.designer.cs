@@ -1,0 +1,11 @@
+namespace Maticsoft.Web.account
+{
+    public partial class referdone
+    {
+        protected global::UserControls_CFooterControl CFooterControl1;
+        protected global::UserControls_CHeaderControl CHeaderControl1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::Wuqi.Webdiyer.AspNetPager pager;
+    }
+}

@@ -1,0 +1,15 @@
+namespace tuan.Web.buy
+{
+    public partial class Open_list_comments
+    {
+        protected global::Wuqi.Webdiyer.AspNetPager AspNetPager1;
+        protected global::UserControls_CFooterControl CFooterControl1;
+        protected global::UserControls_CHeaderControl CHeaderControl1;
+        protected global::tuan.Web.UserControls.comment_right comment_right1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.WebControls.Literal Literal1;
+        protected global::System.Web.UI.WebControls.Literal Literal2;
+        protected global::tuan.Web.UserControls.MyWebside MyWebside1;
+    }
+}
