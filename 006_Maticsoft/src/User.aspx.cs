@@ -77,7 +77,7 @@ public class WebPage_User : tuanWeb.SystemBBasePage
         Literal3.Text = v.ToString();
 
         StringBuilder strhtml = new StringBuilder();
-        DataSet userList = DbHelperSQL.Page(50, pager.CurrentPageIndex, "[User]", strWhere, "  Create_time desc", "*", ref r);
+        DataSet userList = DbHelperSQL.Page(50, pager.CurrentPageIndex, "[User]", strWhere, "  Create_time desc", "*", out r);
         if (userList != null && userList.Tables.Count > 0 && userList.Tables[0].Rows.Count > 0)
         {
             for (int i = 0; i < userList.Tables[0].Rows.Count; i++)

@@ -222,7 +222,7 @@ namespace Maticsoft.Web.WebPage
             }
 
             string tableName = "(select [order].*,[user].email,Username from [order] inner join [user] on([order].User_id=[user].id)) ttt1";
-            DataSet ds = DbHelperSQL.Page(AspNetPager1.PageSize, pagenum, tableName, sqlStr, " pay_time desc, Id desc", "*", ref TotalCount);
+            DataSet ds = DbHelperSQL.Page(AspNetPager1.PageSize, pagenum, tableName, sqlStr, " pay_time desc, Id desc", "*", out TotalCount);
 
 
 

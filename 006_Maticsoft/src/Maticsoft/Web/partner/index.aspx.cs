@@ -96,7 +96,7 @@ namespace Maticsoft.Web.partner
                 {
                     if (ASSystem.Citypartner == 1) { strWhere += " and City_id=" + CurrentCity.Id; }
                 }
-                DataSet ds = DbHelperSQL.Page(10, pager.CurrentPageIndex, "Partner", strWhere, "  Create_time desc", "*", ref recordCount);
+                DataSet ds = DbHelperSQL.Page(10, pager.CurrentPageIndex, "Partner", strWhere, "  Create_time desc", "*", out recordCount);
                 if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                 {
                     for (int i = 0; i < ds.Tables[0].Rows.Count; i++)

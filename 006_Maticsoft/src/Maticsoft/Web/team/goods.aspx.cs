@@ -109,7 +109,7 @@ namespace Maticsoft.Web.team
             StringBuilder strTemp = new StringBuilder();
 
 
-            DataSet ds = DbHelperSQL.Page(8, pager.CurrentPageIndex, "Team", strWhere, " End_time desc", "*", ref totalCount);
+            DataSet ds = DbHelperSQL.Page(8, pager.CurrentPageIndex, "Team", strWhere, " End_time desc", "*", out totalCount);
             if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
                 for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
