@@ -11,6 +11,7 @@ namespace Maticsoft.Model
 		#region Model
 		public int City_id { get; set; }
 		public string Email { get; set; }
+		public int Id { get; set; }
 		public string Secret { get; set; }
 		#endregion Model
 	}

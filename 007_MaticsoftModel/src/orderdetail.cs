@@ -11,6 +11,7 @@ namespace Maticsoft.Model
 		#region Model
 		public int _Credit { get; set; }
 		public string Carno { get; set; }
+		public int Id { get; set; }
 		public int Num { get; set; }
 		public int Order_id { get; set; }
 		public string Result { get; set; }
