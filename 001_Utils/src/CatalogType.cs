@@ -1,4 +1,3 @@
-using tuan;
 
 namespace Utils
 {
@@ -15,6 +14,10 @@ namespace Utils
         /// 城市站
         /// </summary>
         city = 1,
+        /// <summary>
+        /// 城市站（同 city）
+        /// </summary>
+        City = city,
         /// <summary>
         /// 项目分类
         /// </summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using tuan;
 using System.Drawing.Imaging;
 using System.Web;
 

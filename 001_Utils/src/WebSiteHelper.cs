@@ -10,8 +10,6 @@ using System.Security.Cryptography;
 using System.Data;
 using System.Data.SqlClient;
 using System.Configuration;
-using Tuan.DAL;
-using Tuan.Model;
 using System.Web.UI;
 using System.Text.RegularExpressions;
 
