@@ -6,6 +6,18 @@ namespace ALSAREX
 {
     public class SMSHelper : Module.ISMS
     {
+        /// <summary>
+        /// 短信平台的批量发送地址，可由 appSettings["SMSServiceUrl"] 指定
+        /// </summary>
+        private static string ServiceUrl
+        {
+            get
+            {
+                string url = System.Configuration.ConfigurationManager.AppSettings["SMSServiceUrl"];
+                return string.IsNullOrEmpty(url) ? "http://web.e-qi.cn/ws/linkWS.asmx/BatchSend" : url;
+            }
+        }
+
         public decimal GetCredit(string username, string password)
         {
             throw new NotImplementedException();
@@ -30,7 +42,7 @@ namespace ALSAREX
             //以GB2312编码发送短信
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(content);
             content = System.Web.HttpUtility.UrlEncode(System.Text.Encoding.Convert(System.Text.Encoding.UTF8, System.Text.Encoding.GetEncoding("gb2312"), bytes));
-            string url = string.Format("http://web.e-qi.cn/ws/linkWS.asmx/BatchSend?CorpID={0}&pwd={1}&Mobile={2}&Content={3}&Cell=&SendTime=", System.Web.HttpUtility.UrlEncode(username), System.Web.HttpUtility.UrlEncode(password), System.Web.HttpUtility.UrlEncode(mobiles), content);
+            string url = string.Format(ServiceUrl + "?CorpID={0}&pwd={1}&Mobile={2}&Content={3}&Cell=&SendTime=", System.Web.HttpUtility.UrlEncode(username), System.Web.HttpUtility.UrlEncode(password), System.Web.HttpUtility.UrlEncode(mobiles), content);
             string result = string.Empty;
             int connectErrorCount = 0;//出现连接错误时重新连接
             while (true)
