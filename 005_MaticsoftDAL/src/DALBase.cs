@@ -65,6 +65,14 @@ namespace Maticsoft.DAL
 		}
 
 		/// <summary>
+		/// 按条件得到实体列表(条件用参数)
+		/// </summary>
+		protected List<TModel> Models(string where, params SqlParameter[] parameters)
+		{
+			return DataTableToList(DbHelperSQL.Query("select * from " + table + " where " + where, parameters).Tables[0]);
+		}
+
+		/// <summary>
 		/// 获得数据列表(strWhere 原样拼接,可自带 order by)
 		/// </summary>
 		public DataSet GetList(string strWhere)
