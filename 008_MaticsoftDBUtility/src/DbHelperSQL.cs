@@ -15,7 +15,7 @@ namespace Maticsoft.DBUtility
         /// <summary>
         /// 数据库连接字符串
         /// </summary>
-        public static string connectionString
+        internal static string connectionString
         {
             get { return ConfigurationManager.AppSettings["ConnectionString"]; }
         }
