@@ -70,49 +70,29 @@ namespace AlipayClass
     }
 
     /// <summary>
-    /// 即时到账交易（create_direct_pay_by_user）
+    /// 带签名的支付宝请求：参数名与参数值一一对应
     /// </summary>
-    public class AlipayService
+    public abstract class AlipayRequest
     {
         private readonly Dictionary<string, string> para = new Dictionary<string, string>();
         private readonly string key;
         private readonly string input_charset;
         private readonly string sign_type;
 
-        public AlipayService(string partner, string seller_email, string return_url, string notify_url, string show_url,
-            string out_trade_no, string subject, string body, string total_fee, string paymethod, string defaultbank,
-            string encrypt_key, string exter_invoke_ip, string price, string quantity, string item_url,
-            string logistics_fee, string logistics_type, string logistics_payment,
-            string key, string input_charset, string sign_type)
+        protected AlipayRequest(string service, string[] names, string[] values, string key, string input_charset, string sign_type)
         {
-            para["service"] = "create_direct_pay_by_user";
-            para["payment_type"] = "1";
-            para["partner"] = partner;
-            para["seller_email"] = seller_email;
-            para["return_url"] = return_url;
-            para["notify_url"] = notify_url;
-            para["show_url"] = show_url;
-            para["out_trade_no"] = out_trade_no;
-            para["subject"] = subject;
-            para["body"] = body;
-            para["total_fee"] = total_fee;
-            para["paymethod"] = paymethod;
-            para["defaultbank"] = defaultbank;
-            para["anti_phishing_key"] = encrypt_key;
-            para["exter_invoke_ip"] = exter_invoke_ip;
-            para["price"] = price;
-            para["quantity"] = quantity;
-            para["item_url"] = item_url;
-            para["logistics_fee"] = logistics_fee;
-            para["logistics_type"] = logistics_type;
-            para["logistics_payment"] = logistics_payment;
+            para["service"] = service;
+            for (int i = 0; i < names.Length; i++)
+            {
+                para[names[i]] = values[i];
+            }
             this.key = key;
             this.input_charset = input_charset;
             this.sign_type = sign_type;
         }
 
         /// <summary>
-        /// 带签名的支付地址
+        /// 带签名的请求地址
         /// </summary>
         public string Create_url()
         {
@@ -121,14 +101,38 @@ namespace AlipayClass
     }
 
     /// <summary>
+    /// 即时到账交易（create_direct_pay_by_user）
+    /// </summary>
+    public class AlipayService : AlipayRequest
+    {
+        private static readonly string[] Names = { "partner", "seller_email", "return_url", "notify_url", "show_url",
+            "out_trade_no", "subject", "body", "total_fee", "paymethod", "defaultbank", "anti_phishing_key",
+            "exter_invoke_ip", "price", "quantity", "item_url", "logistics_fee", "logistics_type", "logistics_payment",
+            "payment_type" };
+
+        public AlipayService(string partner, string seller_email, string return_url, string notify_url, string show_url,
+            string out_trade_no, string subject, string body, string total_fee, string paymethod, string defaultbank,
+            string encrypt_key, string exter_invoke_ip, string price, string quantity, string item_url,
+            string logistics_fee, string logistics_type, string logistics_payment,
+            string key, string input_charset, string sign_type)
+            : base("create_direct_pay_by_user", Names, new string[] { partner, seller_email, return_url, notify_url,
+                show_url, out_trade_no, subject, body, total_fee, paymethod, defaultbank, encrypt_key, exter_invoke_ip,
+                price, quantity, item_url, logistics_fee, logistics_type, logistics_payment, "1" },
+                key, input_charset, sign_type)
+        {
+        }
+    }
+
+    /// <summary>
     /// 担保交易（trade_create_by_buyer）
     /// </summary>
-    public class AlipaySecuredTransactionsService
+    public class AlipaySecuredTransactionsService : AlipayRequest
     {
-        private readonly Dictionary<string, string> para = new Dictionary<string, string>();
-        private readonly string key;
-        private readonly string input_charset;
-        private readonly string sign_type;
+        private static readonly string[] Names = { "partner", "seller_email", "return_url", "notify_url", "show_url",
+            "out_trade_no", "subject", "body", "price", "logistics_fee", "logistics_type", "logistics_payment",
+            "quantity", "logistics_company", "receive_address", "receive_name", "receive_zip", "receive_phone",
+            "receive_mobile", "trade_status", "show_quantity", "show_price", "item_url", "buyer_email", "discount",
+            "payment_type" };
 
         public AlipaySecuredTransactionsService(string partner, string seller_email, string return_url, string notify_url,
             string show_url, string out_trade_no, string subject, string body, string price, string logistics_fee,
@@ -136,79 +140,28 @@ namespace AlipayClass
             string receive_address, string receive_name, string receive_zip, string receive_phone, string receive_mobile,
             string trade_status, string show_quantity, string show_price, string item_url, string buyer_email,
             string discount, string key, string input_charset, string sign_type)
+            : base("trade_create_by_buyer", Names, new string[] { partner, seller_email, return_url, notify_url, show_url,
+                out_trade_no, subject, body, price, logistics_fee, logistics_type, logistics_payment, quantity,
+                logistics_company, receive_address, receive_name, receive_zip, receive_phone, receive_mobile,
+                trade_status, show_quantity, show_price, item_url, buyer_email, discount, "1" },
+                key, input_charset, sign_type)
         {
-            para["service"] = "trade_create_by_buyer";
-            para["payment_type"] = "1";
-            para["partner"] = partner;
-            para["seller_email"] = seller_email;
-            para["return_url"] = return_url;
-            para["notify_url"] = notify_url;
-            para["show_url"] = show_url;
-            para["out_trade_no"] = out_trade_no;
-            para["subject"] = subject;
-            para["body"] = body;
-            para["price"] = price;
-            para["logistics_fee"] = logistics_fee;
-            para["logistics_type"] = logistics_type;
-            para["logistics_payment"] = logistics_payment;
-            para["quantity"] = quantity;
-            para["logistics_company"] = logistics_company;
-            para["receive_address"] = receive_address;
-            para["receive_name"] = receive_name;
-            para["receive_zip"] = receive_zip;
-            para["receive_phone"] = receive_phone;
-            para["receive_mobile"] = receive_mobile;
-            para["trade_status"] = trade_status;
-            para["show_quantity"] = show_quantity;
-            para["show_price"] = show_price;
-            para["item_url"] = item_url;
-            para["buyer_email"] = buyer_email;
-            para["discount"] = discount;
-            this.key = key;
-            this.input_charset = input_charset;
-            this.sign_type = sign_type;
-        }
-
-        /// <summary>
-        /// 带签名的支付地址
-        /// </summary>
-        public string Create_url()
-        {
-            return AlipayFunction.Create_url(para, key, input_charset, sign_type);
         }
     }
 
     /// <summary>
-    /// 确认发货（send_goods_confirm_by_platform）
+    /// 确认发货（send_goods_confirm_by_platform），网关以XML应答
     /// </summary>
-    public class AlipayService_Send
+    public class AlipayService_Send : AlipayRequest
     {
-        private readonly Dictionary<string, string> para = new Dictionary<string, string>();
-        private readonly string key;
-        private readonly string input_charset;
-        private readonly string sign_type;
+        private static readonly string[] Names = { "partner", "trade_no", "logistics_name", "invoice_no",
+            "transport_type", "seller_ip" };
 
         public AlipayService_Send(string partner, string trade_no, string logistics_name, string invoice_no,
             string transport_type, string seller_ip, string key, string input_charset, string sign_type)
+            : base("send_goods_confirm_by_platform", Names, new string[] { partner, trade_no, logistics_name, invoice_no,
+                transport_type, seller_ip }, key, input_charset, sign_type)
         {
-            para["service"] = "send_goods_confirm_by_platform";
-            para["partner"] = partner;
-            para["trade_no"] = trade_no;
-            para["logistics_name"] = logistics_name;
-            para["invoice_no"] = invoice_no;
-            para["transport_type"] = transport_type;
-            para["seller_ip"] = seller_ip;
-            this.key = key;
-            this.input_charset = input_charset;
-            this.sign_type = sign_type;
-        }
-
-        /// <summary>
-        /// 带签名的发货请求地址（网关以XML应答）
-        /// </summary>
-        public string Create_url()
-        {
-            return AlipayFunction.Create_url(para, key, input_charset, sign_type);
         }
     }
 
