@@ -67,12 +67,14 @@ sealed class TdsConnection
                 w.Send();
             }
         }
-        catch (IOException)
+        catch (Exception e)
         {
+            if (e is not IOException) Console.Error.WriteLine(e);
         }
         finally
         {
-            session?.Dispose();
+            try { session?.Dispose(); }
+            catch (Exception e) { Console.Error.WriteLine(e); }
             stream.Dispose();
         }
     }
