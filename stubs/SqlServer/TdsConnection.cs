@@ -46,10 +46,10 @@ sealed class TdsConnection
             if (m == null || m.Type != TdsMessage.Login7 || !Login(m.Data)) return;
             while ((m = TdsMessage.Read(stream)) != null)
             {
-                if ((m.Status & TdsMessage.ResetConnection) != 0) Reset((m.Status & TdsMessage.ResetConnectionSkipTran) != 0);
                 var r = new BinaryReader(new MemoryStream(m.Data), Encoding.Unicode);
                 try
                 {
+                    if ((m.Status & TdsMessage.ResetConnection) != 0) Reset((m.Status & TdsMessage.ResetConnectionSkipTran) != 0);
                     switch (m.Type)
                     {
                         case TdsMessage.SqlBatch: Batch(r); break;
