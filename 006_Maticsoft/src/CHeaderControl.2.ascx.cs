@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using Utils;
 using System.Collections.Specialized;
 using tuanWeb;
-using tuan.BLL;
 
     public class UserControls_CHeaderControl : BaseUserControl
     {

@@ -7,8 +7,6 @@ using Utils;
 using tuanWeb;
 using Maticsoft.Model;
 using Maticsoft.BLL;
-using Maticsoft.Web.Components;
-using Maticsoft.Common;
 
 
 public partial class UserControls_HeaderControl : BaseUserControl

@@ -11,7 +11,6 @@ using Maticsoft.Model;
 using System.Text;
 using Maticsoft.BLL;
 using Maticsoft.DBUtility;
-using Maticsoft.Common;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using Maticsoft.Web.PageIndex;

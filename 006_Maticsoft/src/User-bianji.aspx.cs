@@ -28,7 +28,7 @@ public class WebPage_User_Bianji : tuanWeb.SystemBBasePage
     protected HtmlGenericControl SPAN1;
     protected HtmlInputSubmit submit;
     protected HtmlInputText username;
-    protected tuan.Web.WebPage.UserControls.YongHu1 YongHu11;
+    protected tuan.Web.WebPage.UserControls.YongHu YongHu11;
     protected HtmlInputText zipcode;
 
     private int ID

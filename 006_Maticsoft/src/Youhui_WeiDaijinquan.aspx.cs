@@ -5,7 +5,6 @@ using System.Web;
 using System.Collections.Generic;
 
 using Maticsoft.DBUtility;
-using Maticsoft.Common;
 
 public partial class Youhui_WeiDaijinquan : tuanWeb.SystemBBasePage
 {

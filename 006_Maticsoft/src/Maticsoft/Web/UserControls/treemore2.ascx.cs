@@ -6,8 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Maticsoft.Web.Components;
-using Maticsoft.Common;
 using tuanWeb;
 using System.Collections.Generic;
 using System.Collections.Specialized;

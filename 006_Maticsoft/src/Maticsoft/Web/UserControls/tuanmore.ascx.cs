@@ -10,6 +10,7 @@ using tuanWeb;
 using Maticsoft.Model;
 namespace Maticsoft.Web.UserControls
 {
+    using Team = Maticsoft.Model.Team;
     public partial class tuanmore : tuanWeb.FBasePage
     {
         #region member

@@ -14,8 +14,6 @@ using System.Web.SessionState;
 using Maticsoft.BLL;
 using tuanWeb;
 using Utils;
-using Maticsoft.Web.Components;
-using Maticsoft.Web.PageValidate;
 
 namespace Maticsoft.Web.WebPage
 {

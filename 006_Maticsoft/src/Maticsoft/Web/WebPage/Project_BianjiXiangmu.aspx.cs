@@ -15,7 +15,6 @@ namespace Maticsoft.Web.WebPage
     using Maticsoft.Model;
     using Maticsoft.BLL;
     using System.Drawing;
-    using Yeepay;
     using Utils;
     using Maticsoft.Web.upLoad;                                //图象处理命名空间		
     using Maticsoft.DBUtility;
@@ -825,7 +824,7 @@ namespace Maticsoft.Web.WebPage
 
 
         #region 实例变量
-        private System.Collections.Specialized.NameValueCollection _system = null;
+        private global::System.Collections.Specialized.NameValueCollection _system = null;
 
         /// <summary>
         /// 开始时间
@@ -843,7 +842,7 @@ namespace Maticsoft.Web.WebPage
         protected int headSum = 0;
         protected string headYes = "";
 
-        private System.Web.UI.WebControls.ListItem teamType = null;
+        private global::System.Web.UI.WebControls.ListItem teamType = null;
         protected bool hidden = false;
 
         protected string kuaidi1 = "";
@@ -857,68 +856,68 @@ namespace Maticsoft.Web.WebPage
         #endregion
 
         #region 页面字段
-        protected System.Web.UI.HtmlControls.HtmlInputText title;
-        protected System.Web.UI.HtmlControls.HtmlInputText market_price;
-        protected System.Web.UI.HtmlControls.HtmlInputText teamPrice;
-        protected System.Web.UI.HtmlControls.HtmlInputText minnumber;
-        protected System.Web.UI.HtmlControls.HtmlInputText maxnumber;
-        protected System.Web.UI.HtmlControls.HtmlInputText pernumber;
-        protected System.Web.UI.HtmlControls.HtmlInputText begintime;
-        protected System.Web.UI.HtmlControls.HtmlInputText endtime;
-        protected System.Web.UI.HtmlControls.HtmlInputText createStarttime;
-        protected System.Web.UI.HtmlControls.HtmlInputText expiretime;
-        protected System.Web.UI.HtmlControls.HtmlTextArea createsummary;
-        protected System.Web.UI.HtmlControls.HtmlTextArea creatnotice;
-        protected System.Web.UI.HtmlControls.HtmlInputText createsort_order;
-        protected System.Web.UI.HtmlControls.HtmlInputText createcard;
-        protected System.Web.UI.HtmlControls.HtmlInputText createbonus;
-        protected System.Web.UI.HtmlControls.HtmlInputText createproduct;
-        protected System.Web.UI.HtmlControls.HtmlInputText createmobile;
-        protected System.Web.UI.HtmlControls.HtmlInputText createflv;
-        protected System.Web.UI.HtmlControls.HtmlTextArea createdetail;
-        protected System.Web.UI.HtmlControls.HtmlTextArea createuserreview;
-        protected System.Web.UI.HtmlControls.HtmlTextArea creatsystemreview;
-        protected System.Web.UI.HtmlControls.HtmlInputText createcredit;
-        protected System.Web.UI.HtmlControls.HtmlInputText createaddress;
-        protected System.Web.UI.HtmlControls.HtmlInputText createfare;
-        protected System.Web.UI.HtmlControls.HtmlInputText createfarefree;
-        protected System.Web.UI.HtmlControls.HtmlInputText farefree2;
-        protected System.Web.UI.WebControls.DropDownList faretemplate_drop;
-        protected System.Web.UI.HtmlControls.HtmlTextArea createexpress;
-        protected System.Web.UI.WebControls.HiddenField hfimg1;
-        protected System.Web.UI.WebControls.HiddenField hfimg2;
-        protected System.Web.UI.WebControls.HiddenField HiddenField1;
-        protected System.Web.UI.HtmlControls.HtmlInputHidden Hidden1;
-        protected System.Web.UI.HtmlControls.HtmlInputHidden Hidden2;
-        protected System.Web.UI.HtmlControls.HtmlGenericControl lblImg2;
-        protected System.Web.UI.HtmlControls.HtmlInputText rech_time;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText title;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText market_price;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText teamPrice;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText minnumber;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText maxnumber;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText pernumber;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText begintime;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText endtime;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText createStarttime;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText expiretime;
+        protected global::System.Web.UI.HtmlControls.HtmlTextArea createsummary;
+        protected global::System.Web.UI.HtmlControls.HtmlTextArea creatnotice;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText createsort_order;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText createcard;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText createbonus;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText createproduct;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText createmobile;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText createflv;
+        protected global::System.Web.UI.HtmlControls.HtmlTextArea createdetail;
+        protected global::System.Web.UI.HtmlControls.HtmlTextArea createuserreview;
+        protected global::System.Web.UI.HtmlControls.HtmlTextArea creatsystemreview;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText createcredit;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText createaddress;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText createfare;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText createfarefree;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText farefree2;
+        protected global::System.Web.UI.WebControls.DropDownList faretemplate_drop;
+        protected global::System.Web.UI.HtmlControls.HtmlTextArea createexpress;
+        protected global::System.Web.UI.WebControls.HiddenField hfimg1;
+        protected global::System.Web.UI.WebControls.HiddenField hfimg2;
+        protected global::System.Web.UI.WebControls.HiddenField HiddenField1;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden Hidden1;
+        protected global::System.Web.UI.HtmlControls.HtmlInputHidden Hidden2;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl lblImg2;
+        protected global::System.Web.UI.HtmlControls.HtmlInputText rech_time;
         /// <summary>
         /// 页面控件声明
         /// </summary>
-        protected System.Web.UI.HtmlControls.HtmlForm form1;
-        protected System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
         protected UserControls_HeaderControl HeaderControl1;
         protected UserControls_FooterControl CFooterControl1;
         protected Maticsoft.Web.WebPage.UserControls.Project Project1;
-        protected System.Web.UI.WebControls.Literal Literal1;
-        protected System.Web.UI.WebControls.FileUpload Image;
-        protected System.Web.UI.HtmlControls.HtmlGenericControl ImageSet;
-        protected System.Web.UI.HtmlControls.HtmlGenericControl label1;
-        protected System.Web.UI.HtmlControls.HtmlGenericControl lblImg1;
-        protected System.Web.UI.HtmlControls.HtmlGenericControl SPAN1;
-        protected System.Web.UI.HtmlControls.HtmlGenericControl SPAN2;
-        protected System.Web.UI.HtmlControls.HtmlGenericControl SPAN3;
-        protected System.Web.UI.HtmlControls.HtmlGenericControl SPAN4;
+        protected global::System.Web.UI.WebControls.Literal Literal1;
+        protected global::System.Web.UI.WebControls.FileUpload Image;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl ImageSet;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl label1;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl lblImg1;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl SPAN1;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl SPAN2;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl SPAN3;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl SPAN4;
 
-        protected System.Web.UI.WebControls.FileUpload Image1;
-        protected System.Web.UI.WebControls.FileUpload Image2;
+        protected global::System.Web.UI.WebControls.FileUpload Image1;
+        protected global::System.Web.UI.WebControls.FileUpload Image2;
 
-        protected System.Web.UI.WebControls.DropDownList projectType;
-        protected System.Web.UI.WebControls.DropDownList groupType;
-        protected System.Web.UI.WebControls.DropDownList city;
-        protected System.Web.UI.WebControls.DropDownList shanghu;
-        protected System.Web.UI.WebControls.DropDownList Conduse;
-        protected System.Web.UI.WebControls.DropDownList Buyonce;
+        protected global::System.Web.UI.WebControls.DropDownList projectType;
+        protected global::System.Web.UI.WebControls.DropDownList groupType;
+        protected global::System.Web.UI.WebControls.DropDownList city;
+        protected global::System.Web.UI.WebControls.DropDownList shanghu;
+        protected global::System.Web.UI.WebControls.DropDownList Conduse;
+        protected global::System.Web.UI.WebControls.DropDownList Buyonce;
         #endregion
     }
 }

@@ -5,8 +5,6 @@ using System.Web.UI.HtmlControls;
 using tuanWeb;
 using Utils;
 using Maticsoft.Model;
-using Maticsoft.Web.Components;
-using Maticsoft.Common;
 using System.Text;
 using Maticsoft.BLL;
 using Maticsoft.Web.password;

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Maticsoft.Common;
 using Maticsoft.BLL;
 using Maticsoft.Model;
 using Maticsoft.DBUtility;

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using tuanWeb;
 using Utils;
-using Alipay;
-using tuan.BLL;
-using tuan.BLL.tuanSMS;
-using tuan.Model;
-using tuan.DBUtility;
 using System.Data;
 
 namespace Maticsoft.Web.ajax

@@ -52,7 +52,7 @@ namespace Maticsoft.Web.coupon
             {
                 if (Total>30)
                 {
-                    this.strpage = gettuanBll.GettuanPageStr(Total, Convert.ToInt32(this.pagenum), 30, strconsum);
+                    this.strpage = couponbll.GettuanPageStr(Total, Convert.ToInt32(this.pagenum), 30, strconsum);
                 }
 
             }

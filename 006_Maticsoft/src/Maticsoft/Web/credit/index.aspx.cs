@@ -9,7 +9,6 @@ using Maticsoft.BLL;
 using System.Collections.Generic;
 using Maticsoft.DBUtility;
 using Utils;
-using Maticsoft.Common;
 
 namespace Maticsoft.Web.credit
 {

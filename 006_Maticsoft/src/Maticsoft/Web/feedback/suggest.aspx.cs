@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using tuanWeb;
-using tuan.BLL.Memcached;
 using Maticsoft.Model;
 using Maticsoft.Web.UserControls;
 using Maticsoft.Web.WebPage.UserControls;

@@ -9,8 +9,6 @@ using Maticsoft.BLL;
 using Maticsoft.Model;
 using System.Collections.Specialized;
 using tuanWeb;
-using tuan.BLL;
-using tenpayLib;
 using Utils;
 
 namespace Maticsoft.Web.order

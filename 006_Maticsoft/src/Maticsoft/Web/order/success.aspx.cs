@@ -10,7 +10,6 @@ using System.Text;
 using System.Security.Cryptography;
 using Maticsoft.BLL;
 using Maticsoft.Model;
-using PayUtils;
 using System.Web.UI.HtmlControls;
 
 namespace Maticsoft.Web.order

@@ -13,8 +13,6 @@ using Maticsoft.Model;
 using tuanWeb;
 using Utils;
 using System.Text;
-using tuan.BLL;
-using tuan.Model;
 using System.Xml;
 
 namespace Maticsoft.Web.order

@@ -10,7 +10,6 @@ using Maticsoft.BLL;
 using Maticsoft.Model;
 using Utils;
 using Maticsoft.DBUtility;
-using Maticsoft.Common;
 using System.Data.SqlClient;
 namespace Maticsoft.Web.team
 {

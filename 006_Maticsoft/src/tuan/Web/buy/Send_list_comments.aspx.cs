@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using System.Collections.Specialized;
 using Wuqi.Webdiyer;
 using Maticsoft.BLL;
-using Maticsoft.Common;
 using Maticsoft.Model;
 using Maticsoft.Web;
 using Maticsoft.DBUtility;

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Maticsoft.Model;
 using Maticsoft.BLL;
-using Maticsoft.Common;
 
 namespace Maticsoft.Web.WebPage.UserControls
 {

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Maticsoft.BLL;
-using Maticsoft.Common;
 using System.Text;
 using System.IO;
 using Maticsoft.Model;

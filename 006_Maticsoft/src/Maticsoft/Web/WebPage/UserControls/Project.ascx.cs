@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 
 namespace Maticsoft.Web.WebPage.UserControls
 {
-    public partial class Project1 : System.Web.UI.UserControl
+    public partial class Project : System.Web.UI.UserControl
     {
         protected override void OnLoad(EventArgs e)
         {

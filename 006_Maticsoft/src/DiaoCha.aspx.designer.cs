@@ -1,0 +1,6 @@
+public partial class WebPage_DiaoCha
+{
+    protected global::UserControls_HeaderControl HeaderControl1;
+    protected global::System.Web.UI.WebControls.Literal Literal1;
+    protected global::System.Web.UI.WebControls.Literal Literal2;
+}

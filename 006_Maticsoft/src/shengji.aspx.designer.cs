@@ -1,0 +1,4 @@
+public partial class WebPage_SheZhi_Shengji
+{
+    protected global::UserControls_HeaderControl HeaderControl1;
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Web;
+using Utils;
+namespace tuanWeb
+{
+    public class MarketBBasePage : BBasepage
+    {
+        protected override void OnLoad(System.EventArgs e)
+        {
+            base.OnLoad(e);
+            if (CheckUserAuth(market) == false && IsSupper == false)
+            {
+                SetError("没有权限进行此操作");
+                SetRefer();
+                Response.Redirect(WebSiteHelper.GetReferUrl());
+                Response.End();
+            }
+        }
+    }
+}
