@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="tuan.Web.UserControls.uc_Location" %>
+<%= pic %>
