@@ -148,10 +148,14 @@ static class TSqlLexer
     public static string Write(IEnumerable<Token> tokens)
     {
         var sb = new StringBuilder();
+        Token prev = null;
         foreach (Token t in tokens)
         {
-            if (sb.Length > 0) sb.Append(' ');
+            bool tight = prev == null || prev.IsSym("(") || prev.IsSym(".") || t.IsSym(")") || t.IsSym(".") || t.IsSym(",")
+                || t.IsSym("(") && prev.Kind == Tok.Word;
+            if (!tight) sb.Append(' ');
             sb.Append(Write(t));
+            prev = t;
         }
         return sb.ToString();
     }
