@@ -30,6 +30,7 @@ fi
 
 mkdir -p "$data"
 run=$(mktemp -d /tmp/tuan-site.XXXXXX)
+chmod 755 "$run"  # nginx workers keep request bodies here
 pids=()
 stop() {
   trap - INT TERM EXIT
