@@ -1,0 +1,18 @@
+<%@ Page Language="C#" Inherits="Maticsoft.Web.feedback.suggest" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+<div id="feedback">
+  <h2><%= strTitle %></h2>
+  <asp:HiddenField ID="hfUID" runat="server" />
+  <asp:HiddenField ID="hfCityID" runat="server" />
+  <p>您的称呼 <input type="text" id="feedbackfullname" runat="server" /></p>
+  <p>联系方式（邮箱） <input type="text" id="feedbackemailaddress" runat="server" /></p>
+  <p>意见建议<br /><textarea id="feedbacksuggest" runat="server" rows="6" cols="60"></textarea></p>
+  <p><input type="submit" id="feedbacksubmit" runat="server" value="提交" onserverclick="submit_ServerClick" /></p>
+</div>
+</form>
+</body>
+</html>
