@@ -49,11 +49,6 @@ namespace tuan.Web.buy
                     strTeamTitle = m_team.Title;
                 }
             }
-            m_team = bll.GetModel(260);
-            if (m_team != null)
-            {
-                strTeamTitle = m_team.Title;
-            }
             setBuyTitle();
         }
         #endregion
@@ -97,6 +92,7 @@ namespace tuan.Web.buy
             string tableName = "(select userreview.Id,userreview.state, user_id,team_id,username,userreview.create_time,comment  from userreview left join [User] on  userreview.user_id=[User].Id)t1 left join team on t1.team_id=team.Id";
 
             Pagers listPage = DbHelperSQL.SelectByPager(fieldShow, where, "t1.Id desc", AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize, tableName, "", "");
+            AspNetPager1.RecordCount = listPage.TotalRecords;
             if (listPage != null && listPage.MyData.Rows.Count > 0 && systemmodel != null)
             {
                 StringBuilder sb = new StringBuilder();
