@@ -32,6 +32,10 @@ namespace Tests
             temp = Path.Combine(Path.GetTempPath(), "tuan-test-" + Guid.NewGuid().ToString("N"));
             SiteRoot = Path.Combine(temp, "web");
             Copy(Path.Combine(Root, "006_Maticsoft", "web"), SiteRoot);
+            // the copy's database.config names this run's stand-in, as the tracked one names start.sh's
+            // default: Mono reads appSettings once, so the site keeps what it started with
+            string config = Path.Combine(SiteRoot, "database.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", DbHost));
             ProcessStartInfo psi = new ProcessStartInfo(Path.Combine(Root, "start.sh"), Port.ToString());
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = psi.RedirectStandardError = true;

@@ -5,7 +5,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
+<body class="subscribe">
 <uc:CHeaderControl ID="CHeaderControl1" runat="server" />
 <div id="deal-none">
   <h2>本城市今日暂无团购</h2>

@@ -7,7 +7,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
+<body class="team_view">
 <uc:CHeaderControl ID="CHeaderControl1" runat="server" />
 <div id="deal-<%= team["Id"] %>" class="deal <%= teamstatestring %>">
   <h2><%= strtitle %>：<%= team["Title"] %></h2>

@@ -14,7 +14,7 @@
 <!DOCTYPE html>
 <html>
 <head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
-<body>
+<body class="tuanmore">
 <form id="form1" runat="server">
 <uc:CHeaderControl ID="CHeaderControl1" runat="server" />
 <uc:uc_Location ID="uc_Location1" runat="server" Location="1" />
