@@ -78,7 +78,7 @@ namespace Maticsoft.Web.partner
                 strid = Request["gid"].ToString();
             }
             int recordCount = 0;
-            if (!Utility.IsNum(strid))
+            if (strid != "" && !Utility.IsNum(strid))
             {
                 #region Mydebug
                 SetError("你输入的参数有误！");
