@@ -33,7 +33,6 @@ namespace Maticsoft.Web.account
 
         private void GetSystemInfo()
         {
-            string strCurrency = "";
             DataSet sysds = new Maticsoft.BLL.System().GetList("");
             if (sysds != null && sysds.Tables.Count > 0 && sysds.Tables[0].Rows.Count > 0)
             {

@@ -42,7 +42,6 @@ namespace Maticsoft.Web.account
         #region GetSystemInfo 获得系统信息
         private void GetSystemInfo()
         {
-            string strCurrency = "";
             DataSet dsSystem = new Maticsoft.BLL.System().GetList("");
             if (dsSystem != null && dsSystem.Tables.Count > 0 && dsSystem.Tables[0].Rows.Count > 0)
             {

@@ -1,0 +1,8 @@
+<%@ Page Language="C#" Inherits="Maticsoft.Web.account.logout" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server"></form>
+</body>
+</html>
