@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Specialized;
+using System.Net;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Web;
+using com.cyvilor.iposm.net;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The mobile-payment client (com.cyvilor.iposm.net): requests go out signed (MD5 signType:
+    /// HMAC-MD5 with the merchant key over the field values in the message's order), replies and
+    /// notifications count only when their signature checks out with the configured key.
+    /// </summary>
+    public class MobilePayTests
+    {
+        const string Key = "k3y";
+
+        static GlobalParam Merchant(string key, string commUrl)
+        {
+            GlobalParam param = GlobalParam.getInstance();
+            param.merchantId = "M100";
+            param.signKey = key;
+            param.signType = "MD5";
+            param.version = "1.0.0";
+            param.commUrl = commUrl;
+            return param;
+        }
+
+        static string Sign(params string[] values)
+        {
+            using (HMACMD5 md5 = new HMACMD5(Encoding.UTF8.GetBytes(Key)))
+            {
+                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(string.Concat(values)))).Replace("-", "");
+            }
+        }
+
+        static MerchantQueryOrderReq Query()
+        {
+            MerchantQueryOrderReq query = new MerchantQueryOrderReq();
+            query.callbackUrl = "http://127.0.0.1/order/mobile/callback.aspx";
+            query.notifyUrl = "http://127.0.0.1/order/mobile/notify.aspx";
+            query.ipAddress = "127.0.0.1";
+            query.notifyEmail = "buyer@example.com";
+            query.notifyMobile = "13800000000";
+            query.orderId = "12as3as45as101010";
+            return query;
+        }
+
+        [Fact]
+        public void QueryOrderSendsSignedRequestAndReadsSignedReply()
+        {
+            string request = null;
+            using (LocalHttpServer gateway = new LocalHttpServer((target, body) =>
+            {
+                request = body;
+                NameValueCollection r = HttpUtility.ParseQueryString(body);
+                string payNo = "P778", status = "SUCCESS", amount = "1250", payDate = "20260301101010";
+                string hmac = Sign(r["merchantId"], payNo, r["requestId"], "000000", "ok", "MD5", "ORDERSEARCH", "1.0.0", amount, "", "", "", "", r["orderId"], payDate, "", status);
+                return "merchantId=" + r["merchantId"] + "&payNo=" + payNo + "&requestId=" + r["requestId"] + "&returnCode=000000&message=ok&signType=MD5&type=ORDERSEARCH&version=1.0.0"
+                    + "&amount=" + amount + "&orderId=" + r["orderId"] + "&payDate=" + payDate + "&status=" + status + "&hmac=" + hmac;
+            }))
+            {
+                Merchant(Key, gateway.Url + "/ips");
+                MerchantPayResult result = CyviLorTransEngine.queryOrder(Query());
+
+                Assert.Equal("SUCCESS", result.status);
+                Assert.Equal("12as3as45as101010", result.orderId);
+                Assert.Equal(12.5, result.amount);
+                Assert.Equal("P778", result.payNo);
+                Assert.Null(result.authorizeNo);
+            }
+            NameValueCollection sent = HttpUtility.ParseQueryString(request);
+            Assert.Equal("ORDERSEARCH", sent["type"]);
+            Assert.Equal("M100", sent["merchantId"]);
+            Assert.Equal(Sign(sent["callbackUrl"], sent["ipAddress"], "M100", sent["notifyUrl"], sent["notifyEmail"], sent["notifyMobile"], sent["requestId"], "MD5", "ORDERSEARCH", "1.0.0", "12as3as45as101010"), sent["hmac"], StringComparer.OrdinalIgnoreCase);
+        }
+
+        [Fact]
+        public void QueryOrderFailsWhenGatewayDoesNotAnswer()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Merchant(Key, "http://127.0.0.1:" + port + "/ips");
+            Exception e = Assert.Throws<Exception>(() => CyviLorTransEngine.queryOrder(Query()));
+            Assert.Contains("服务器没有返回", e.Message);
+        }
+
+        [Theory]
+        [InlineData(Key, false, true)]
+        [InlineData(Key, true, false)]
+        [InlineData("", false, false)]
+        public void NotificationCountsOnlyWithValidSignature(string configuredKey, bool tampered, bool accepted)
+        {
+            Merchant(configuredKey, null);
+            NameValueCollection notify = new NameValueCollection();
+            notify["merchantId"] = "M100";
+            notify["payNo"] = "P9";
+            notify["requestId"] = "6390";
+            notify["returnCode"] = "000000";
+            notify["message"] = "ok";
+            notify["signType"] = "MD5";
+            notify["type"] = "DODIRECTPAYMENT";
+            notify["version"] = "1.0.0";
+            notify["amount"] = "2990";
+            notify["orderId"] = "7as8as9as101010";
+            notify["payDate"] = "20260301101010";
+            notify["status"] = "SUCCESS";
+            notify["hmac"] = Sign("M100", "P9", "6390", "000000", "ok", "MD5", "DODIRECTPAYMENT", "1.0.0", "2990", "7as8as9as101010", "20260301101010", "SUCCESS");
+            if (tampered)
+            {
+                notify["amount"] = "1";
+            }
+
+            if (accepted)
+            {
+                MerchantPayResult result = CyviLorTransEngine.payResult(notify);
+                Assert.Equal("7as8as9as101010", result.orderId);
+                Assert.Equal(29.9, result.amount);
+                Assert.Equal("SUCCESS", result.status);
+            }
+            else
+            {
+                Assert.Throws<Exception>(() => CyviLorTransEngine.payResult(notify));
+            }
+        }
+    }
+}
