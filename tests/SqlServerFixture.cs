@@ -1,11 +1,9 @@
 using System;
-using System.Configuration;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using Xunit;
 
@@ -66,14 +64,10 @@ namespace Tests
             return "server=127.0.0.1," + Port + ";database=" + Database + ";uid=" + User + ";pwd=" + password;
         }
 
-        /// <summary>Sets an appSettings value for this run. Mono's ConfigurationManager.AppSettings is a new read-only
-        /// copy at each call, made from the appSettings section its configuration system keeps: the value goes there.</summary>
+        /// <summary>Sets an appSettings value for this run (TestSettings.Set).</summary>
         public static void SetAppSetting(string key, string value)
         {
-            object system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            Configuration config = (Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system, null);
-            config.AppSettings.Settings.Remove(key);
-            config.AppSettings.Settings.Add(key, value);
+            TestSettings.Set(key, value);
         }
 
         public void Dispose()
