@@ -5,18 +5,20 @@ using System.Reflection;
 namespace Tests
 {
     /// <summary>
-    /// System.Web outside a web host: Mono's System.Web reads its configuration (HttpCookie,
-    /// JavaScriptSerializer, HttpUtility) only when the application has a virtual path and a
-    /// physical path, so the test domain gets "/" and its own folder when Tests.dll loads.
-    /// Changes an appSettings value of the running tests: writes it to Tests.dll.config and makes
-    /// ConfigurationManager read the file again. Under Mono 6.8 two things stand in the way, and
-    /// both are undone here: RefreshSection does not reload a section once read (the cached
-    /// ClientConfigurationSystem.cfg is dropped instead), and once System.Web is in use it swaps
-    /// in its HttpConfigurationSystem, which does not read Tests.dll.config at all (a new
-    /// ClientConfigurationSystem is put back).
+    /// Test settings. System.Web outside a web host: Mono's System.Web reads its configuration
+    /// (HttpCookie, JavaScriptSerializer, HttpUtility) only when the application has a virtual
+    /// and a physical path, so the test domain gets "/" and its own folder when Tests.dll loads.
+    /// Set changes an appSettings value for the running tests, in memory (several test runs may
+    /// share Tests.dll.config). Under Mono 6.8, once System.Web is in use it swaps in its
+    /// HttpConfigurationSystem, which does not read Tests.dll.config, so the client one is put
+    /// back; its loaded AppSettingsSection is then changed, and ConfigurationManager.AppSettings
+    /// is built from it on every read.
     /// </summary>
     public static class TestSettings
     {
+        static readonly FieldInfo ConfigSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+        static readonly Type ClientSystem = typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem");
+
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void HostSystemWeb()
         {
@@ -26,21 +28,22 @@ namespace Tests
 
         public static void Set(string key, string value)
         {
-            // Lets System.Web install its configuration system now, so that it is replaced below.
-            System.Web.HttpUtility.UrlEncode(" ");
-            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            config.AppSettings.Settings.Remove(key);
-            if (value != null)
+            lock (ConfigSystem)
             {
-                config.AppSettings.Settings.Add(key, value);
-            }
-            config.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("appSettings");
-            FieldInfo field = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
-            Type client = typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem");
-            if (field != null && client != null)
-            {
-                field.SetValue(null, Activator.CreateInstance(client, true));
+                // Lets System.Web install its configuration system now, so that it is replaced below.
+                System.Web.HttpUtility.UrlEncode(" ");
+                if (ConfigSystem.GetValue(null).GetType() != ClientSystem)
+                {
+                    ConfigSystem.SetValue(null, Activator.CreateInstance(ClientSystem, true));
+                }
+                object loaded = ConfigurationManager.AppSettings;
+                object system = ConfigSystem.GetValue(null);
+                Configuration config = (Configuration)ClientSystem.GetField("cfg", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(system);
+                config.AppSettings.Settings.Remove(key);
+                if (value != null)
+                {
+                    config.AppSettings.Settings.Add(key, value);
+                }
             }
         }
     }
