@@ -264,7 +264,7 @@ namespace Maticsoft.BLL
         /// </summary>
         private static string HtmlText(object value)
         {
-            return value == null ? string.Empty : System.Net.WebUtility.HtmlEncode(value.ToString());
+            return value == null ? string.Empty : global::System.Net.WebUtility.HtmlEncode(value.ToString());
         }
         /// <summary>
         /// Builds one data row of a record table. Column order per action must match GetHead. i
