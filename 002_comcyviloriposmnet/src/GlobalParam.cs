@@ -76,7 +76,7 @@ namespace com.cyvilor.iposm.net
             try
 			{
 				string urlPath = System.Reflection.Assembly.GetExecutingAssembly().CodeBase;
-				urlPath = urlPath.Substring(8, (urlPath.Length) - (8));
+				urlPath = new Uri(urlPath).LocalPath.Replace('\\', '/');
 				int trim_index = urlPath.LastIndexOf("/");
                 // With no "/" past the first character, MerchantInfo.xml is looked up relative to
                 // the working directory.

@@ -29,7 +29,7 @@ namespace com.cyvilor.iposm.net
 		public static string getFullPath(string fileName)
 		{
 			string path = Assembly.GetExecutingAssembly().CodeBase;
-			path = path.Substring(8, path.Length - 8);
+			path = new Uri(path).LocalPath.Replace('\\', '/');
 			int lastOf = path.LastIndexOf("/");
 			if (lastOf > 0)
 			{
