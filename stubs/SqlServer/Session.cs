@@ -307,7 +307,8 @@ public sealed class Session : ISession
     StatementResult RunSql(List<Token> source, Scope scope)
     {
         Translation tr = TSqlTranslator.Translate(source,
-            v => scope.Vars.TryGetValue(v, out SqlParam p) && (p.Type == SqlType.NVarChar || p.Type == SqlType.NText || p.Value is string),
+            v => !scope.Vars.TryGetValue(v, out SqlParam p) || p.Type == SqlType.DateTime ? 0
+                : p.Type == SqlType.NVarChar || p.Type == SqlType.NText || p.Type == SqlType.UniqueIdentifier ? 1 : -1,
             catalog.ColumnType);
         if (tr.UsesCatalog) catalog.FillSystemTables();
         sqlite3 db = connection.Handle;
@@ -346,12 +347,18 @@ public sealed class Session : ISession
                 return scope.NoCount ? null : new StatementResult { RowsAffected = changes };
             }
             var result = new StatementResult { Columns = new List<ResultColumn>(), Rows = rows };
+            statementTables = new List<Catalog.Table>();
+            foreach (Token k in tr.Tokens)
+            {
+                Catalog.Table table = k.IsIdent ? catalog.Find(k.Text) : null;
+                if (table != null && !statementTables.Contains(table)) statementTables.Add(table);
+            }
             bool byIndex = tr.Items != null && tr.Items.Count == cols && !tr.Items.Exists(it => it.expr[it.expr.Count - 1].IsSym("*"));
             for (int i = 0; i < cols; i++)
             {
                 string declared = raw.sqlite3_column_decltype(stmt, i).utf8_to_string();
                 ResultColumn c = declared != null ? TSqlTypes.FromDeclared(declared)
-                    : (byIndex ? Infer(tr.Items[i].expr, scope) : null) ?? TSqlTypes.FromValues(rows, i);
+                    : (byIndex ? Infer(tr.Items[i].expr, scope, tr.Aliases, 0) : null) ?? TSqlTypes.FromValues(rows, i);
                 c.Name = raw.sqlite3_column_name(stmt, i).utf8_to_string();
                 int colon = c.Name.LastIndexOf(':');
                 if (colon > 0 && int.TryParse(c.Name.Substring(colon + 1), out int _) && result.Columns.Exists(o => o.Name == c.Name.Substring(0, colon)))
@@ -388,8 +395,9 @@ public sealed class Session : ISession
     }
 
     /// <summary>The SQL Server type of a computed column, from the expression and the declared column types.</summary>
-    ResultColumn Infer(List<Token> e, Scope scope)
+    ResultColumn Infer(List<Token> e, Scope scope, Dictionary<string, List<Token>> aliases, int level)
     {
+        if (level > 20) return null;
         while (e.Count >= 2 && e[0].IsSym("(") && TSqlTranslator.Match(e, 0) == e.Count - 1) e = e.GetRange(1, e.Count - 2);
         if (e.Count == 0) return null;
         if (e.Count == 1)
@@ -406,17 +414,19 @@ public sealed class Session : ISession
                     return new ResultColumn { Type = long.TryParse(k.Text, out long l) && l <= int.MaxValue ? SqlType.Int : SqlType.BigInt };
                 case Tok.Str: return new ResultColumn { Type = SqlType.NVarChar };
                 case Tok.Var: return scope.Types.TryGetValue(k.Text, out ResultColumn v) ? Copy(v) : null;
-                case Tok.Word: case Tok.Name: return Column(k.Text);
+                case Tok.Word: case Tok.Name:
+                    return aliases.TryGetValue(k.Text, out List<Token> a) && !a.Exists(x => x.IsIdent && x.Text.Equals(k.Text, StringComparison.OrdinalIgnoreCase))
+                        ? Infer(a, scope, aliases, level + 1) : Column(k.Text);
                 default: return null;
             }
         }
-        if (IsColumnReference(e)) return Column(e[2].Text);
+        if (IsColumnReference(e)) return Infer(e.GetRange(2, 1), scope, aliases, level + 1);
         if (e[0].Is("CASE"))
         {
             int then = e.FindIndex(k => k.Is("THEN"));
             int end = then + 1;
             while (end < e.Count && !e[end].Is("WHEN", "ELSE", "END")) end++;
-            return then < 0 ? null : Infer(e.GetRange(then + 1, end - then - 1), scope);
+            return then < 0 ? null : Infer(e.GetRange(then + 1, end - then - 1), scope, aliases, level + 1);
         }
         if (e[0].Kind == Tok.Word && e.Count > 2 && e[1].IsSym("(") && TSqlTranslator.Match(e, 1) == e.Count - 1)
         {
@@ -431,14 +441,14 @@ public sealed class Session : ISession
                 case "tsql_identity": return new ResultColumn { Type = SqlType.Decimal, Precision = 38, Scale = 0 };
                 case "tsql_convert": return args.Count > 0 && args[0].Count == 1 ? TSqlTypes.FromDeclared(args[0][0].Text) : null;
                 case "sum": case "avg":
-                    ResultColumn s = args.Count > 0 ? Infer(args[args.Count - 1], scope) : null;
+                    ResultColumn s = args.Count > 0 ? Infer(args[args.Count - 1], scope, aliases, level + 1) : null;
                     if (s != null && (s.Type == SqlType.Decimal || s.Type == SqlType.Money)) s.Precision = 38;
                     if (s != null && (s.Type == SqlType.Bit || s.Type == SqlType.TinyInt || s.Type == SqlType.SmallInt)) s.Type = SqlType.Int;
                     return s;
                 case "max": case "min": case "abs": case "round": case "floor": case "ceiling":
-                    return args.Count > 0 ? Infer(args[args.Count - 1], scope) : null;
+                    return args.Count > 0 ? Infer(args[args.Count - 1], scope, aliases, level + 1) : null;
                 case "ifnull": case "coalesce": case "nullif":
-                    foreach (List<Token> a in args) { ResultColumn r = Infer(a, scope); if (r != null) return r; }
+                    foreach (List<Token> a in args) { ResultColumn r = Infer(a, scope, aliases, level + 1); if (r != null) return r; }
                     return null;
                 default:
                     return Array.IndexOf(new[] { "ltrim", "rtrim", "trim", "lower", "upper", "substring", "substr", "left", "right", "replace" }, e[0].Text.ToLowerInvariant()) >= 0
@@ -459,7 +469,7 @@ public sealed class Session : ISession
         ResultColumn result = null;
         foreach (List<Token> o in operands)
         {
-            ResultColumn r = Infer(o, scope);
+            ResultColumn r = Infer(o, scope, aliases, level + 1);
             if (r == null) return null;
             if (result == null || Rank(r.Type) > Rank(result.Type)) result = r;
             if (result.Type == SqlType.Decimal && r.Type == SqlType.Decimal) result.Scale = Math.Max(result.Scale, r.Scale);
@@ -483,9 +493,18 @@ public sealed class Session : ISession
 
     static ResultColumn Copy(ResultColumn c) { return new ResultColumn { Type = c.Type, Precision = c.Precision, Scale = c.Scale }; }
 
+    /// <summary>Tables named in the statement being typed: their columns come first when a name is looked up.</summary>
+    List<Catalog.Table> statementTables = new List<Catalog.Table>();
+
     ResultColumn Column(string name)
     {
-        string declared = catalog.ColumnType(name);
+        string declared = null;
+        foreach (Catalog.Table t in statementTables)
+        {
+            Catalog.Column c = t.Columns.Find(x => x.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            if (c != null) { declared = c.Declared; break; }
+        }
+        declared = declared ?? catalog.ColumnType(name);
         return declared == null ? null : TSqlTypes.FromDeclared(declared);
     }
 

@@ -8,6 +8,8 @@ sealed class Translation
     public List<Token> Tokens;
     /// <summary>The select list of the outer SELECT (expression without alias, and the alias or null).</summary>
     public List<(List<Token> expr, string alias)> Items;
+    /// <summary>Every "expr AS alias" of the statement's select lists, for typing columns read through derived tables.</summary>
+    public Dictionary<string, List<Token>> Aliases = new Dictionary<string, List<Token>>(StringComparer.OrdinalIgnoreCase);
     public bool UsesCatalog;
     /// <summary>Target of an INSERT (for @@IDENTITY); Verb: first word (insert/update/delete count rows).</summary>
     public string InsertTable, Verb;
@@ -35,8 +37,8 @@ static class TSqlTranslator
         throw new SqlError("Incorrect syntax: missing ')'.", 102, 15);
     }
 
-    /// <summary>isString: does a variable hold text; columnType: the declared type of a column name.</summary>
-    public static Translation Translate(List<Token> source, Func<string, bool> isString, Func<string, string> columnType)
+    /// <summary>varKind: 1 for a variable holding text, -1 for a number, 0 unknown; columnType: the declared type of a column name.</summary>
+    public static Translation Translate(List<Token> source, Func<string, int> varKind, Func<string, string> columnType)
     {
         var t = new List<Token>(source);
         var tr = new Translation { Tokens = t, Verb = t[0].Text.ToLowerInvariant() };
@@ -99,8 +101,13 @@ static class TSqlTranslator
         Joins(t);
         Top(t);
         OffsetFetch(t);
-        Concatenation(t, isString, columnType);
-        if (t[0].Is("SELECT")) tr.Items = SelectItems(t);
+        Concatenation(t, varKind, columnType);
+        for (int i = t.Count - 1; i >= 0; i--)
+            if (t[i].Is("SELECT"))
+                foreach ((List<Token> expr, string alias) in SelectItems(t, i, i == 0))
+                    if (alias != null && !(expr.Count == 1 && expr[0].IsIdent && expr[0].Text.Equals(alias, StringComparison.OrdinalIgnoreCase)))
+                        tr.Aliases[alias] = expr;
+        if (t[0].Is("SELECT")) tr.Items = SelectItems(t, 0, false);
         return tr;
     }
 
@@ -436,76 +443,88 @@ static class TSqlTranslator
         }
     }
 
-    /// <summary>'+' between strings is concatenation on SQL Server: '||' for SQLite, where either side is text.</summary>
-    static void Concatenation(List<Token> t, Func<string, bool> isString, Func<string, string> columnType)
+    /// <summary>'+' is concatenation on SQL Server where a side is text and neither is a number: '||' for SQLite.</summary>
+    static void Concatenation(List<Token> t, Func<string, int> varKind, Func<string, string> columnType)
     {
         for (int k = 1; k + 1 < t.Count; k++)
-            if (t[k].IsSym("+") && (LeftIsText(t, k - 1, isString, columnType) || RightIsText(t, k + 1, isString, columnType)))
-                t[k] = S("||");
+        {
+            if (!t[k].IsSym("+")) continue;
+            int left = LeftKind(t, k - 1, varKind, columnType), right = RightKind(t, k + 1, varKind, columnType);
+            if ((left == Text || right == Text) && left != Number && right != Number) t[k] = S("||");
+        }
     }
 
-    static bool IsTextType(string declared)
+    const int Text = 1, Number = -1, Unknown = 0;
+
+    static int TypeKind(string declared)
     {
-        return declared != null && (declared.IndexOf("char", StringComparison.OrdinalIgnoreCase) >= 0 || declared.IndexOf("text", StringComparison.OrdinalIgnoreCase) >= 0);
+        if (declared == null) return Unknown;
+        return declared.IndexOf("char", StringComparison.OrdinalIgnoreCase) >= 0 || declared.IndexOf("text", StringComparison.OrdinalIgnoreCase) >= 0 ? Text
+            : declared.IndexOf("date", StringComparison.OrdinalIgnoreCase) >= 0 ? Unknown : Number;
     }
 
-    static bool GroupIsText(List<Token> t, int open, int close)
+    static int GroupKind(List<Token> t, int open, int close)
     {
         int depth = 0;
         for (int j = open + 1; j < close; j++)
         {
             if (t[j].IsSym("(")) depth++; else if (t[j].IsSym(")")) depth--;
-            else if (depth == 0 && (t[j].Kind == Tok.Str || t[j].IsSym("||"))) return true;
+            else if (depth == 0 && (t[j].Kind == Tok.Str || t[j].IsSym("||"))) return Text;
         }
-        return false;
+        return Unknown;
     }
 
-    static bool CallIsText(List<Token> t, int name, int close)
+    static int CallKind(List<Token> t, int name)
     {
         string f = t[name].Text.ToLowerInvariant();
-        if (f == "tsql_convert") return name + 2 < t.Count && t[name + 2].Kind == Tok.Str && IsTextType(t[name + 2].Text);
-        return Array.IndexOf(StringFunctions, f) >= 0;
+        if (f == "tsql_convert") return name + 2 < t.Count && t[name + 2].Kind == Tok.Str ? TypeKind(t[name + 2].Text) : Unknown;
+        if (Array.IndexOf(StringFunctions, f) >= 0) return Text;
+        return Array.IndexOf(NumberFunctions, f) >= 0 ? Number : Unknown;
     }
 
-    static bool LeftIsText(List<Token> t, int e, Func<string, bool> isString, Func<string, string> columnType)
+    static readonly string[] NumberFunctions = { "count", "sum", "avg", "len", "year", "month", "day", "datepart", "datediff", "charindex", "patindex", "abs", "round", "floor", "ceiling", "tsql_identity" };
+
+    static int LeftKind(List<Token> t, int e, Func<string, int> varKind, Func<string, string> columnType)
     {
         Token k = t[e];
-        if (k.Kind == Tok.Str) return true;
-        if (k.Kind == Tok.Var) return isString(k.Text);
-        if (k.IsIdent) return IsTextType(columnType(k.Text));
-        if (!k.IsSym(")")) return false;
+        if (k.Kind == Tok.Str) return Text;
+        if (k.Kind == Tok.Num) return Number;
+        if (k.Kind == Tok.Var) return varKind(k.Text);
+        if (k.IsIdent) return TypeKind(columnType(k.Text));
+        if (!k.IsSym(")")) return Unknown;
         int depth = 0, open = e;
         for (; open >= 0; open--)
         {
             if (t[open].IsSym(")")) depth++;
             else if (t[open].IsSym("(") && --depth == 0) break;
         }
-        if (open > 0 && t[open - 1].Kind == Tok.Word) return CallIsText(t, open - 1, e);
-        return open >= 0 && GroupIsText(t, open, e);
+        if (open > 0 && t[open - 1].Kind == Tok.Word) return CallKind(t, open - 1);
+        return open >= 0 ? GroupKind(t, open, e) : Unknown;
     }
 
-    static bool RightIsText(List<Token> t, int s, Func<string, bool> isString, Func<string, string> columnType)
+    static int RightKind(List<Token> t, int s, Func<string, int> varKind, Func<string, string> columnType)
     {
         Token k = t[s];
-        if (k.Kind == Tok.Str) return true;
-        if (k.Kind == Tok.Var) return isString(k.Text);
-        if (k.IsSym("(")) return GroupIsText(t, s, Match(t, s));
-        if (k.Kind == Tok.Word && s + 1 < t.Count && t[s + 1].IsSym("(")) return CallIsText(t, s, Match(t, s + 1));
-        if (k.IsIdent && s + 2 < t.Count && t[s + 1].IsSym(".") && t[s + 2].IsIdent) return IsTextType(columnType(t[s + 2].Text));
-        if (k.IsIdent) return IsTextType(columnType(k.Text));
-        return false;
+        if (k.Kind == Tok.Str) return Text;
+        if (k.Kind == Tok.Num) return Number;
+        if (k.Kind == Tok.Var) return varKind(k.Text);
+        if (k.IsSym("(")) return GroupKind(t, s, Match(t, s));
+        if (k.Kind == Tok.Word && s + 1 < t.Count && t[s + 1].IsSym("(")) return CallKind(t, s);
+        if (k.IsIdent && s + 2 < t.Count && t[s + 1].IsSym(".") && t[s + 2].IsIdent) return TypeKind(columnType(t[s + 2].Text));
+        if (k.IsIdent) return TypeKind(columnType(k.Text));
+        return Unknown;
     }
 
     /// <summary>The items of the outer select list; "alias = expr" items are rewritten to "expr AS alias".</summary>
-    static List<(List<Token>, string)> SelectItems(List<Token> t)
+    static List<(List<Token>, string)> SelectItems(List<Token> t, int select, bool rewrite)
     {
-        int start = 1;
+        int start = select + 1;
         if (start < t.Count && t[start].Is("DISTINCT", "ALL")) start++;
         int end = start, depth = 0;
         for (; end < t.Count; end++)
         {
             if (t[end].IsSym("(")) depth++;
-            else if (t[end].IsSym(")")) depth--;
+            else if (t[end].IsSym(")") && --depth < 0) break;
             else if (depth == 0 && (t[end].Is("FROM", "INTO", "LIMIT") || t[end].Is(ClauseEnd) || t[end].IsSym(";"))) break;
         }
         var items = new List<(List<Token>, string)>();
@@ -516,7 +535,7 @@ static class TSqlTranslator
             List<Token> expr = item;
             string alias = null;
             int n = item.Count;
-            if (n >= 3 && item[0].IsIdent && item[1].IsSym("=") && !item[0].Is(NotAlias))
+            if (rewrite && n >= 3 && item[0].IsIdent && item[1].IsSym("=") && !item[0].Is(NotAlias))
             {
                 alias = item[0].Text;
                 expr = item.GetRange(2, n - 2);
@@ -533,8 +552,11 @@ static class TSqlTranslator
             if (rebuilt.Count > 0) rebuilt.Add(S(","));
             rebuilt.AddRange(item);
         }
-        t.RemoveRange(start, end - start);
-        t.InsertRange(start, rebuilt);
+        if (rewrite)
+        {
+            t.RemoveRange(start, end - start);
+            t.InsertRange(start, rebuilt);
+        }
         return items;
     }
 }

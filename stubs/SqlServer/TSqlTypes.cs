@@ -58,7 +58,19 @@ static class TSqlTypes
             }
         }
         if (anyText) return new ResultColumn { Type = SqlType.NVarChar };
-        if (anyReal) return new ResultColumn { Type = SqlType.Float };
+        if (anyReal)
+        {
+            // Fractions here come from decimal columns (the schema has no float): a decimal with the digits used.
+            byte scale = 2;
+            foreach (object[] r in rows)
+                if (r[i] is double d)
+                {
+                    string text = Math.Round(d, 6).ToString("0.######", CultureInfo.InvariantCulture);
+                    int dot = text.IndexOf('.');
+                    if (dot >= 0) scale = (byte)Math.Max(scale, text.Length - dot - 1);
+                }
+            return new ResultColumn { Type = SqlType.Decimal, Precision = 38, Scale = scale };
+        }
         if (anyInt && big) return new ResultColumn { Type = SqlType.BigInt };
         return new ResultColumn { Type = SqlType.Int };
     }
