@@ -55,6 +55,16 @@ public sealed class Session : ISession
         Database = database;
     }
 
+    /// <summary>OBJECT_ID(name): the id sysobjects gives a table or procedure, NULL when there is none.</summary>
+    internal object ObjectId(string name)
+    {
+        if (name == null) return null;
+        name = name.Substring(name.LastIndexOf('.') + 1).Trim('[', ']');
+        Catalog.Table t = catalog.Find(name);
+        if (t != null) return t.Id;
+        return catalog.LoadProcedure(name) != null ? (object)(long)(name.ToLowerInvariant().GetHashCode() & 0x7fffffff) : null;
+    }
+
     void Exec(string sql)
     {
         using SqliteCommand cmd = connection.CreateCommand();
@@ -269,6 +279,7 @@ public sealed class Session : ISession
     /// <summary>Runs a kept procedure: its parameters bound by name (any case) or position, then its body.</summary>
     IEnumerable<StatementResult> Call(string name, List<(string name, object value)> args)
     {
+        name = name.Substring(name.LastIndexOf('.') + 1).Trim('[', ']');
         string definition = catalog.LoadProcedure(name);
         if (definition == null) throw new SqlError("Could not find stored procedure '" + name + "'.", 2812);
         List<Token> t = TSqlLexer.Tokenize(definition);

@@ -28,6 +28,9 @@ static class TSqlFunctions
         c.CreateFunction("right", (object s, object n) => IsNull(s) || IsNull(n) ? null : Right(Text(s), Convert.ToInt32(n)), true);
         c.CreateFunction("newid", () => Guid.NewGuid().ToString().ToUpperInvariant(), false);
         c.CreateFunction("tsql_identity", () => session.LastIdentity, false);
+        c.CreateFunction("tsql_trancount", () => session.InTransaction ? 1L : 0L, false);
+        c.CreateFunction("db_name", () => session.Database, false);
+        c.CreateFunction("object_id", (string name) => session.ObjectId(name), false);
         c.CreateFunction("tsql_convert", (string type, object x) => ConvertTo(type, x, 0), true);
         c.CreateFunction("tsql_convert", (string type, object x, object style) => ConvertTo(type, x, IsNull(style) ? 0 : Convert.ToInt32(style)), true);
     }

@@ -53,7 +53,8 @@ static class TSqlTranslator
                 string g = k.Text.ToUpperInvariant();
                 if (g == "@@IDENTITY") { t[i] = W("tsql_identity"); t.InsertRange(i + 1, new[] { S("("), S(")") }); }
                 else if (g == "@@ROWCOUNT") { t[i] = W("changes"); t.InsertRange(i + 1, new[] { S("("), S(")") }); }
-                else if (g == "@@ERROR" || g == "@@TRANCOUNT") t[i] = new Token(Tok.Num, "0");
+                else if (g == "@@TRANCOUNT") { t[i] = W("tsql_trancount"); t.InsertRange(i + 1, new[] { S("("), S(")") }); }
+                else if (g == "@@ERROR") t[i] = new Token(Tok.Num, "0");
                 else if (g == "@@VERSION") t[i] = new Token(Tok.Str, "Microsoft SQL Server 2008 (stand-in on SQLite)");
                 continue;
             }
