@@ -118,6 +118,26 @@ namespace Maticsoft.BLL
 			return dal.SearchCoupon(pageSize, currentPage, fields, orderString, whereString, out count);
 		}
 
+		/// <summary>
+		/// 优惠券分页
+		/// </summary>
+		public string GettuanPageStr(int count, int pagenum, int acinum, string consum)
+		{
+			global::System.Text.StringBuilder sb = new global::System.Text.StringBuilder();
+			int pagetotal = count / acinum;
+			if (count % acinum > 0) { pagetotal++; }
+			sb.Append("<UL class=paginator>");
+			for (int i = 1; i <= pagetotal; i++)
+			{
+				if (i == pagenum)
+				{ sb.Append("<LI class=current><a href='index.aspx?pgnum=" + i + "&consum=" + consum + "'><font>" + i + "</font></a></li>"); }
+				else
+				{ sb.Append("<LI><a href='index.aspx?pgnum=" + i + "&consum=" + consum + "'>" + i + "</a></li>"); }
+			}
+			sb.Append("</ul>");
+			return sb.ToString();
+		}
+
 		#endregion  BasicMethod
 	}
 }

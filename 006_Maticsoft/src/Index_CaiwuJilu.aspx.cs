@@ -107,7 +107,7 @@ public partial class WebPage_Index_CaiwuJilu : tuanWeb.HelpBBasePage
         {
             List<Maticsoft.Model.Flow> model = new List<Maticsoft.Model.Flow>();
             int TotalCount = 0;
-            model = flowbll.SearchFlow(AspNetPager1.PageSize, AspNetPager1.CurrentPageIndex, "*", "order by Create_time desc", sqlWhere , ref TotalCount);
+            model = flowbll.SearchFlow(AspNetPager1.PageSize, AspNetPager1.CurrentPageIndex, "*", "order by Create_time desc", sqlWhere , out TotalCount);
             AspNetPager1.RecordCount = TotalCount;
             pages = AspNetPager1.CurrentPageIndex;
 

@@ -17,7 +17,7 @@ namespace Maticsoft.Model
 		public string Buyonce { get; set; }
 		public int Card { get; set; }
 		public int City_id { get; set; }
-		public DateTime Close_time { get; set; }
+		public DateTime? Close_time { get; set; }
 		public string Conduser { get; set; }
 		public int Credit { get; set; }
 		public string Delivery { get; set; }

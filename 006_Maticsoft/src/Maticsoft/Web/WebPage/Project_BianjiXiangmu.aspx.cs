@@ -344,11 +344,11 @@ namespace Maticsoft.Web.WebPage
         {
             using (tuanDataBase db = new tuanDataBase(false))
             {
-                System.Data.DataTable dtdorp = db.SqlExecDatatable("select id,name from faretemplate order by id asc");
+                global::System.Data.DataTable dtdorp = db.SqlExecDatatable("select id,name from faretemplate order by id asc");
                 for (int i = 0; i < dtdorp.Rows.Count; i++)
                 {
                     DataRowObject dro = new DataRowObject(dtdorp.Rows[i]);
-                    faretemplate_drop.Items.Add(new System.Web.UI.WebControls.ListItem(dro["name"], dro["id"]));
+                    faretemplate_drop.Items.Add(new global::System.Web.UI.WebControls.ListItem(dro["name"], dro["id"]));
                     if (templateid == dro.ToInt("id"))
                     {
                         faretemplate_drop.SelectedIndex = i;
@@ -543,7 +543,7 @@ namespace Maticsoft.Web.WebPage
 
                     }
                 }
-                catch (System.Exception ex)
+                catch (global::System.Exception ex)
                 {
                     Response.Write(ex);
                 }
@@ -592,7 +592,7 @@ namespace Maticsoft.Web.WebPage
                         }
                     }
                 }
-                catch (System.Exception ex)
+                catch (global::System.Exception ex)
                 {
                     Response.Write(ex);
                 }
@@ -639,7 +639,7 @@ namespace Maticsoft.Web.WebPage
                         Utils.ImageHelper.DrawImgWord(path + "\\" + news_id, ref showImg, ref showMediaDp, _system);
                     }
                 }
-                catch (System.Exception ex)
+                catch (global::System.Exception ex)
                 {
                     Response.Write(ex);
                 }
@@ -674,7 +674,7 @@ namespace Maticsoft.Web.WebPage
                 {
                     model.Fare = Convert.ToInt32(createfare.Value);
                 }
-                catch (System.Exception)
+                catch (global::System.Exception)
                 {
                     SetError("您输入的快递费用格式不正确,请重新输入");
                 }
@@ -683,7 +683,7 @@ namespace Maticsoft.Web.WebPage
             {
                 model.Credit = Convert.ToInt32(createcredit.Value);
             }
-            catch (System.Exception)
+            catch (global::System.Exception)
             {
                 SetError("您输入的消费返利格式不正确,请重新输入");
             }
@@ -702,7 +702,7 @@ namespace Maticsoft.Web.WebPage
                     model.FreightType = Helper.GetInt(faretemplate_drop.SelectedValue, 0);
                 }
             }
-            catch (System.Exception)
+            catch (global::System.Exception)
             {
                 SetError("您输入的名单数量不正确,请重新输入");
             }
@@ -724,7 +724,7 @@ namespace Maticsoft.Web.WebPage
                     mun = 0;
 
                 }
-                if (System.DateTime.Now > Convert.ToDateTime(endtime.Value))
+                if (global::System.DateTime.Now > Convert.ToDateTime(endtime.Value))
                 {
                     if (mun > model.Min_number && model.State != "soldout")
                     { model.State = "success"; }
@@ -747,7 +747,7 @@ namespace Maticsoft.Web.WebPage
                 model.Now_number = o;
                 if (model.Conduser == "Y")
                 {
-                    if (System.DateTime.Now > Convert.ToDateTime(endtime.Value))
+                    if (global::System.DateTime.Now > Convert.ToDateTime(endtime.Value))
                     {
                         if (o > model.Min_number && model.State != "soldout")
                             model.State = "success";
@@ -775,7 +775,7 @@ namespace Maticsoft.Web.WebPage
                         s += p.Quantity;
                     }
                     model.Now_number = s;
-                    if (System.DateTime.Now > Convert.ToDateTime(endtime.Value))
+                    if (global::System.DateTime.Now > Convert.ToDateTime(endtime.Value))
                     {
                         if (s > model.Min_number && model.State != "soldout")
                             model.State = "success";

@@ -176,7 +176,7 @@ namespace Maticsoft.Web.shopcart
             listdetail = detailbll.Searchorderdetail(orderid);
             foreach (Maticsoft.Model.orderdetail detail in listdetail)
             {
-                if (Utils.Utility.Getbulletin(teambll.GetModel(Convert.ToInt32(detail.Teamid)).Bulletin) != "")
+                if (Maticsoft.BLL.Order.Getbulletin(teambll.GetModel(Convert.ToInt32(detail.Teamid)).Bulletin) != "")
                 {
                     detail.Result = addcolor(num, teambll.GetModel(Convert.ToInt32(detail.Teamid)).Bulletin, Convert.ToInt32(detail.Num));
 

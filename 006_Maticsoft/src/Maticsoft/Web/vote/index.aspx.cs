@@ -153,7 +153,7 @@ namespace Maticsoft.Web.vote
                         fback_model.Addtime = DateTime.Now;
                         fback_model.User_id = feedback_id;
                         fback_model.Username = User_submit;
-                        fback_model.Ip = System.Web.HttpContext.Current.Request.UserHostAddress;
+                        fback_model.Ip = global::System.Web.HttpContext.Current.Request.UserHostAddress;
                         fback_bll.Add(fback_model);
                         SetSuccess("您的调查结果已提交！");
                         Response.Redirect("index.aspx");

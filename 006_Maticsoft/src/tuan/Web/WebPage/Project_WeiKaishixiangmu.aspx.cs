@@ -241,8 +241,8 @@ namespace tuan.Web.WebPage
                 mess.Append("<td class='op' nowrap>");
                 mess.Append("<a class='ajaxlink' href='/ajax/manage.aspx?action=teamdetail&id=" + model.Id + "'>详情</a>｜");
                 mess.Append("<a href='Project_BianjiXiangmu.aspx?id=" + model.Id + "'>编辑</a>｜");
-                mess.Append("<a href='Project_DangqianXiangmu.aspx?remove=" + model.Id + "&pagenum=" + pages + "'  ask='确定删除本项目吗？' >删除</a>|");
-                mess.Append("<a href='Project_DangqianXiangmu.aspx?add=" + model.Id + "' ask='确定复制本项目吗？'>复制</a>");
+                mess.Append("<a href='Project_WeiKaishixiangmu.aspx?remove=" + model.Id + "&pagenum=" + pages + "'  ask='确定删除本项目吗？' >删除</a>|");
+                mess.Append("<a href='Project_WeiKaishixiangmu.aspx?add=" + model.Id + "' ask='确定复制本项目吗？'>复制</a>");
                 mess.Append("</td>");
                 mess.Append("</tr>");
             }

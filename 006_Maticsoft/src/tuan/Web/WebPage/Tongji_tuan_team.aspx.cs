@@ -326,7 +326,7 @@ namespace tuan.Web.WebPage
             Response.Expires = 0;
             Response.Buffer = true;
             Response.AddHeader("Accept-Language", "zh-tw");
-            Response.AddHeader("content-disposition", "attachment; filename=" + HttpUtility.UrlEncode("tongji_team_" + DateTime.Now.ToString("yyyy-MM-dd") + ".xls", System.Text.Encoding.UTF8) + "");
+            Response.AddHeader("content-disposition", "attachment; filename=" + HttpUtility.UrlEncode("tongji_team_" + DateTime.Now.ToString("yyyy-MM-dd") + ".xls", global::System.Text.Encoding.UTF8) + "");
             Response.ContentType = "Application/octet-stream";
             Response.Write(str.ToString());
             Response.End();
