@@ -1,5 +1,0 @@
-<%@ Control Language="C#" Inherits="tuan.Web.WebPage.UserControls.YongHu1" %>
-<%@ Import Namespace="tuanWeb" %>
-<ul class="submenu">
-  <%= AdminMenu.Item("User.aspx", "用户列表") %>
-</ul>
