@@ -48,9 +48,11 @@ sealed class Catalog
         cmd.ExecuteNonQuery();
     }
 
-    public List<Table> Tables
+    /// <summary>The tables as of the last Refresh (called before each statement).</summary>
+    public List<Table> Tables { get { return tables ?? Refresh(); } }
+
+    public List<Table> Refresh()
     {
-        get
         {
             long v = (long)Scalar("PRAGMA main.schema_version");
             if (v == version) return tables;

@@ -317,6 +317,7 @@ public sealed class Session : ISession
     /// <summary>Translates one statement, runs it on SQLite and reads its rows with SQL Server types.</summary>
     StatementResult RunSql(List<Token> source, Scope scope)
     {
+        catalog.Refresh();
         Translation tr = TSqlTranslator.Translate(source,
             v => !scope.Vars.TryGetValue(v, out SqlParam p) || p.Type == SqlType.DateTime ? 0
                 : p.Type == SqlType.NVarChar || p.Type == SqlType.NText || p.Type == SqlType.UniqueIdentifier ? 1 : -1,
@@ -350,6 +351,11 @@ public sealed class Session : ISession
             {
                 if (tr.Verb != "insert" && tr.Verb != "update" && tr.Verb != "delete") return null;
                 int changes = raw.sqlite3_changes(db);
+                if (tr.Tokens[0].Is("CREATE"))
+                {
+                    catalog.Refresh();
+                    changes = Convert.ToInt32(Eval(TSqlLexer.Tokenize("count(*) from [" + tr.Tokens[2].Text + "]"), scope));
+                }
                 if (tr.InsertTable != null)
                 {
                     Catalog.Table table = catalog.Find(tr.InsertTable);
