@@ -19,7 +19,7 @@
 <p>好友的Email（每行一个）<br /><textarea name="recipients" rows="4" cols="50"></textarea></p>
 <p>邀请内容<br /><textarea name="invitation_content" rows="4" cols="50"><%= strRealName %>邀请您来<%= strWebName %>团购</textarea></p>
 <p><input type="submit" value="发送邀请" /></p>
-<p><a href="/account/referpending.aspx">未购买的好友</a> <a href="/account/referdone.aspx">已返利的好友</a></p>
+<p><a href="/account/referpending.aspx">未购买的好友</a> <a href="/account/referdone.aspx">已购买的好友</a></p>
 </form>
 <uc:blockinvitetip ID="blockinvitetip1" runat="server" />
 <uc:blockshare ID="blockshare1" runat="server" />
