@@ -117,6 +117,7 @@ namespace Maticsoft.Web.vote
             }
             Maticsoft.BLL.vote_feedback_question Bll = new Maticsoft.BLL.vote_feedback_question();
             string[] qids = Request.Form["q"].ToString().Split(',');
+            bool added = false;
             for (int x = 0; x < qids.Length; x++)
             {
                 int qid = int.Parse(qids[x]);
@@ -137,6 +138,7 @@ namespace Maticsoft.Web.vote
                             Model.feedback_id = feedback_id;
                             Model.options_id = Convert.ToInt32(opions[y].ToString());
                             Bll.Add(Model);
+                            added = true;
                             if (Request.Form["txt" + opions[y]] != null && Request.Form["txt" + opions[y]].ToString() != "")
                             {
                                 string vaule = Request.Form["txt" + opions[y]].ToString();
@@ -148,15 +150,6 @@ namespace Maticsoft.Web.vote
                                 input_bll.Add(input_model);
                             }
                         }
-                        Maticsoft.BLL.vote_feedback fback_bll = new Maticsoft.BLL.vote_feedback();
-                        Maticsoft.Model.vote_feedback fback_model = new Maticsoft.Model.vote_feedback();
-                        fback_model.Addtime = DateTime.Now;
-                        fback_model.User_id = feedback_id;
-                        fback_model.Username = User_submit;
-                        fback_model.Ip = global::System.Web.HttpContext.Current.Request.UserHostAddress;
-                        fback_bll.Add(fback_model);
-                        SetSuccess("您的调查结果已提交！");
-                        Response.Redirect("index.aspx");
                     }
                     else
                     {
@@ -164,6 +157,19 @@ namespace Maticsoft.Web.vote
                         Response.Redirect("index.aspx");
                     }
                 }
+            }
+            // 所有问题的答案记下后再记一次提交
+            if (!result && added)
+            {
+                Maticsoft.BLL.vote_feedback fback_bll = new Maticsoft.BLL.vote_feedback();
+                Maticsoft.Model.vote_feedback fback_model = new Maticsoft.Model.vote_feedback();
+                fback_model.Addtime = DateTime.Now;
+                fback_model.User_id = feedback_id;
+                fback_model.Username = User_submit;
+                fback_model.Ip = global::System.Web.HttpContext.Current.Request.UserHostAddress;
+                fback_bll.Add(fback_model);
+                SetSuccess("您的调查结果已提交！");
+                Response.Redirect("index.aspx");
             }
         }
 		#endregion

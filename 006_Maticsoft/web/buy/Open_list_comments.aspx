@@ -1,0 +1,32 @@
+<%@ Page Language="C#" Inherits="tuan.Web.buy.Open_list_comments" %>
+<%@ Register TagPrefix="uc" TagName="CHeaderControl" Src="~/UserControls/CHeaderControl.ascx" %>
+<%@ Register TagPrefix="uc" TagName="CFooterControl" Src="~/UserControls/CFooterControl.ascx" %>
+<%@ Register TagPrefix="uc" TagName="MyWebside" Src="~/UserControls/MyWebside.ascx" %>
+<%@ Register TagPrefix="uc" TagName="comment_right" Src="~/UserControls/comment_right.ascx" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+<uc:CHeaderControl ID="CHeaderControl1" runat="server" />
+<uc:MyWebside ID="MyWebside1" runat="server" />
+<h2>我要点评</h2>
+<table class="coupons-table" id="review-list">
+<asp:Literal ID="Literal1" runat="server" />
+<asp:Literal ID="Literal2" runat="server" />
+</table>
+<webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="30" OnPageChanged="AspNetPager1_PageChanged" />
+<uc:comment_right ID="comment_right1" runat="server" />
+<uc:CFooterControl ID="CFooterControl1" runat="server" />
+</form>
+<div id="dialog"></div>
+<script>
+function ajaxget(url) {
+  var x = new XMLHttpRequest(); x.open('GET', url, false); x.send();
+  var r = JSON.parse(x.responseText).data;
+  if (r.type == 'dialog') document.getElementById('dialog').innerHTML = r.data; else if (r.type == 'refresh') location.reload(); else alert(r.data);
+}
+document.addEventListener('click', function (e) { if (e.target.className == 'ajaxlink') { e.preventDefault(); ajaxget(e.target.href); } });
+</script>
+</body>
+</html>
