@@ -106,12 +106,13 @@ namespace Tests
             Assert.Equal("/account/login.aspx", b.Url);
             Assert.Contains("用户名或密码错误！", b.Body);
 
-            Sql("update [User] set Manager='Y' where Username=@p0", n);
+            // a deal admin page sends a visitor to log in and back (refer cookie); it needs the admin cookie and {team}
+            Sql("update [User] set Manager='Y', Auth='{team}' where Username=@p0", n);
             b = new Browser(site);
-            b.Cookies.Add(new Cookie("refer", Uri.EscapeDataString("http://127.0.0.1:" + site.Port + "/account/invite.aspx"), "/", "127.0.0.1"));
+            b.Get("/WebPage/Project_DangqianXiangmu.aspx");
+            Assert.Equal("/account/login.aspx", b.Url);
             LogIn(n + "@example.com", "pw" + n, b);
-            Assert.Equal("/account/invite.aspx", b.Url);
-            Assert.Contains("admin=", b.Cookies.GetCookieHeader(new Uri("http://127.0.0.1:" + site.Port + "/")));
+            Assert.Equal("/WebPage/Project_DangqianXiangmu.aspx", b.Url);
 
             b.Get("/account/logout.aspx");
             Assert.Contains("退出管理成功", b.Body);
