@@ -188,15 +188,7 @@ public sealed class Session : ISession
 
     static List<List<Token>> Split(List<Token> t, int from, string sep)
     {
-        var parts = new List<List<Token>> { new List<Token>() };
-        int depth = 0;
-        for (int i = from; i < t.Count; i++)
-        {
-            if (t[i].IsSym("(")) depth++;
-            else if (t[i].IsSym(")")) depth--;
-            if (depth == 0 && t[i].IsSym(sep)) parts.Add(new List<Token>());
-            else parts[parts.Count - 1].Add(t[i]);
-        }
+        List<List<Token>> parts = TSqlTranslator.SplitTop(t, from, t.Count, sep);
         parts.RemoveAll(p => p.Count == 0);
         return parts;
     }

@@ -174,7 +174,7 @@ static class TSqlTranslator
         return -1;
     }
 
-    static List<List<Token>> SplitTop(List<Token> t, int from, int to, string sep)
+    public static List<List<Token>> SplitTop(List<Token> t, int from, int to, string sep)
     {
         var parts = new List<List<Token>>();
         var cur = new List<Token>();
