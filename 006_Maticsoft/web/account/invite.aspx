@@ -13,7 +13,7 @@
 <p>每邀请一位好友首次购买，您将获得 <%= strCurrency %><%= strInvitecredit %> 返利。已邀请 <%= strCount %> 位好友，可获返利 <%= strCurrency %><%= strMoney %>。</p>
 <p>您的专用邀请链接：<input type="text" id="share-link" size="60" readonly="readonly" value="<%= strWebSite %>/index.aspx?r=<%= strUserID %>" /></p>
 <asp:Panel ID="pimg" runat="server">
-<p>今日团购：<a href="<%= strWebSite %>/team.aspx?id=<%= strTeamID %>&amp;r=<%= strUserID %>"><%= strTeamTitle %></a> <%= strTeamImg %></p>
+<p>今日团购：<a href="<%= strWebSite %>/team.aspx?id=<%= strTeamID %>&amp;r=<%= strUserID %>"><%= strTeamTitle %></a> <img src="<%= strTeamImg %>" alt="" /></p>
 </asp:Panel>
 <h3>通过邮件邀请</h3>
 <p>好友的Email（每行一个）<br /><textarea name="recipients" rows="4" cols="50"></textarea></p>
