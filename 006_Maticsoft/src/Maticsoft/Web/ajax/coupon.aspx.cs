@@ -42,7 +42,7 @@ namespace Maticsoft.Web.ajax
                     Response.Write(WebSiteHelper.GetJson(htmlString, "dialog"));
                     return;
                 case "query":
-                    couponmodel = couponbll.GetModel(id);
+                    couponmodel = GetPartnerCoupon(id);
                     if (couponmodel != null)
                     {
                         partnermodel= partnerBLL.GetModel(couponmodel.Partner_id);
@@ -98,7 +98,7 @@ namespace Maticsoft.Web.ajax
             else if (action=="consume")
             {
                 //消费
-                couponmodel = couponbll.GetModel(id);
+                couponmodel = GetPartnerCoupon(id);
                 if (couponmodel != null)
                 {
                     partnermodel = partnerBLL.GetModel(couponmodel.Partner_id);
@@ -253,6 +253,18 @@ namespace Maticsoft.Web.ajax
             {
                 Response.Write("对不起，没有此优惠券");
             }
+        }
+        /// <summary>
+        /// 取得优惠券；商户登录时，其他商户的优惠券视为无效
+        /// </summary>
+        private Maticsoft.Model.Coupon GetPartnerCoupon(string id)
+        {
+            Maticsoft.Model.Coupon model = couponbll.GetModel(id);
+            if (model != null && IsPartner && model.Partner_id.ToString() != GetCookie("partnerid"))
+            {
+                return null;
+            }
+            return model;
         }
         public Maticsoft.BLL.System sysbll =new Maticsoft.BLL.System ();
         public Maticsoft.Model.System sysmodel = new Maticsoft.Model.System();
