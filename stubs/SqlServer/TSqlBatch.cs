@@ -115,7 +115,7 @@ sealed class TSqlBatch
             if (depth == 0)
             {
                 if (tok.Is("SET")) seenSet = true;
-                if (tok.Is("SELECT", "VALUES", "EXEC", "EXECUTE", "DEFAULT")) seenSource = true;
+                if (tok.Is("SELECT", "VALUES", "EXEC", "EXECUTE", "DEFAULT") || s.Count > 0 && s[0].Is("WITH") && tok.Is("INSERT", "UPDATE", "DELETE")) seenSource = true;
             }
             s.Add(tok);
             i++;
@@ -129,6 +129,7 @@ sealed class TSqlBatch
         if (!tok.Is(StartWords)) return false;
         Token first = s.Count > 0 ? s[0] : null, prev = s.Count > 0 ? s[s.Count - 1] : null;
         if (condition) return !(tok.Is("SELECT") && prev != null && prev.Is("UNION", "ALL", "EXCEPT", "INTERSECT"));
+        if (first.Is("WITH") && !seenSource && tok.Is("SELECT", "INSERT", "UPDATE", "DELETE")) return false;
         if (tok.Is("SELECT"))
             return !(prev.Is("UNION", "ALL", "EXCEPT", "INTERSECT", "AS") || first.Is("INSERT") && !seenSource);
         if (tok.Is("EXEC", "EXECUTE")) return !(first.Is("INSERT") && !seenSource);
