@@ -83,7 +83,7 @@ static class TSqlTypes
         {
             switch (c.Type)
             {
-                case SqlType.Int: return v is string s0 ? int.Parse(s0.Trim(), CultureInfo.InvariantCulture) : (int)System.Convert.ToDouble(v, CultureInfo.InvariantCulture);
+                case SqlType.Int: return (int)System.Convert.ToDouble(v is string s0 ? s0.Trim() : v, CultureInfo.InvariantCulture);
                 case SqlType.BigInt: return System.Convert.ToInt64(v, CultureInfo.InvariantCulture);
                 case SqlType.SmallInt: return System.Convert.ToInt16(v, CultureInfo.InvariantCulture);
                 case SqlType.TinyInt: return System.Convert.ToByte(v, CultureInfo.InvariantCulture);
