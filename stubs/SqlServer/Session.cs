@@ -43,7 +43,7 @@ public sealed class Session : ISession
         connection?.Dispose();
         connection = new SqliteConnection(new SqliteConnectionStringBuilder
         {
-            DataSource = Path.Combine(dataFolder, database + ".db"),
+            DataSource = Path.Combine(dataFolder, database.ToLowerInvariant() + ".db"),
             Mode = SqliteOpenMode.ReadWriteCreate,
             Pooling = false,
             DefaultTimeout = 30
