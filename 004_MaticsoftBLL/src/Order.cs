@@ -352,7 +352,7 @@ namespace Maticsoft.BLL
                     {
                         foreach (Maticsoft.Model.Order model in list)
                         {
-                            if (coupon.Getorderid(model.Id) == null)
+                            if (coupon.Getorderid(model.Id) == null && model.State == "pay")
                             {
                                 if (model.Quantity > 0)
                                 {

@@ -13,7 +13,7 @@
   <tr><th>商品</th><th>单价</th><th>数量</th><th>代金券</th></tr>
   <% int n = 0; foreach (Maticsoft.Model.orderdetail d in detaillist) { Maticsoft.Model.Team t = teambll.GetModel(d.Teamid); %>
   <tr><td><%= GetTeam(d.Teamid.ToString()) %></td><td><%= GetMoney(d.Teamprice) %></td><td><%= d.Num %>
-    <% if (t != null && Utils.Utility.Getbulletin(t.Bulletin) != "") { %><br />规格 <%= Server.HtmlEncode(t.Bulletin) %>：<input type="text" name="rule<%= n %>" placeholder="颜色:红" /> 数量 <input type="text" name="num<%= n %>" value="<%= d.Num %>" size="3" /><% n++; } %></td>
+    <% if (t != null && Maticsoft.BLL.Order.Getbulletin(t.Bulletin) != "") { %><br />规格 <%= Server.HtmlEncode(t.Bulletin) %>：<input type="text" name="rule<%= n %>" placeholder="颜色:红" /> 数量 <input type="text" name="num<%= n %>" value="<%= d.Num %>" size="3" /><% n++; } %></td>
     <td><% if (d.Carno != null && d.Carno != "") { %><%= d.Carno %> -<%= d._Credit %><% } else if (t != null && t.Card > 0) { %><a href="/ajax/coupon.aspx?action=card&amp;orderid=<%= d.Order_id %>&amp;detailid=<%= d.Id %>">使用代金券</a><% } %></td></tr>
   <% } %>
 </table>
