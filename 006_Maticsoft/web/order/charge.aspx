@@ -8,7 +8,7 @@
 <form id="form1" runat="server">
 <uc:CHeaderControl ID="CHeaderControl1" runat="server" />
 <h2>账户充值</h2>
-<p><%= Pid %>，充值金额 <%= sysmodel.Currency %><span id="charge-money"><%= money %></span></p>
+<p><%= Server.HtmlEncode(Pid ?? "") %>，充值金额 <%= sysmodel.Currency %><span id="charge-money"><%= Server.HtmlEncode(money ?? "") %></span></p>
 <uc:CFooterControl ID="CFooterControl1" runat="server" />
 </form>
 <% if (paytype == "alipay") { %>
