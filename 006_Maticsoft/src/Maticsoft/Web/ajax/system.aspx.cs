@@ -20,7 +20,7 @@ namespace Maticsoft.Web.ajax
             if ("locale" == action)
             {
                 string totv = Utils.CookieHelper.GetCookieValue("totw");
-                if (totv == string.Empty || totv == "zh_tw")
+                if (totv == "zh_tw")
                 {
                     Utils.CookieHelper.SetCookie("totw", "zh_cn");
                 }

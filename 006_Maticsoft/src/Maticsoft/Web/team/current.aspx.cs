@@ -75,7 +75,7 @@ namespace Maticsoft.Web.team
                         sb.Append("<div class=\"info\">");
                         sb.Append("<p class=\"total\"><strong class=\"count\">" + row["Now_number"] + "</strong>人" + Lang.Get("Buy") + "</p>");//已购买
                         string[] a = new string[]{
-                        "<p class=\"price\">"+Lang.Get("Price")+"：<strong class=\"old\"><span class=\"money\">"+Currency+"</span>"+row["Market_price"].ToString()+"</strong><br />"+Lang.Get("Discount")+"：<strong class=\"discount\">"+Convert.ToString(float.Parse(row["Team_price"].ToString())/float.Parse(row["Market_price"].ToString()))+Lang.Get("rebate")+"</strong><br />" + Lang.Get("Now_price")+"：<strong><span class=\"money\">"+Currency+"</span>"+row["Team_price"].ToString()+"</strong><br />" + Lang.Get("Saving")
+                        "<p class=\"price\">"+Lang.Get("Price")+"：<strong class=\"old\"><span class=\"money\">"+Currency+"</span>"+row["Market_price"].ToString()+"</strong><br />"+Lang.Get("Discount")+"：<strong class=\"discount\">"+Convert.ToString(float.Parse(row["Team_price"].ToString())*10/float.Parse(row["Market_price"].ToString()))+Lang.Get("rebate")+"</strong><br />" + Lang.Get("Now_price")+"：<strong><span class=\"money\">"+Currency+"</span>"+row["Team_price"].ToString()+"</strong><br />" + Lang.Get("Saving")
                         +"：<strong><span class=\"money\">"+Currency+"</span>"+(float.Parse(row["Market_price"].ToString())-float.Parse(row["Team_price"].ToString())).ToString()+"</strong><br /></p>"};
                         sb.Append(a[0]);
                         sb.Append("</div>");
