@@ -63,7 +63,7 @@ namespace tuan.Web.order.tenpay
 
             string sp_billno = payId;
             string transaction_id = bargainor_id + today + time_end;
-            string return_url = WWWprefix+"order/tenpay/callback.aspx";
+            string return_url = WWWprefix+"order/tenpay/retunUrl.aspx";
             global::tenpay.PayRequestHandler reqHandler = new global::tenpay.PayRequestHandler(this.Context);
             reqHandler.setKey(key);
             reqHandler.init();
