@@ -69,6 +69,7 @@ namespace tuan.Web.WebPage
 
         protected override void OnLoad(EventArgs e)
         {
+            base.OnLoad(e);
             if (Request.QueryString["Id"] != null && Request.QueryString["Id"].ToString() != "")
             {
                 ask = getAskContent(Convert.ToInt32(Request.QueryString["Id"].ToString()));
@@ -109,7 +110,6 @@ namespace tuan.Web.WebPage
                     Response.Redirect("Index-XiangmuDabian_Content.aspx?Id=" + Request.Form["hidden"].ToString());
                 }
             }
-            base.OnLoad(e);
         }
     }
 }
