@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using System.Xml;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Paying an order on the running site: the pay page hands it to the gateway the
+    /// settings enable, signed with the merchant key; a gateway's notification signed with that key
+    /// marks it paid, a tampered one changes nothing.</summary>
+    [Collection("Site")]
+    public class PaymentTests
+    {
+        const string Key = "pay-key";
+        static readonly object setup = new object();
+        static Browser buyer;
+        static int buyerId;
+        readonly SiteFixture site;
+
+        public PaymentTests(SiteFixture site)
+        {
+            this.site = site;
+            site.EnsureInstalled();
+            lock (setup)
+            {
+                if (buyer != null) return;
+                Sql("update [System] set alipaymid='2088', Alipaysec=@p0, alipayacc='seller@example.com', tenpaymid='1200', tenpaysec=@p0,"
+                    + " yeepaymid='1000', yeepaysec=@p0, chinabankmid='2001', chinabanksec=@p0", Key);
+                // the mobile platform's merchant id and key live in config/data.config (read once a run)
+                string config = Path.Combine(site.SiteRoot, "config", "data.config");
+                XmlDocument doc = new XmlDocument();
+                doc.Load(config);
+                XmlNode system = doc.SelectSingleNode("/root/system");
+                foreach (string[] s in new[] { new[] { "chinamobilepay_id", "M100" }, new[] { "chinamobilepay_sec", Key } })
+                    (system.SelectSingleNode(s[0]) ?? system.AppendChild(doc.CreateElement(s[0]))).InnerText = s[1];
+                doc.Save(config);
+                string name = "p" + Guid.NewGuid().ToString("N").Substring(0, 9);
+                Browser b = new Browser(site);
+                b.PostBack("/account/signup.aspx", "email", name + "@example.com", "username", name, "password", "pw" + name,
+                    "passwordconfirm", "pw" + name, "mobile", "13800000000", "city", "0", "loginsubmit", "注册");
+                b.PostBack("/account/login.aspx", "email", name, "password", "pw" + name, "loginsubmit", "登录");
+                buyerId = Convert.ToInt32(Sql("select Id from [User] where Username=@p0", name));
+                buyer = b;
+            }
+        }
+
+        [Theory]
+        [InlineData("alipay", "/order/alipay/pay.aspx", "total_fee", "50.00", "sign")]
+        [InlineData("tenpay", "/order/tenpay/callbackUrl.aspx", "total_fee", "5000", "sign")]
+        [InlineData("yeepay", "/order/yeepay/pay.aspx", "p3_Amt", "50.00", "hmac")]
+        [InlineData("chinabank", "/order/chinabank/Send.aspx", "v_amount", "50.00", "v_md5info")]
+        [InlineData("alipay", null, null, null, null)]
+        public void PayPageSendsTheOrderToTheEnabledGatewaySignedWithTheMerchantKey(string service, string handoff, string amountField, string amount, string signField)
+        {
+            int id;
+            NewOrder(service, out id);
+            if (handoff == null)
+            {
+                Sql("update [System] set alipaymid=''");
+                buyer.Get("/order/pay.aspx?orderid=" + id);
+                Sql("update [System] set alipaymid='2088'");
+                Assert.Contains("请您选择支付方式", buyer.Body);
+                Assert.DoesNotContain("/order/alipay/pay.aspx", buyer.Body);
+                return;
+            }
+            buyer.Get("/order/pay.aspx?orderid=" + id);
+            string form = Regex.Match(buyer.Body, "<form action=\"" + handoff + "\".*?</form>", RegexOptions.Singleline).Value;
+            List<string> fields = new List<string>();
+            foreach (Match m in Regex.Matches(form, "name=\"(\\w+)\" value=\"([^\"]*)\""))
+                fields.AddRange(new[] { m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value) });
+            string location = Redirect(handoff, Form(fields.ToArray()));
+            Assert.StartsWith("http://127.0.0.1:9/", location);
+            NameValueCollection q = HttpUtility.ParseQueryString(new Uri(location).Query);
+            Assert.Equal(amount, q[amountField]);
+            string expected = service == "alipay" ? Md5(Sorted(q) + Key)
+                : service == "tenpay" ? Md5(Sorted(q) + "&key=" + Key).ToUpper()
+                : service == "yeepay" ? Hmac(string.Concat(new[] { "p0_Cmd", "p1_MerId", "p2_Order", "p3_Amt", "p4_Cur", "p5_Pid", "p6_Pcat", "p7_Pdesc", "p8_Url", "p9_SAF", "pa_MP", "pd_FrpId", "pr_NeedResponse" }.Select(n => q[n])))
+                : Md5(q["v_amount"] + q["v_moneytype"] + q["v_oid"] + q["v_mid"] + q["v_url"] + Key).ToUpper();
+            Assert.Equal(expected, q[signField]);
+        }
+
+        [Theory]
+        [InlineData("alipay")]
+        [InlineData("tenpay")]
+        [InlineData("yeepay")]
+        [InlineData("chinabank")]
+        [InlineData("chinamobilepay")]
+        public void SignedNotificationMarksTheOrderPaidIssuesItsCouponsAndRecordsTheFlowTamperedChangesNothing(string service)
+        {
+            int id;
+            string payId = NewOrder(service, out id);
+            string path, amountField;
+            Dictionary<string, string> n = Notification(service, payId, out path, out amountField);
+            Dictionary<string, string> tampered = new Dictionary<string, string>(n);
+            tampered[amountField] = "1";
+            bool get = service == "tenpay" || service == "yeepay";
+            Send(path, tampered, get);
+            Assert.Equal("unpay", Sql("select State from [Order] where Id=@p0", id));
+            Send(path, n, get);
+            Assert.Equal("pay", Sql("select State from [Order] where Id=@p0", id));
+            Assert.Equal(2, Convert.ToInt32(Sql("select count(*) from Coupon where Order_id=@p0", id)));
+            Assert.Equal(1, Convert.ToInt32(Sql("select count(*) from Flow where Detail_id=@p0 and Action='buy' and Money=100", payId)));
+        }
+
+        /// <summary>What the gateway sends when the order's rest (¥50, the buyer has ¥50) is paid,
+        /// signed with the merchant key.</summary>
+        static Dictionary<string, string> Notification(string service, string payId, out string path, out string amountField)
+        {
+            Dictionary<string, string> n = new Dictionary<string, string>();
+            switch (service)
+            {
+                case "alipay":
+                    path = "/order/alipay/notify.aspx"; amountField = "total_fee";
+                    Fill(n, "notify_id", "N1", "trade_no", "T1", "out_trade_no", payId, "total_fee", "50.00", "trade_status", "TRADE_SUCCESS");
+                    n["sign"] = Md5(Sorted(n) + Key);
+                    n["sign_type"] = "MD5";
+                    break;
+                case "tenpay":
+                    path = "/order/tenpay/retunUrl.aspx"; amountField = "total_fee";
+                    Fill(n, "cmdno", "1", "pay_result", "0", "bargainor_id", "1200", "transaction_id", "T1", "sp_billno", payId, "total_fee", "5000", "fee_type", "1");
+                    n["sign"] = Md5(Sorted(n) + "&key=" + Key).ToUpper();
+                    break;
+                case "yeepay":
+                    path = "/order/yeepay/callback.aspx"; amountField = "r3_Amt";
+                    Fill(n, "p1_MerId", "1000", "r0_Cmd", "Buy", "r1_Code", "1", "r2_TrxId", "T1", "r3_Amt", "50.00", "r4_Cur", "RMB",
+                        "r5_Pid", "", "r6_Order", payId, "r7_Uid", "", "r8_MP", "", "r9_BType", "2");
+                    n["hmac"] = Hmac(string.Concat(n.Values));
+                    break;
+                case "chinabank":
+                    path = "/order/chinabank/Receive.aspx"; amountField = "v_amount";
+                    Fill(n, "v_oid", payId, "v_pstatus", "20", "v_amount", "50.00", "v_moneytype", "CNY");
+                    n["v_md5str"] = Md5(string.Concat(n.Values) + Key).ToUpper();
+                    break;
+                default:
+                    path = "/order/mobile/notify.aspx"; amountField = "amount";
+                    Fill(n, "merchantId", "M100", "payNo", "P1", "requestId", "1", "returnCode", "000000", "message", "ok", "signType", "MD5",
+                        "type", "DODIRECTPAYMENT", "version", "1.0.0", "amount", "5000", "orderId", payId, "payDate", "20260101101010", "status", "SUCCESS");
+                    n["hmac"] = Hmac(string.Concat(n.Values)).ToUpper();
+                    break;
+            }
+            return n;
+        }
+
+        /// <summary>A ¥100 order (2 coupons of a coupon deal) of a buyer with ¥50 balance, to be paid
+        /// through the service; returns its trade number (Pay_id).</summary>
+        string NewOrder(string service, out int id)
+        {
+            DateTime now = DateTime.Now;
+            int team = Convert.ToInt32(Sql("insert into Team (User_id, Title, Product, Team_price, Market_price, Min_number, Max_number, Now_number, Per_number,"
+                + " Delivery, Conduser, Team_type, State, Begin_time, End_time, Expire_time, start_time) values (@p0, 'Pay deal', 'Pay product', 50, 100, 1, 1000, 0, 0,"
+                + " 'coupon', 'N', 'normal', 'none', @p1, @p2, @p2, @p1); select @@IDENTITY", buyerId, now.AddDays(-1), now.AddDays(30)));
+            Sql("update [User] set Money=50 where Id=@p0", buyerId);
+            id = Convert.ToInt32(Sql("insert into [Order] (User_id, Team_id, State, Quantity, Price, Origin, Service, Create_time)"
+                + " values (@p0, @p1, 'unpay', 2, 50, 100, @p2, @p3); select @@IDENTITY", buyerId, team, service, now));
+            string payId = team + "as" + buyerId + "as" + id + "as" + now.ToString("hhmmss");
+            Sql("update [Order] set Pay_id=@p0 where Id=@p1", payId, id);
+            return payId;
+        }
+
+        static void Fill(Dictionary<string, string> n, params string[] pairs)
+        {
+            for (int i = 0; i < pairs.Length; i += 2) n[pairs[i]] = pairs[i + 1];
+        }
+
+        static string Sorted(IEnumerable<KeyValuePair<string, string>> p)
+        {
+            return string.Join("&", p.Where(x => x.Key != "sign" && x.Key != "sign_type" && x.Value != "")
+                .OrderBy(x => x.Key, StringComparer.Ordinal).Select(x => x.Key + "=" + x.Value));
+        }
+
+        static string Sorted(NameValueCollection q)
+        {
+            return Sorted(q.AllKeys.Select(k => new KeyValuePair<string, string>(k, q[k])));
+        }
+
+        static string Md5(string s)
+        {
+            using (MD5 md5 = MD5.Create()) return Hex(md5.ComputeHash(Encoding.UTF8.GetBytes(s)));
+        }
+
+        static string Hmac(string s)
+        {
+            using (HMACMD5 h = new HMACMD5(Encoding.UTF8.GetBytes(Key))) return Hex(h.ComputeHash(Encoding.UTF8.GetBytes(s)));
+        }
+
+        static string Hex(byte[] b)
+        {
+            return BitConverter.ToString(b).Replace("-", "").ToLower();
+        }
+
+        static string Form(params string[] fields)
+        {
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i + 1 < fields.Length; i += 2)
+                sb.Append(sb.Length == 0 ? "" : "&").Append(Uri.EscapeDataString(fields[i])).Append('=').Append(Uri.EscapeDataString(fields[i + 1]));
+            return sb.ToString();
+        }
+
+        /// <summary>Sends the notification as the gateway would (a plain request, no session), in
+        /// the query string or as a posted form.</summary>
+        void Send(string path, Dictionary<string, string> n, bool get)
+        {
+            string[] fields = n.SelectMany(x => new[] { x.Key, x.Value }).ToArray();
+            if (get) new Browser(site).Get(path + "?" + Form(fields));
+            else new Browser(site).Post(path, fields);
+        }
+
+        /// <summary>POSTs the form as the buyer and returns where the page sends the browser.</summary>
+        string Redirect(string path, string form)
+        {
+            HttpWebRequest req = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + site.Port + path);
+            req.CookieContainer = buyer.Cookies;
+            req.AllowAutoRedirect = false;
+            req.Method = "POST";
+            req.ContentType = "application/x-www-form-urlencoded";
+            byte[] data = Encoding.UTF8.GetBytes(form);
+            using (Stream s = req.GetRequestStream()) s.Write(data, 0, data.Length);
+            using (HttpWebResponse res = (HttpWebResponse)req.GetResponse()) return res.Headers["Location"];
+        }
+
+        object Sql(string sql, params object[] values)
+        {
+            using (SqlConnection c = new SqlConnection(site.ConnectionString))
+            {
+                c.Open();
+                SqlCommand cmd = new SqlCommand(sql, c);
+                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                return cmd.ExecuteScalar();
+            }
+        }
+    }
+}
