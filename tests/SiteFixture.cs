@@ -23,7 +23,6 @@ namespace Tests
         readonly string temp;
         readonly Process process;
         readonly StringBuilder log = new StringBuilder();
-        Browser install;
 
         public SiteFixture()
         {
@@ -69,20 +68,21 @@ namespace Tests
         }
 
         /// <summary>Installs once the way a new owner does: the first visit to / lands on the
-        /// install page, whose form is posted with the stand-in's login. Returns that session.</summary>
-        public Browser EnsureInstalled()
+        /// install page, whose form is posted with the stand-in's login. Later calls do nothing.</summary>
+        public void EnsureInstalled()
         {
             lock (this)
             {
-                if (install == null)
-                {
-                    install = new Browser(this);
-                    install.PostBack("/", "host", DbHost, "user", DbUser, "pass", DbPassword, "name", DbName);
-                    Assert.True(File.Exists(InstallMark), "install failed: " + install.Url + "\n" + install.Body);
-                }
-                return install;
+                if (Installed != null) return;
+                Browser b = new Browser(this);
+                b.PostBack("/", "host", DbHost, "user", DbUser, "pass", DbPassword, "name", DbName);
+                Assert.True(File.Exists(InstallMark), "install failed: " + b.Url + "\n" + b.Body);
+                Installed = b;
             }
         }
+
+        /// <summary>The session that installed, as the install left it (do not browse with it).</summary>
+        public Browser Installed { get; private set; }
 
         public string InstallMark { get { return Path.Combine(SiteRoot, "db", "install.ok"); } }
 

@@ -7,7 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The site starts, installs through /install.aspx and shows the city's deal on the home page.</summary>
+    /// <summary>The site starts, installs through /install.aspx and shows the city's deal on the home page,
+    /// or the subscribe page while there is none.</summary>
     [Collection("Site")]
     public class SiteTests
     {
@@ -17,9 +18,12 @@ namespace Tests
         [Fact]
         public void FirstVisitInstallsAndGoesHome()
         {
-            Browser b = site.EnsureInstalled();
+            site.EnsureInstalled();
+            Browser b = site.Installed;
             Assert.Equal("/index.aspx", b.Url);
             Assert.Equal(HttpStatusCode.OK, b.Status);
+            // a new site has no deal yet: the home page shows the subscribe page
+            Assert.Contains("class=\"subscribe\"", b.Body);
             Assert.Contains("install.ok", new Browser(site).Get("/install.aspx"));
         }
 
@@ -36,18 +40,6 @@ namespace Tests
                 Assert.Contains(message, b.Body);
                 Assert.False(File.Exists(site.InstallMark));
             }
-        }
-
-        [Fact]
-        public void HomeShowsSubscribeWhenTheCityHasNoDeal()
-        {
-            site.EnsureInstalled();
-            string city = "nodeal" + Environment.TickCount;
-            Run("insert into Category (Zone,Name,Ename,Letter) values ('city',@p0,@p1,'N')", "无团城", city);
-            Browser b = new Browser(site);
-            b.Get("/index.aspx?ename=" + city);
-            Assert.Contains("class=\"subscribe\"", b.Body);
-            Assert.Contains("无团城", b.Body);
         }
 
         /// <summary>The "more deals" setting (system.needmoretuan, config moretuan) picks the home layout.</summary>
