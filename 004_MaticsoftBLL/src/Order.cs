@@ -40,7 +40,7 @@ namespace Maticsoft.BLL
         /// <param name="product"></param>
         public static void AddCar(string product)
         {
-            HttpCookie cookie = new HttpCookie("carcoupon", product);
+            HttpCookie cookie = new HttpCookie("carcoupon", HttpUtility.UrlEncode(product));
             HttpContext.Current.Response.Cookies.Remove("carcoupon");
             HttpContext.Current.Response.Cookies.Add(cookie);
         }
@@ -280,7 +280,7 @@ namespace Maticsoft.BLL
             if (HttpContext.Current.Request.Cookies["carcoupon"] != null)
             {
                 string aa = HttpContext.Current.Request.Cookies["carcoupon"].Value.ToString();
-                return HttpContext.Current.Request.Cookies["carcoupon"].Value.ToString();
+                return HttpUtility.UrlDecode(HttpContext.Current.Request.Cookies["carcoupon"].Value);
             }
             else
                 return "";

@@ -26,8 +26,8 @@
 <h3>在线充值</h3>
 <form action="/order/charge.aspx" method="get">
 <p>充值金额 <input type="text" name="fee" /> <input type="hidden" name="orderid" value="<%= Maticsoft.BLL.Order.orderid(usermodel.Id.ToString()) %>" />
-<label><input type="radio" name="paytype" value="alipay" checked="checked" />支付宝</label>
-<label><input type="radio" name="paytype" value="tenpay" />财付通</label>
+<% if (!string.IsNullOrEmpty(ASSystem.alipaymid)) { %><label><input type="radio" name="paytype" value="alipay" />支付宝</label><% } %>
+<% if (!string.IsNullOrEmpty(ASSystem.tenpaymid)) { %><label><input type="radio" name="paytype" value="tenpay" />财付通</label><% } %>
 <input type="submit" value="充值" /></p>
 </form>
 <uc:blockcredit ID="blockcredit1" runat="server" />

@@ -11,11 +11,11 @@
 <p><%= Server.HtmlEncode(Pid ?? "") %>，充值金额 <%= sysmodel.Currency %><span id="charge-money"><%= Server.HtmlEncode(money ?? "") %></span></p>
 <uc:CFooterControl ID="CFooterControl1" runat="server" />
 </form>
-<% if (paytype == "alipay") { %>
+<% if (paytype == "alipay" && !string.IsNullOrEmpty(sysmodel.alipaymid)) { %>
 <form action="/order/alipay/pay.aspx" method="post"><input type="hidden" name="out_trade_no" value="<%= Server.HtmlEncode(orderid ?? "") %>" />
 <input type="hidden" name="subject" value="<%= Server.HtmlEncode(Pid ?? "") %>" /><input type="hidden" name="body" value="<%= Server.HtmlEncode(Pid ?? "") %>" />
 <input type="hidden" name="total_fee" value="<%= Server.HtmlEncode(Amt ?? "") %>" /><input type="submit" value="去支付宝付款" /></form>
-<% } else if (paytype == "tenpay") { %>
+<% } else if (paytype == "tenpay" && !string.IsNullOrEmpty(sysmodel.tenpaymid)) { %>
 <form action="/order/tenpay/callbackUrl.aspx" method="post"><input type="hidden" name="out_trade_no" value="<%= Server.HtmlEncode(orderid ?? "") %>" />
 <input type="hidden" name="total_fee" value="<%= Server.HtmlEncode(Amt ?? "") %>" /><input type="submit" value="去财付通付款" /></form>
 <% } %>
