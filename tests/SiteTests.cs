@@ -3,6 +3,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Net;
 using System.Threading;
+using System.Xml.Linq;
 using Xunit;
 
 namespace Tests
@@ -57,22 +58,32 @@ namespace Tests
             int deal = Run("insert into Team (Title,City_id,Team_price,Market_price,Min_number,Max_number,Per_number,Delivery,Team_type,Begin_time,End_time)"
                 + " values (@p0,@p1,@p2,@p3,1,100,1,'express','normal',@p4,@p5)",
                 title, city, 19.9m, 99m, DateTime.Now.AddHours(-1), DateTime.Now.AddDays(1));
-            Run("update [system] set needmoretuan=@p0 where id=1", needmoretuan);
-            Directory.CreateDirectory(Path.Combine(site.SiteRoot, "config"));
-            File.WriteAllText(Path.Combine(site.SiteRoot, "config", "data.config"),
-                "<?xml version=\"1.0\"?><root><system><moretuan>" + moretuan + "</moretuan></system></root>");
-            Browser b = new Browser(site);
-            b.Get("/index.aspx?ename=" + ename);
-            // the site drops its cached settings when it sees data.config change
-            for (int i = 0; i < 40 && !b.Body.Contains("class=\"" + layout + "\""); i++)
+            string config = Path.Combine(site.SiteRoot, "config", "data.config");
+            string before = File.ReadAllText(config);
+            try
             {
-                Thread.Sleep(250);
-                b.Get("/index.aspx");
+                Run("update [system] set needmoretuan=@p0 where id=1", needmoretuan);
+                XDocument settings = XDocument.Parse(before);
+                settings.Root.Element("system").SetElementValue("moretuan", moretuan);
+                File.WriteAllText(config, settings.ToString());
+                Browser b = new Browser(site);
+                b.Get("/index.aspx?ename=" + ename);
+                // the site drops its cached settings when it sees data.config change
+                for (int i = 0; i < 40 && !b.Body.Contains("class=\"" + layout + "\""); i++)
+                {
+                    Thread.Sleep(250);
+                    b.Get("/index.aspx");
+                }
+                Assert.Contains("class=\"" + layout + "\"", b.Body);
+                Assert.Contains(title, b.Body);
+                Assert.Contains("19.9", b.Body);
+                Assert.Contains("/ajax/car.aspx?id=" + deal, b.Body);
             }
-            Assert.Contains("class=\"" + layout + "\"", b.Body);
-            Assert.Contains(title, b.Body);
-            Assert.Contains("19.9", b.Body);
-            Assert.Contains("/ajax/car.aspx?id=" + deal, b.Body);
+            finally
+            {
+                Run("update [system] set needmoretuan=0 where id=1");
+                File.WriteAllText(config, before);
+            }
         }
 
         /// <summary>Runs a statement on the site's database; returns @@IDENTITY (0 if none).</summary>
