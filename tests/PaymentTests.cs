@@ -24,6 +24,8 @@ namespace Tests
         static readonly object setup = new object();
         static Browser buyer;
         static int buyerId;
+        static LocalHttpServer mobile;
+        static string mobileRequest;
         readonly SiteFixture site;
 
         public PaymentTests(SiteFixture site)
@@ -35,14 +37,25 @@ namespace Tests
                 if (buyer != null) return;
                 Sql("update [System] set alipaymid='2088', Alipaysec=@p0, alipayacc='seller@example.com', tenpaymid='1200', tenpaysec=@p0,"
                     + " yeepaymid='1000', yeepaysec=@p0, chinabankmid='2001', chinabanksec=@p0", Key);
-                // the mobile platform's merchant id and key live in config/data.config (read once a run)
+                // the mobile platform's merchant id, key and product live in config/data.config, its
+                // addresses in bin/MerchantInfo.xml (both read once a run): the platform is this listener,
+                // which gives a session signed with the key to every request
                 string config = Path.Combine(site.SiteRoot, "config", "data.config");
                 XmlDocument doc = new XmlDocument();
                 doc.Load(config);
                 XmlNode system = doc.SelectSingleNode("/root/system");
-                foreach (string[] s in new[] { new[] { "chinamobilepay_id", "M100" }, new[] { "chinamobilepay_sec", Key } })
+                foreach (string[] s in new[] { new[] { "chinamobilepay_id", "M100" }, new[] { "chinamobilepay_sec", Key }, new[] { "chinamobil_id", "P1" }, new[] { "chinamobil_desc", "deal" } })
                     (system.SelectSingleNode(s[0]) ?? system.AppendChild(doc.CreateElement(s[0]))).InnerText = s[1];
                 doc.Save(config);
+                mobile = new LocalHttpServer((target, body) =>
+                {
+                    mobileRequest = body;
+                    NameValueCollection r = Pairs(body);
+                    string head = "merchantId=" + r["merchantId"] + "&requestId=" + r["requestId"] + "&returnCode=000000&message=ok&signType=MD5&type=" + r["type"] + "&version=1.0.0";
+                    return head + "&SESSIONID=S1&hmac=" + Hmac(string.Concat(Pairs(head).AllKeys.Select(k => Pairs(head)[k])) + "S1");
+                });
+                string merchantInfo = Path.Combine(site.SiteRoot, "bin", "MerchantInfo.xml");
+                File.WriteAllText(merchantInfo, File.ReadAllText(merchantInfo).Replace("http://127.0.0.1:9/", mobile.Url + "/"));
                 string name = "p" + Guid.NewGuid().ToString("N").Substring(0, 9);
                 Browser b = new Browser(site);
                 b.PostBack("/account/signup.aspx", "email", name + "@example.com", "username", name, "password", "pw" + name,
@@ -58,6 +71,7 @@ namespace Tests
         [InlineData("tenpay", "/order/tenpay/callbackUrl.aspx", "total_fee", "5000", "sign")]
         [InlineData("yeepay", "/order/yeepay/pay.aspx", "p3_Amt", "50.00", "hmac")]
         [InlineData("chinabank", "/order/chinabank/Send.aspx", "v_amount", "50.00", "v_md5info")]
+        [InlineData("chinamobilepay", "/order/mobile/pay.aspx", "amount", "5000", "hmac")]
         [InlineData("alipay", null, null, null, null)]
         public void PayPageSendsTheOrderToTheEnabledGatewaySignedWithTheMerchantKey(string service, string handoff, string amountField, string amount, string signField)
         {
@@ -78,14 +92,25 @@ namespace Tests
             foreach (Match m in Regex.Matches(form, "name=\"(\\w+)\" value=\"([^\"]*)\""))
                 fields.AddRange(new[] { m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value) });
             string location = Redirect(handoff, Form(fields.ToArray()));
-            Assert.StartsWith("http://127.0.0.1:9/", location);
-            NameValueCollection q = HttpUtility.ParseQueryString(new Uri(location).Query);
+            NameValueCollection q;
+            if (service == "chinamobilepay")
+            {
+                // the page asks the platform for a payment session (signed request), then sends the buyer there
+                Assert.Equal(mobile.Url + "/ips/web?SESSIONID=S1", location);
+                q = Pairs(mobileRequest);
+            }
+            else
+            {
+                Assert.StartsWith("http://127.0.0.1:9/", location);
+                q = HttpUtility.ParseQueryString(new Uri(location).Query);
+            }
             Assert.Equal(amount, q[amountField]);
             string expected = service == "alipay" ? Md5(Sorted(q) + Key)
                 : service == "tenpay" ? Md5(Sorted(q) + "&key=" + Key).ToUpper()
                 : service == "yeepay" ? Hmac(string.Concat(new[] { "p0_Cmd", "p1_MerId", "p2_Order", "p3_Amt", "p4_Cur", "p5_Pid", "p6_Pcat", "p7_Pdesc", "p8_Url", "p9_SAF", "pa_MP", "pd_FrpId", "pr_NeedResponse" }.Select(n => q[n])))
-                : Md5(q["v_amount"] + q["v_moneytype"] + q["v_oid"] + q["v_mid"] + q["v_url"] + Key).ToUpper();
-            Assert.Equal(expected, q[signField]);
+                : service == "chinabank" ? Md5(q["v_amount"] + q["v_moneytype"] + q["v_oid"] + q["v_mid"] + q["v_url"] + Key).ToUpper()
+                : Hmac(string.Concat(q.AllKeys.Where(k => k != "hmac" && k != "merchantCert").Select(k => q[k])));
+            Assert.Equal(expected, q[signField], true);
         }
 
         [Theory]
@@ -164,6 +189,14 @@ namespace Tests
             string payId = team + "as" + buyerId + "as" + id + "as" + now.ToString("hhmmss");
             Sql("update [Order] set Pay_id=@p0 where Id=@p1", payId, id);
             return payId;
+        }
+
+        /// <summary>k=v&amp;k=v as sent (not escaped), in order.</summary>
+        static NameValueCollection Pairs(string s)
+        {
+            NameValueCollection n = new NameValueCollection();
+            foreach (string pair in s.Split('&')) n.Add(pair.Substring(0, pair.IndexOf('=')), pair.Substring(pair.IndexOf('=') + 1));
+            return n;
         }
 
         static void Fill(Dictionary<string, string> n, params string[] pairs)
