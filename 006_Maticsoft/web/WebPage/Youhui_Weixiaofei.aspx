@@ -1,0 +1,22 @@
+<%@ Page Language="C#" Inherits="WebPage_Youhui_Weixiaofei" %>
+<%@ Register TagPrefix="uc" TagName="HeaderControl" Src="~/UserControls/HeaderControl.ascx" %>
+<%@ Register TagPrefix="uc" TagName="FooterControl" Src="~/UserControls/FooterControl.ascx" %>
+<%@ Register TagPrefix="uc" TagName="Youhui" Src="~/WebPage/UserControls/Youhui.ascx" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+<uc:HeaderControl ID="HeaderControl1" runat="server" />
+<uc:Youhui ID="Youhui1" runat="server" />
+<h2>未消费优惠券</h2>
+<div class="search">项目ID <asp:TextBox ID="txtteamid" runat="server" Columns="6" /> 券号 <asp:TextBox ID="txtcouponid" runat="server" Columns="14" /> <input type="submit" value="筛选" /></div>
+<table id="orders-list" class="coupons-table">
+<asp:Literal ID="Literal1" runat="server" />
+<asp:Literal ID="Literal2" runat="server" />
+</table>
+<webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="30" OnPageChanging="AspNetPager1_PageChanging" />
+<uc:FooterControl ID="FooterControl1" runat="server" />
+</form>
+</body>
+</html>
