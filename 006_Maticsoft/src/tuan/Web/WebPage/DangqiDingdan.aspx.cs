@@ -37,8 +37,8 @@ namespace tuan.Web.WebPage
                     this.SetError(msg);
                 }
                 // Going back to the referring list page drops the action parameter. Without a
-                // referrer, the current address is reused.
-                url = Request.Url.AbsoluteUri;
+                // referrer, the page itself without the action parameter is used.
+                url = Request.Url.AbsolutePath;
                 if (Request.UrlReferrer != null)
                 {
                     url = Request.UrlReferrer.AbsoluteUri;
@@ -61,7 +61,7 @@ namespace tuan.Web.WebPage
                     {
                         this.SetError(msg);
                     }
-                    url = Request.Url.AbsoluteUri;
+                    url = Request.Url.AbsolutePath;
                     if (Request.UrlReferrer != null)
                     {
                         url = Request.UrlReferrer.AbsoluteUri;

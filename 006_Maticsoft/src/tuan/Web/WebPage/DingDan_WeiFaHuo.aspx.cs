@@ -67,7 +67,7 @@ namespace tuan.Web.WebPage
                 {
                     SetError(result);
                 }
-                string url = Request.Url.AbsoluteUri;
+                string url = Request.Url.AbsolutePath;
                 if (Request.UrlReferrer != null)
                 {
                     url = Request.UrlReferrer.AbsoluteUri;
@@ -91,7 +91,7 @@ namespace tuan.Web.WebPage
                     {
                         SetError(result);
                     }
-                    string url = Request.Url.AbsoluteUri;
+                    string url = Request.Url.AbsolutePath;
                     if (Request.UrlReferrer != null)
                     {
                         url = Request.UrlReferrer.AbsoluteUri;
