@@ -13,9 +13,13 @@
 <p>订单号：<%= strOrderID %> 下单时间：<%= strOrderCTime %> 状态：<%= strState %></p>
 <table class="data-table">
   <tr><th>项目名称</th><th>单价</th><th></th><th>数量</th><th></th><th>总价</th><th>状态</th></tr>
+  <% if (strTeamID == "0") { detaillist = detailbll.Searchorderdetail(Convert.ToInt32(strOrderID)); %>
+  <% foreach (Maticsoft.Model.orderdetail d in detaillist) { %><tr><td class="left"><a href="/team.aspx?id=<%= d.Teamid %>"><%= GetTeam(d.Teamid.ToString()) %></a></td><td><%= d.Teamprice %></td><td>x</td><td><%= d.Num %></td><td>=</td>
+    <td class="total"><span class="money"><%= strCurrency %></span><%= d.Teamprice * d.Num - d._Credit %></td><td class="status"><%= strState %></td></tr><% } %>
+  <% } else if (strTeamID != "") { %>
   <tr><td class="left"><a href="/team.aspx?id=<%= strTeamID %>"><%= strTeamTitle %></a></td><td><%= strPrice %></td><td>x</td><td><%= strQuantity %></td><td>=</td>
     <td class="total"><span class="money"><%= strCurrency %></span><%= strOrigin %></td><td class="status"><%= strState %></td></tr>
-  <% foreach (Maticsoft.Model.orderdetail d in detaillist) { %><tr><td class="left"><%= GetTeam(d.Teamid.ToString()) %></td><td><%= d.Teamprice %></td><td>x</td><td><%= d.Num %></td><td>=</td><td></td><td></td></tr><% } %>
+  <% } %>
   <asp:Literal ID="ltCard" runat="server" />
   <asp:Literal ID="ltExpress" runat="server" />
   <asp:Literal ID="ltState" runat="server" />
