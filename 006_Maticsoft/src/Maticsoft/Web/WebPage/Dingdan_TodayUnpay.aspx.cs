@@ -52,7 +52,15 @@ namespace Maticsoft.Web.WebPage
         }
         private void deleteOrder(int id)
         {
-            orderbll.Delete(id);
+            string msg = ActionHelper.Manager_DeleteOrder(id, AsUser.Id);
+            if (msg == string.Empty)
+            {
+                SetSuccess("删除成功！");
+            }
+            else
+            {
+                SetError(msg);
+            }
         }
         private static string SafeSql(string value)
         {
@@ -202,7 +210,6 @@ namespace Maticsoft.Web.WebPage
             if (Request.QueryString["delete"] != null)
             {
                 deleteOrder(int.Parse(Request.QueryString["delete"].ToString()));
-                SetSuccess("删除成功！");
             }
             #region 解决刷新后查询条件消失的问题
             if (Request.QueryString["state"] != null && Request.QueryString["time"] != null && Request.QueryString["state"].ToString() != "" && Request.QueryString["time"].ToString() != "")

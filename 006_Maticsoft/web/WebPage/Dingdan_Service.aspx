@@ -1,0 +1,18 @@
+<%@ Page Language="C#" Inherits="Maticsoft.Web.WebPage.Dingdan_TodaySum" %>
+<%@ Register TagPrefix="uc" TagName="HeaderControl" Src="~/UserControls/HeaderControl.ascx" %>
+<%@ Register TagPrefix="uc" TagName="FooterControl" Src="~/UserControls/FooterControl.ascx" %>
+<%@ Register TagPrefix="uc" TagName="Dingdan" Src="~/WebPage/Dingdan.ascx" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<form id="form1" runat="server">
+<uc:HeaderControl ID="HeaderControl1" runat="server" />
+<uc:Dingdan ID="Dingdan1" runat="server" />
+<h2><%= serviceValue %></h2>
+<p>下单时段 <select name="time"><%= getTime() %></select></p>
+<!-- #include file="Dingdan_report.inc" -->
+<uc:FooterControl ID="FooterControl1" runat="server" />
+</form>
+</body>
+</html>
