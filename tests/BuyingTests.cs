@@ -248,6 +248,7 @@ namespace Tests
                     Sql("update [System] set smsuser='', smspass='', smsinterval='60' where Id=1");
                     File.WriteAllText(config, original);
                     File.SetLastWriteTime(Path.Combine(site.SiteRoot, "Web.config"), DateTime.Now);
+                    Thread.Sleep(3000);
                 }
             }
         }
