@@ -66,5 +66,5 @@ pids+=($!)
 wait_port "$port" "$!" "nginx"
 
 echo "Site: http://127.0.0.1:$port/  (first visit installs through /install.aspx:" \
-  "host 127.0.0.1,$db_port  user $db_user  password $db_password)  Ctrl-C stops it."
+  "server 127.0.0.1,$db_port  user $db_user  password $db_password  database tuan)  Ctrl-C stops it."
 wait -n "${pids[@]}" || true
