@@ -1,0 +1,31 @@
+<%@ Page Language="C#" Inherits="tuan.Web.WebPage.DingDan_WeiFaHuo" %>
+<%@ Register TagPrefix="uc" TagName="HeaderControl" Src="~/UserControls/HeaderControl.ascx" %>
+<%@ Register TagPrefix="uc" TagName="FooterControl" Src="~/UserControls/FooterControl.ascx" %>
+<%@ Register TagPrefix="uc" TagName="ordermenu" Src="~/WebPage/UserControls/ordermenu.ascx" %>
+<%@ Register TagPrefix="uc" TagName="dingdansearch" Src="~/WebPage/UserControls/dingdansearch.ascx" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server"><meta charset="utf-8" /><title></title></head>
+<body>
+<!-- #include file="Dingdan_express.inc" -->
+<form id="form1" runat="server">
+<uc:HeaderControl ID="HeaderControl1" runat="server" />
+<uc:ordermenu ID="ordermenu1" runat="server" />
+<uc:dingdansearch ID="dingdansearch1" runat="server" />
+
+<table id="orders-list" class="coupons-table">
+<tr><th>ID</th><th>项目</th><th>用户</th><th>数量</th><th>总款</th><th>余付</th><th>支付</th><th>收货地址</th><th>快递</th><th>操作</th></tr>
+<asp:Repeater ID="datacontainer" runat="server" OnItemDataBound="datacontainer_ItemDataBound"><ItemTemplate>
+<tr><td><%# Eval("order_id") %></td>
+<!-- #include file="Dingdan_teams.inc" -->
+<td><%# Server.HtmlEncode(Server.UrlDecode(Eval("order_address").ToString())) %></td>
+<td><%# GetExpressHtml(Eval("order_id")) %> <input type="button" id="orderbutton<%# Eval("order_id") %>" value="确定" onclick="updateorder(<%# Eval("order_id") %>)" /></td>
+<td class="op"><a href="/ajax/manage.aspx?action=orderview&amp;orderview=<%# Eval("order_id") %>" class="ajaxlink">详情</a></td>
+</tr>
+</ItemTemplate></asp:Repeater>
+</table>
+
+<uc:FooterControl ID="FooterControl1" runat="server" />
+</form>
+</body>
+</html>
