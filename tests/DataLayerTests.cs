@@ -229,6 +229,24 @@ namespace Tests
             Assert.Empty(details.Searchorderdetail(order));
         }
 
+        [Fact]
+        public void TheSideAdsAreTheVisibleOnesRunningTodayWholeDays()
+        {
+            Maticsoft.BLL.Location bll = new Maticsoft.BLL.Location();
+            DateTime today = DateTime.Today;
+            Func<string, int, int, DateTime, DateTime, Maticsoft.Model.Location> ad = (name, location, visibility, begin, end) => new Maticsoft.Model.Location
+            {
+                locationname = name, location = location, visibility = visibility, type = 0, image = "/upfile/" + name + ".gif", pageurl = "http://127.0.0.1/" + name,
+                decpriction = "", height = "60", Begintime = begin, Endtime = end, createdate = today
+            };
+            bll.Add(ad("dl-ad-today", 2, 1, today.AddHours(23), today.AddSeconds(1)));
+            bll.Add(ad("dl-ad-ended", 2, 1, today.AddDays(-3), today.AddSeconds(-1)));
+            bll.Add(ad("dl-ad-hidden", 2, 0, today, today.AddDays(1)));
+            bll.Add(ad("dl-ad-top", 1, 1, today, today.AddDays(1)));
+            Assert.Equal("<div class=\"sbox side-business\"><div class=\"sbox-content\"><div class=\"tip\"><a href='http://127.0.0.1/dl-ad-today'  target='_blank'><img src='/upfile/dl-ad-today.gif'></a></div></div></div>",
+                Maticsoft.BLL.Location.Getimg());
+        }
+
         [Theory]
         [InlineData(25, 2, 3)]
         [InlineData(20, 2, 2)]
