@@ -17,12 +17,18 @@
   <% foreach (Maticsoft.Model.Coupon c in couponlist) { %>
   <tr><td><a href="/team.aspx?id=<%= c.Team_id %>"><%= GetTeam(c.Team_id.ToString()) %></a></td><td><%= c.Id %></td><td><%= c.Secret %></td>
     <td><%= c.Expire_time.ToString("yyyy-MM-dd") %></td>
-    <td><% if (c.Consume == "Y") { %>已使用<% } else { %><a href="print.aspx?couponid=<%= c.Id %>" target="_blank">打印</a> <a href="/ajax/coupon.aspx?action=sms&amp;id=<%= c.Id %>">短信</a><% } %></td></tr>
+    <td><% if (c.Consume == "Y") { %>已使用<% } else { %><a href="print.aspx?couponid=<%= c.Id %>" target="_blank">打印</a> <a class="ajaxlink" href="/ajax/coupon.aspx?action=sms&amp;id=<%= c.Id %>">短信</a><% } %></td></tr>
   <% } %>
 </table>
 <%= strpage %>
 <uc:blockaboutcoupon ID="blockaboutcoupon1" runat="server" />
 <uc:CFooterControl ID="CFooterControl1" runat="server" />
 </form>
+<script>
+document.addEventListener('click', function (e) {
+  if (e.target.className != 'ajaxlink') return;
+  e.preventDefault(); var x = new XMLHttpRequest(); x.open('GET', e.target.href, false); x.send(); alert(JSON.parse(x.responseText).data.data);
+});
+</script>
 </body>
 </html>

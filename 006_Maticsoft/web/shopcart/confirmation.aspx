@@ -14,7 +14,7 @@
   <% int n = 0; foreach (Maticsoft.Model.orderdetail d in detaillist) { Maticsoft.Model.Team t = teambll.GetModel(d.Teamid); %>
   <tr><td><%= GetTeam(d.Teamid.ToString()) %></td><td><%= GetMoney(d.Teamprice) %></td><td><%= d.Num %>
     <% if (t != null && Maticsoft.BLL.Order.Getbulletin(t.Bulletin) != "") { %><br />规格 <%= Server.HtmlEncode(t.Bulletin) %>：<input type="text" name="rule<%= n %>" placeholder="颜色:红" /> 数量 <input type="text" name="num<%= n %>" value="<%= d.Num %>" size="3" /><% n++; } %></td>
-    <td><% if (d.Carno != null && d.Carno != "") { %><%= d.Carno %> -<%= d._Credit %><% } else if (t != null && t.Card > 0) { %><a href="/ajax/coupon.aspx?action=card&amp;orderid=<%= d.Order_id %>&amp;detailid=<%= d.Id %>">使用代金券</a><% } %></td></tr>
+    <td><% if (d.Carno != null && d.Carno != "") { %><%= d.Carno %> -<%= d._Credit %><% } else if (t != null && t.Card > 0) { %><a class="ajaxlink" href="/ajax/coupon.aspx?action=card&amp;orderid=<%= d.Order_id %>&amp;detailid=<%= d.Id %>">使用代金券</a><% } %></td></tr>
   <% } %>
 </table>
 <p>运费 <%= ASSystem.Currency %><span id="fare"><%= GetMoney(fare) %></span> 总计 <%= ASSystem.Currency %><span id="totalprice"><%= GetMoney(totalprice) %></span></p>
@@ -29,6 +29,7 @@
 <p><input type="submit" name="btnadd" value="确认订单，付款" /></p>
 <uc:CFooterControl ID="CFooterControl1" runat="server" />
 </form>
+<div id="dialog"></div>
 <script>
 function load(url) { var x = new XMLHttpRequest(); x.open('GET', url, false); x.send(); return x.responseText; }
 function changecity(pid) {
@@ -42,6 +43,7 @@ function changecity(pid) {
   }
 }
 document.getElementById('province').innerHTML = load('/ajax/citylist.aspx?pid=0');
+document.addEventListener('click', function (e) { if (e.target.className == 'ajaxlink') { e.preventDefault(); document.getElementById('dialog').innerHTML = JSON.parse(load(e.target.href)).data.data; } });
 </script>
 </body>
 </html>
