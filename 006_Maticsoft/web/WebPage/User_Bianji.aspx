@@ -20,7 +20,7 @@
 <div class="field"><label>派送地址</label><input type="text" id="address" runat="server" /></div>
 <div class="field"><label>手机号码</label><input type="text" id="mobile" runat="server" /></div>
 <div class="field"><label>安全码</label><input type="text" id="secret" runat="server" /></div>
-<div class="field"><label>管理员</label><input type="text" id="manager" runat="server" /> Y 为管理员，N 为普通用户</div>
+<div class="field"><label>管理员</label><input type="text" id="manager" runat="server" /> Y 为管理员，N 为普通用户 <a class="ajaxlink" href="/ajax/manage.aspx?action=authorization&amp;id=<%= Utils.Helper.GetInt(Request.QueryString["id"], 0) %>">管理权限</a></div>
 <div class="act"><input type="submit" id="submit" runat="server" value="保存" onserverclick="submit_ServerClick" /></div>
 <uc:FooterControl ID="FooterControl1" runat="server" />
 </form>
