@@ -59,6 +59,19 @@ MONO_IOMAP=all fastcgi-mono-server4 --applications="/:$site" --socket="tcp:127.0
 pids+=($!)
 wait_port "$fcgi_port" "$!" "fastcgi-mono-server4"
 
+# install.aspx writes the connection string into database.config and counts on the host restarting
+# the site (it touches bin); Mono reads appSettings once, so restart it (touch Web.config) when a
+# finished install changed the connection string.
+connection() { grep -o 'key="ConnectionString" value="[^"]*"' "$site/database.config" || true; }
+(
+  seen=$(connection)
+  while sleep 1; do
+    now=$(connection)
+    if [ "$now" != "$seen" ] && [ -f "$site/db/install.ok" ]; then seen=$now; touch "$site/Web.config"; fi
+  done
+) &
+pids+=($!)
+
 sed -e "s|@PORT@|$port|g" -e "s|@FCGI_PORT@|$fcgi_port|g" -e "s|@ROOT@|$site|g" -e "s|@RUN@|$run|g" \
   006_Maticsoft/nginx.conf.in > "$run/nginx.conf"
 nginx -p "$run" -c "$run/nginx.conf" -e "$run/error.log" &
