@@ -32,7 +32,7 @@ namespace Tests
             SiteRoot = Path.Combine(temp, "web");
             Copy(Path.Combine(Root, "006_Maticsoft", "web"), SiteRoot);
             // the copy's database.config names this run's stand-in, as the tracked one names start.sh's
-            // default: Mono reads appSettings once, so the site keeps what it started with
+            // default, so installing changes nothing and start.sh does not restart the site under the tests
             string config = Path.Combine(SiteRoot, "database.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", DbHost));
             ProcessStartInfo psi = new ProcessStartInfo(Path.Combine(Root, "start.sh"), Port.ToString());
