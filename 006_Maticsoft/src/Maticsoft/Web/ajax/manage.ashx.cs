@@ -397,7 +397,7 @@ namespace Maticsoft.Web.ajax
 							Utils.DBHelper.ExpressPrice_Edit(dbHelper,Helper.GetInt(tid,0),oneprice,twoprice);
 						}
 						SetSuccess("运费设置成功");
-						Response.Redirect(Request.UrlReferrer.AbsoluteUri,false);
+						Response.Redirect(Request.UrlReferrer != null ? Request.UrlReferrer.AbsoluteUri : "/WebPage/Type_KuaidiGongsi.aspx", false);
                         Response.End();
 						return;
 					case "nocitysview"://显示不配送区域编辑窗口

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="tuan.Web.ajax.fare_template" %>
