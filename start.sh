@@ -7,6 +7,7 @@
 #      SITE_ROOT (006_Maticsoft/web), NO_BUILD=1 (skip the build check).
 set -euo pipefail
 cd "$(dirname "$0")"
+PATH=$PATH:/usr/sbin  # nginx, for users whose PATH lacks it
 repo=$(pwd)
 port=${1:-${PORT:-8080}}
 db_port=${DB_PORT:-14330}
