@@ -51,8 +51,8 @@ namespace Tests
                 {
                     mobileRequest = body;
                     NameValueCollection r = Pairs(body);
-                    string head = "merchantId=" + r["merchantId"] + "&requestId=" + r["requestId"] + "&returnCode=000000&message=ok&signType=MD5&type=" + r["type"] + "&version=1.0.0";
-                    return head + "&SESSIONID=S1&hmac=" + Hmac(string.Concat(Pairs(head).AllKeys.Select(k => Pairs(head)[k])) + "S1");
+                    return "merchantId=" + r["merchantId"] + "&requestId=" + r["requestId"] + "&returnCode=000000&message=ok&signType=MD5&type=" + r["type"]
+                        + "&version=1.0.0&SESSIONID=S1&hmac=" + Hmac(Key, r["merchantId"] + r["requestId"] + "000000okMD5" + r["type"] + "1.0.0S1");
                 });
                 string merchantInfo = Path.Combine(site.SiteRoot, "bin", "MerchantInfo.xml");
                 File.WriteAllText(merchantInfo, File.ReadAllText(merchantInfo).Replace("http://127.0.0.1:9/", mobile.Url + "/"));
@@ -107,9 +107,9 @@ namespace Tests
             Assert.Equal(amount, q[amountField]);
             string expected = service == "alipay" ? Md5(Sorted(q) + Key)
                 : service == "tenpay" ? Md5(Sorted(q) + "&key=" + Key).ToUpper()
-                : service == "yeepay" ? Hmac(string.Concat(new[] { "p0_Cmd", "p1_MerId", "p2_Order", "p3_Amt", "p4_Cur", "p5_Pid", "p6_Pcat", "p7_Pdesc", "p8_Url", "p9_SAF", "pa_MP", "pd_FrpId", "pr_NeedResponse" }.Select(n => q[n])))
+                : service == "yeepay" ? Hmac(Key, string.Concat(new[] { "p0_Cmd", "p1_MerId", "p2_Order", "p3_Amt", "p4_Cur", "p5_Pid", "p6_Pcat", "p7_Pdesc", "p8_Url", "p9_SAF", "pa_MP", "pd_FrpId", "pr_NeedResponse" }.Select(n => q[n])))
                 : service == "chinabank" ? Md5(q["v_amount"] + q["v_moneytype"] + q["v_oid"] + q["v_mid"] + q["v_url"] + Key).ToUpper()
-                : Hmac(string.Concat(q.AllKeys.Where(k => k != "hmac" && k != "merchantCert").Select(k => q[k])));
+                : Hmac(Key, string.Concat(q.AllKeys.Where(k => k != "hmac" && k != "merchantCert").Select(k => q[k])));
             Assert.Equal(expected, q[signField], true);
         }
 
@@ -119,14 +119,12 @@ namespace Tests
         [InlineData("yeepay")]
         [InlineData("chinabank")]
         [InlineData("chinamobilepay")]
-        public void SignedNotificationMarksTheOrderPaidIssuesItsCouponsAndRecordsTheFlowTamperedChangesNothing(string service)
+        public void NotificationSignedWithTheMerchantKeyMarksTheOrderPaidIssuesItsCouponsAndRecordsTheFlowAnotherSignatureChangesNothing(string service)
         {
             int id;
             string payId = NewOrder(service, out id);
-            string path, amountField;
-            Dictionary<string, string> n = Notification(service, payId, out path, out amountField);
-            Dictionary<string, string> tampered = new Dictionary<string, string>(n);
-            tampered[amountField] = "1";
+            string path;
+            Dictionary<string, string> n = Notification(service, payId, Key, out path), tampered = Notification(service, payId, "other-key", out path);
             bool get = service == "tenpay" || service == "yeepay";
             Send(path, tampered, get);
             Assert.Equal("unpay", Sql("select State from [Order] where Id=@p0", id));
@@ -137,39 +135,39 @@ namespace Tests
         }
 
         /// <summary>What the gateway sends when the order's rest (¥50, the buyer has ¥50) is paid,
-        /// signed with the merchant key.</summary>
-        static Dictionary<string, string> Notification(string service, string payId, out string path, out string amountField)
+        /// signed with the key.</summary>
+        static Dictionary<string, string> Notification(string service, string payId, string key, out string path)
         {
             Dictionary<string, string> n = new Dictionary<string, string>();
             switch (service)
             {
                 case "alipay":
-                    path = "/order/alipay/notify.aspx"; amountField = "total_fee";
+                    path = "/order/alipay/notify.aspx";
                     Fill(n, "notify_id", "N1", "trade_no", "T1", "out_trade_no", payId, "total_fee", "50.00", "trade_status", "TRADE_SUCCESS");
-                    n["sign"] = Md5(Sorted(n) + Key);
+                    n["sign"] = Md5(Sorted(n) + key);
                     n["sign_type"] = "MD5";
                     break;
                 case "tenpay":
-                    path = "/order/tenpay/retunUrl.aspx"; amountField = "total_fee";
+                    path = "/order/tenpay/retunUrl.aspx";
                     Fill(n, "cmdno", "1", "pay_result", "0", "bargainor_id", "1200", "transaction_id", "T1", "sp_billno", payId, "total_fee", "5000", "fee_type", "1");
-                    n["sign"] = Md5(Sorted(n) + "&key=" + Key).ToUpper();
+                    n["sign"] = Md5(Sorted(n) + "&key=" + key).ToUpper();
                     break;
                 case "yeepay":
-                    path = "/order/yeepay/callback.aspx"; amountField = "r3_Amt";
+                    path = "/order/yeepay/callback.aspx";
                     Fill(n, "p1_MerId", "1000", "r0_Cmd", "Buy", "r1_Code", "1", "r2_TrxId", "T1", "r3_Amt", "50.00", "r4_Cur", "RMB",
                         "r5_Pid", "", "r6_Order", payId, "r7_Uid", "", "r8_MP", "", "r9_BType", "2");
-                    n["hmac"] = Hmac(string.Concat(n.Values));
+                    n["hmac"] = Hmac(key, string.Concat(n.Values));
                     break;
                 case "chinabank":
-                    path = "/order/chinabank/Receive.aspx"; amountField = "v_amount";
+                    path = "/order/chinabank/Receive.aspx";
                     Fill(n, "v_oid", payId, "v_pstatus", "20", "v_amount", "50.00", "v_moneytype", "CNY");
-                    n["v_md5str"] = Md5(string.Concat(n.Values) + Key).ToUpper();
+                    n["v_md5str"] = Md5(string.Concat(n.Values) + key).ToUpper();
                     break;
                 default:
-                    path = "/order/mobile/notify.aspx"; amountField = "amount";
+                    path = "/order/mobile/notify.aspx";
                     Fill(n, "merchantId", "M100", "payNo", "P1", "requestId", "1", "returnCode", "000000", "message", "ok", "signType", "MD5",
                         "type", "DODIRECTPAYMENT", "version", "1.0.0", "amount", "5000", "orderId", payId, "payDate", "20260101101010", "status", "SUCCESS");
-                    n["hmac"] = Hmac(string.Concat(n.Values)).ToUpper();
+                    n["hmac"] = Hmac(key, string.Concat(n.Values)).ToUpper();
                     break;
             }
             return n;
@@ -220,9 +218,9 @@ namespace Tests
             using (MD5 md5 = MD5.Create()) return Hex(md5.ComputeHash(Encoding.UTF8.GetBytes(s)));
         }
 
-        static string Hmac(string s)
+        static string Hmac(string key, string s)
         {
-            using (HMACMD5 h = new HMACMD5(Encoding.UTF8.GetBytes(Key))) return Hex(h.ComputeHash(Encoding.UTF8.GetBytes(s)));
+            using (HMACMD5 h = new HMACMD5(Encoding.UTF8.GetBytes(key))) return Hex(h.ComputeHash(Encoding.UTF8.GetBytes(s)));
         }
 
         static string Hex(byte[] b)
