@@ -42,7 +42,7 @@ public partial class WebPage_SheZhi_Pifu : tuanWeb.SystemBBasePage
             sbi.Append("<select name='theme' class='f-input' style='width:200px;'>");
             for (int i = 0; i < fileNames.Count; i++)
             {
-                string[] str = fileNames[i].Split('\\');
+                string[] str = fileNames[i].Split('\\', '/');
                 if (fileSkin == fileNames[i])
                 {
                     sbi.Append("<option  value='" + str[str.Length - 1].ToString() + " ' >" + str[str.Length - 1].ToString() + "</option>");
