@@ -36,7 +36,7 @@ namespace Maticsoft.Web.WebPage
                 path = GetBackupPath(path); //返回绝对路径
                 if (path != string.Empty && File.Exists(path))
                 {
-                    WebSiteHelper.Restore(path); //调用SQL的恢复
+                    WebSiteHelper.Restore((object)path); //调用SQL的恢复(按文件恢复)
                     SetSuccess("恢复成功！");
                     Response.Redirect("~/webpage/index-shujuhuifu.aspx");
                     Response.End();
