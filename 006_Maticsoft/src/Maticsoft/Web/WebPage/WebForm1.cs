@@ -111,6 +111,7 @@ namespace Maticsoft.Web.WebPage
             vop.is_br = int.Parse(Request.Form["is_br"].ToString());
             vop.is_input = int.Parse(Request.Form["is_input"].ToString());
             vop.is_show = int.Parse(Request.Form["is_show"].ToString());
+            vop.order = int.Parse(ordername.Value);
             vops.Update(vop);
             Response.Redirect("DiaoCha_Wenti_Xuanxiang.aspx?id=" + Request.Form["question_id"].ToString());
 

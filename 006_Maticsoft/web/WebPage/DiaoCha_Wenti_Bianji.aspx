@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="WebPage_DiaoCha_Wenti_Bianji" %>
