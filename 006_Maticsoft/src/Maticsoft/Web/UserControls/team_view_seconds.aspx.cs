@@ -121,6 +121,7 @@ namespace Maticsoft.Web.UserControls
             blockflv1.UpdateView(CurrentTeam);
             blockask1.UpdateView(CurrentTeam, true);
             blockshare1.UpdateView(CurrentTeam);
+            blockothersseconds1.UpdateView(CurrentTeam.Id);
         }
 
 
