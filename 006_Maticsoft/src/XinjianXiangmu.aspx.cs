@@ -452,6 +452,10 @@ public partial class WebPage_Project_XinjianXiangmu : tuanWeb.TeamBBasePage
 
         }
 
+        catch (System.Threading.ThreadAbortException)
+        {
+            // Response.Redirect 结束请求：保留已设的提示
+        }
         catch (Exception e)
         {
             this.SetError("参数不合法！");
