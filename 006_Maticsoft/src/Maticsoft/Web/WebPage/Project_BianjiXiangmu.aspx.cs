@@ -529,7 +529,7 @@ namespace Maticsoft.Web.WebPage
                 else
                 {
                     SetError("图片格式不正确！");
-                    Response.Redirect("Project_BianjiXiangmu.aspx");
+                    Response.Redirect("Project_BianjiXiangmu.aspx?id=" + model.Id);
                     return;
                 }
                 try
@@ -575,7 +575,7 @@ namespace Maticsoft.Web.WebPage
                 else
                 {
                     SetError("图片格式不正确！");
-                    Response.Redirect("Project_BianjiXiangmu.aspx");
+                    Response.Redirect("Project_BianjiXiangmu.aspx?id=" + model.Id);
                     return;
                 }
                 try
@@ -626,7 +626,7 @@ namespace Maticsoft.Web.WebPage
                 else
                 {
                     SetError("图片格式不正确！");
-                    Response.Redirect("Project_BianjiXiangmu.aspx");
+                    Response.Redirect("Project_BianjiXiangmu.aspx?id=" + model.Id);
                     return;
                 }
                 try
