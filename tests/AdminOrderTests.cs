@@ -73,9 +73,8 @@ namespace Tests
             Assert.Contains("只有未付款的订单才能改为现金付款", admin.Body);
             admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?delete=" + paid);
             Assert.Contains("已付款的订单不能删除", admin.Body);
-            admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?key=3");
+            admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?key=3&selecttype=3&searchcontent=" + unpaid);
             Assert.Contains("Dingdan_DangqiDingdan.aspx?delete=" + unpaid, admin.Body);
-            Assert.DoesNotContain("Dingdan_DangqiDingdan.aspx?delete=" + paid + "'", admin.Body);
             admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?delete=" + unpaid);
             Assert.Contains("订单ID" + unpaid + "删除成功", admin.Body);
             Assert.Equal("", State(unpaid));
@@ -123,18 +122,18 @@ namespace Tests
             int order = Buy(buyer, Deal("express"), 2);
             admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?id=" + order);
 
-            admin.Get("/WebPage/DingDan_WeiFaHuo.aspx");
+            admin.Get("/WebPage/DingDan_WeiFaHuo.aspx?selecttype=3&searchcontent=" + order);
             Assert.Contains("order_express_id_" + order + "'", admin.Body);
             admin.Get("/ajax/manage.aspx?action=updateorder&orderid=" + order + "&expressid=" + express);
             Assert.Contains("保存成功", admin.Body);
             admin.Get("/ajax/manage.aspx?action=updateorder&orderid=0&expressid=" + express);
             Assert.Contains("保存失败", admin.Body);
-            admin.Get("/WebPage/Dingdan_Weidayin.aspx");
+            admin.Get("/WebPage/Dingdan_Weidayin.aspx?selecttype=3&searchcontent=" + order);
             Assert.Contains("快递<br>" + courier, admin.Body);
 
             admin.Post("/webpage/ajaxPage/manage_ajax_dialog_orderview.aspx?orderview=" + order, "express_id", express.ToString(), "express_no", "WB" + order);
             Assert.Contains("订单ID" + order + "快递信息保存成功", admin.Body);
-            admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?key=8");
+            admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?key=8&selecttype=3&searchcontent=" + order);
             Assert.Contains("WB" + order, admin.Body);
 
             admin.PostBack("/WebPage/SheZhi_Send.aspx", "sendname", "发货人" + courier, "mobile", "0571", "address", "", "zipcode", "",

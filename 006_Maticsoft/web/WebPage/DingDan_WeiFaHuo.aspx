@@ -24,7 +24,7 @@
 </tr>
 </ItemTemplate></asp:Repeater>
 </table>
-
+<%= pagerhtml %>
 <uc:FooterControl ID="FooterControl1" runat="server" />
 </form>
 </body>

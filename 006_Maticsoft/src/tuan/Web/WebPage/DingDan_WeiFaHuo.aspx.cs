@@ -15,6 +15,7 @@ namespace tuan.Web.WebPage
     public partial class DingDan_WeiFaHuo : OrderBBasePage
     {
         private string expresshtml = string.Empty;
+        protected string pagerhtml = string.Empty;
         //快递公司Html
         protected string ExpressHtml
         {
@@ -129,6 +130,7 @@ namespace tuan.Web.WebPage
                     datacontainer.DataSource = listdata.MyData;
                     datacontainer.DataBind();
                     string url = dingdansearch1.GetUrl();
+                    pagerhtml = WebSiteHelper.GetPagerHtml(30, listdata.TotalRecords, pageindex, url);
                     ordermenu1.Menu = 6;
                     HeaderControl1.Select = tuanWeb.BasePage.order;
                 }
