@@ -13,4 +13,11 @@
     <tr><th>支付</th><td>在线 <span id="moneyit_onlinepay" runat="server"></span> 余额 <span id="moneyit_creditpay" runat="server"></span> 代金券 <span id="moneyit_cardpay" runat="server"></span> 合计 <span id="moneyit_sumpay" runat="server"></span></td></tr>
     <tr><th>订阅</th><td>邮件 <span id="subcount" runat="server"></span> 短信 <span id="smssubcount" runat="server"></span></td></tr>
   </table>
+  <% int teamid = Utils.Helper.GetInt(Request.QueryString["id"], 0); %>
+  <p>
+    <a class="ajaxlink" href="/ajax/manage.aspx?action=noticesms&amp;id=<%= teamid %>&amp;nid=0">短信通知购买者</a>
+    <a class="ajaxlink" href="/ajax/manage.aspx?action=noticesmssubscribe&amp;id=<%= teamid %>&amp;nid=0">短信通知订阅者</a>
+    <a class="ajaxlink" href="/ajax/manage.aspx?action=noticesubscribe&amp;id=<%= teamid %>&amp;nid=0">邮件通知订阅者</a>
+    <a class="ajaxlink" href="/ajax/manage.aspx?action=teamcoupon&amp;id=<%= teamid %>">补发优惠券</a>
+  </p>
 </div>
