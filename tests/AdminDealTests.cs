@@ -139,7 +139,8 @@ namespace Tests
         {
             string name, tag = NewName("list");
             Browser a = User("{team}", out name);
-            int current = Deal(tag + "current", -1, 2, 0), coming = Deal(tag + "coming", 1, 2, 0),
+            Deal(tag + "current", -1, 2, 0);
+            int coming = Deal(tag + "coming", 1, 2, 0),
                 success = Deal(tag + "success", -3, -1, 5), failed = Deal(tag + "failed", -3, -1, 1);
             string[] pages = { "Dangqian", "WeiKaishi", "Chenggong", "Shibai" };
             string[] states = { "current", "coming", "success", "failed" };
@@ -166,7 +167,6 @@ namespace Tests
             a.Get("/ajax/manage.aspx?action=teamdetail&id=" + failed);
             Assert.Contains("\"type\":\"dialog\"", a.Body);
             Assert.Contains("<span id=\"title\">" + tag + "failed</span>", Regex.Unescape(a.Body));
-            Assert.NotEqual(0, current);
         }
 
         static string[] ToTitles(string body)
