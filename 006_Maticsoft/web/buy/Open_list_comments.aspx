@@ -19,14 +19,5 @@
 <uc:comment_right ID="comment_right1" runat="server" />
 <uc:CFooterControl ID="CFooterControl1" runat="server" />
 </form>
-<div id="dialog"></div>
-<script>
-function ajaxget(url) {
-  var x = new XMLHttpRequest(); x.open('GET', url, false); x.send();
-  var r = JSON.parse(x.responseText).data;
-  if (r.type == 'dialog') document.getElementById('dialog').innerHTML = r.data; else if (r.type == 'refresh') location.reload(); else alert(r.data);
-}
-document.addEventListener('click', function (e) { if (e.target.className == 'ajaxlink') { e.preventDefault(); ajaxget(e.target.href); } });
-</script>
 </body>
 </html>

@@ -24,11 +24,5 @@
 <uc:blockaboutcoupon ID="blockaboutcoupon1" runat="server" />
 <uc:CFooterControl ID="CFooterControl1" runat="server" />
 </form>
-<script>
-document.addEventListener('click', function (e) {
-  if (e.target.className != 'ajaxlink') return;
-  e.preventDefault(); var x = new XMLHttpRequest(); x.open('GET', e.target.href, false); x.send(); alert(JSON.parse(x.responseText).data.data);
-});
-</script>
 </body>
 </html>

@@ -27,10 +27,7 @@
 <asp:Literal ID="ltCoupon" runat="server" />
 <asp:Literal ID="ltExpressInfo" runat="server" />
 <asp:Literal ID="ltPickUp" runat="server" />
-<% if (kuaino != "") { %><p>物流 <span id="wuliu"><%= wuliu %></span></p><script>
-var x = new XMLHttpRequest(); x.open('GET', '/ajax/wuliu.aspx?id=<%= Server.UrlEncode(catename) %>&kuai=<%= Server.UrlEncode(kuaino) %>');
-x.onload = function () { var r = JSON.parse(x.responseText).data.data; document.getElementById(r.id).innerHTML = r.html; }; x.send();
-</script><% } %>
+<% if (kuaino != "") { %><p>物流 <span id="wuliu"><%= wuliu %></span></p><script>X.get('/ajax/wuliu.aspx?id=<%= Server.UrlEncode(catename) %>&kuai=<%= Server.UrlEncode(kuaino) %>');</script><% } %>
 <uc:CFooterControl ID="CFooterControl1" runat="server" />
 </form>
 </body>

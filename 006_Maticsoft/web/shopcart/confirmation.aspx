@@ -29,7 +29,6 @@
 <p><input type="submit" name="btnadd" value="确认订单，付款" /></p>
 <uc:CFooterControl ID="CFooterControl1" runat="server" />
 </form>
-<div id="dialog"></div>
 <script>
 function load(url) { var x = new XMLHttpRequest(); x.open('GET', url, false); x.send(); return x.responseText; }
 function changecity(pid) {
@@ -43,7 +42,6 @@ function changecity(pid) {
   }
 }
 document.getElementById('province').innerHTML = load('/ajax/citylist.aspx?pid=0');
-document.addEventListener('click', function (e) { if (e.target.className == 'ajaxlink') { e.preventDefault(); document.getElementById('dialog').innerHTML = JSON.parse(load(e.target.href)).data.data; } });
 </script>
 </body>
 </html>

@@ -12,7 +12,7 @@
   <tr><th>商品</th><th>单价</th><th>数量</th><th>操作</th></tr>
   <% foreach (Maticsoft.Model.Car c in carlist) { Maticsoft.Model.Team t = teambll.GetModel(Convert.ToInt32(c.Qid)); if (t == null) continue; %>
   <tr><td><a href="/team.aspx?id=<%= t.Id %>"><%= t.Title %></a></td><td><%= ASSystem.Currency %><%= GetMoney(t.Team_price) %></td>
-    <td><input type="text" size="4" value="<%= c.Quantity %>" onchange="var x=new XMLHttpRequest();x.open('GET','/ajax/car.aspx?proid=<%= t.Id %>&num='+this.value,false);x.send();location.reload();" /></td>
+    <td><input type="text" size="4" value="<%= c.Quantity %>" onchange="jQuery.get('/ajax/car.aspx?proid=<%= t.Id %>&num=' + this.value, function () { location.reload(); })" /></td>
     <td><a href="/ajax/car.aspx?delid=<%= t.Id %>">删除</a></td></tr>
   <% } %>
 </table>
