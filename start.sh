@@ -3,6 +3,7 @@
 # and nginx in front of it. Ctrl-C stops all three.
 #   ./start.sh [PORT]                      site port, default 8080 (or env PORT)
 # Env: DB_PORT (14330), DB_USER (sa), DB_PASSWORD (Tuan.2026), FCGI_PORT (9000),
+#      SMS_PORT (14332: the SMS stand-in, which logs what it is sent to DATA_DIR/sms.log),
 #      DATA_DIR (./data: the stand-in's databases, kept out of git),
 #      SITE_ROOT (006_Maticsoft/web), NO_BUILD=1 (skip the build check).
 set -euo pipefail
@@ -14,6 +15,7 @@ db_port=${DB_PORT:-14330}
 db_user=${DB_USER:-sa}
 db_password=${DB_PASSWORD:-Tuan.2026}
 fcgi_port=${FCGI_PORT:-9000}
+sms_port=${SMS_PORT:-14332}
 data=$(realpath -m "${DATA_DIR:-$repo/data}")
 site=$(realpath "${SITE_ROOT:-$repo/006_Maticsoft/web}")
 standin=$repo/stubs/SqlServer/bin/Debug/net10.0/SqlServerStandIn.dll
@@ -54,6 +56,10 @@ wait_port() {
 dotnet "$standin" "$db_port" "$data" "$db_user" "$db_password" &
 pids+=($!)
 wait_port "$db_port" "$!" "SQL Server stand-in"
+
+python3 stubs/SmsServer/sms_server.py "$sms_port" "$data/sms.log" &
+pids+=($!)
+wait_port "$sms_port" "$!" "SMS stand-in"
 
 MONO_IOMAP=all fastcgi-mono-server4 --applications="/:$site" --socket="tcp:127.0.0.1:$fcgi_port" \
   --loglevels=Standard --printlog &

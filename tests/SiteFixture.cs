@@ -35,6 +35,9 @@ namespace Tests
             // default, so installing changes nothing and start.sh does not restart the site under the tests
             string config = Path.Combine(SiteRoot, "database.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", DbHost));
+            int smsPort = FreePort();
+            string webConfig = Path.Combine(SiteRoot, "Web.config");
+            File.WriteAllText(webConfig, File.ReadAllText(webConfig).Replace("127.0.0.1:14332", "127.0.0.1:" + smsPort));
             ProcessStartInfo psi = new ProcessStartInfo(Path.Combine(Root, "start.sh"), Port.ToString());
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = psi.RedirectStandardError = true;
@@ -43,6 +46,7 @@ namespace Tests
             psi.EnvironmentVariables["DATA_DIR"] = Path.Combine(temp, "data");
             psi.EnvironmentVariables["DB_PORT"] = DbPort.ToString();
             psi.EnvironmentVariables["FCGI_PORT"] = FreePort().ToString();
+            psi.EnvironmentVariables["SMS_PORT"] = smsPort.ToString();
             psi.EnvironmentVariables["DB_PASSWORD"] = DbPassword;
             process = Process.Start(psi);
             process.OutputDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };

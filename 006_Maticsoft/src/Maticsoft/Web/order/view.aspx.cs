@@ -57,7 +57,7 @@ namespace Maticsoft.Web.order
                 {
                     XmlDocument doc = new XmlDocument();
                     doc.XmlResolver = null;
-                    doc.Load("http://api.kuaidi100.com/apione?com="+code+"&nu="+kuaidi+"&show=1");
+                    doc.Load((System.Configuration.ConfigurationManager.AppSettings["KuaidiUrl"] ?? "http://api.kuaidi100.com/apione") + "?com="+code+"&nu="+kuaidi+"&show=1");
                     XmlNode root = doc.SelectSingleNode("/xml/data");
                     expressStringbuilder.Append("<tr><td width='30%'>时间</td><td>内容</td></tr>");
                     expressStringbuilder.Append("<tr><td>" + root.ChildNodes[0].InnerText + "</td><td>" + root.ChildNodes[1].InnerText + "</td></tr>");

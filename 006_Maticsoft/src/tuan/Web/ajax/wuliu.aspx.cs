@@ -26,7 +26,7 @@ namespace tuan.Web.ajax
            {
                XmlDocument doc = new XmlDocument();
                doc.XmlResolver = null;
-               doc.Load("http://api.kuaidi100.com/apione?com=" + code+ "&nu=" + kuaidi + "&show=1");
+               doc.Load((System.Configuration.ConfigurationManager.AppSettings["KuaidiUrl"] ?? "http://api.kuaidi100.com/apione") + "?com=" + code+ "&nu=" + kuaidi + "&show=1");
                XmlNode root = doc.SelectSingleNode("/xml/data");
                sb.Append("<tr><td width='30%'>时间</td><td>内容</td></tr>");
                sb.Append("<tr><td>" + HttpUtility.HtmlEncode(root.ChildNodes[0].InnerText)+ "</td><td>"+ HttpUtility.HtmlEncode(root.ChildNodes[1].InnerText)+ "</td></tr>");
