@@ -36,7 +36,7 @@ namespace tuan.Web.WebPage
             _system = sysmodel.GetSystem();
             HeaderControl1.Select = "index";
 
-            string returnUrl = Request.Url.AbsoluteUri;
+            string returnUrl = Request.Url.GetLeftPart(UriPartial.Path); // without a referrer back to the list, not to the action again
 
             if (Request.UrlReferrer != null)
             {
