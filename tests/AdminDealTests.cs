@@ -191,9 +191,11 @@ namespace Tests
             Sql("insert into [Order](User_id,Team_id,State,Quantity,Mobile,Create_time) values(@p2,@p0,'pay',2,'13633333333',@p1); " +
                 "insert into [Order](User_id,Team_id,State,Quantity,Mobile,Create_time) values(@p2,@p0,'pay',1,'13644444444',@p1)", deal, DateTime.Now, uid);
 
-            List<string> sms = new List<string>();
+            // the SMS stand-in start.sh runs logs "time<TAB>CorpID<TAB>Mobile<TAB>Content" a message in DATA_DIR/sms.log
+            string log = Path.Combine(Path.GetDirectoryName(site.SiteRoot), "data", "sms.log");
+            int before = File.Exists(log) ? File.ReadAllLines(log).Length : 0;
+            Func<List<string>> sms = () => new List<string>(File.ReadAllLines(log)).GetRange(before, File.ReadAllLines(log).Length - before).ConvertAll(l => l.Split('\t')[2]);
             StringBuilder smtp = new StringBuilder();
-            string config = Path.Combine(site.SiteRoot, "database.config"), original = File.ReadAllText(config);
             object[] settings = new object[8];
             using (SqlConnection c = new SqlConnection(site.ConnectionString))
             {
@@ -206,28 +208,24 @@ namespace Tests
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            using (LocalHttpServer server = new LocalHttpServer((target, body) => { lock (sms) sms.Add(WebUtility.UrlDecode(target)); return "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<int xmlns=\"http://tempuri.org/\">1</int>"; }))
             using (Process mail = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:" + port) { UseShellExecute = false, RedirectStandardOutput = true }))
             {
                 mail.OutputDataReceived += (s, e) => { lock (smtp) smtp.Append(e.Data).Append('\n'); };
                 mail.BeginOutputReadLine();
-                // the site reads appSettings once: SMSServiceUrl goes in, then Web.config is touched so it reads them again
-                File.WriteAllText(config, original.Replace("</appSettings>", "<add key=\"SMSServiceUrl\" value=\"" + server.Url + "/sms\" /></appSettings>"));
-                File.SetLastWriteTime(Path.Combine(site.SiteRoot, "Web.config"), DateTime.Now);
                 Sql("update [System] set mailhost='127.0.0.1',mailport=@p0,mailuser='u',mailpass='p',mailfrom='site@example.com',mailinterval=0,smsuser='corp',smspass='pw' where Id=1", port.ToString());
-                Thread.Sleep(3000);
+                for (int i = 0; i < 50 && !Listens(port); i++) Thread.Sleep(200);
                 try
                 {
                     a.Get("/ajax/manage.aspx?action=teamcoupon&id=" + deal);
                     Assert.Equal(3, Sql("select count(*) from Coupon where Team_id=@p0 and Sms=1", deal));
-                    Assert.True(sms.Count == 3 && sms.TrueForAll(t => t.Contains("Mobile=13900000001&")), string.Join("\n", sms));
+                    Assert.Equal(new[] { "13900000001", "13900000001", "13900000001" }, sms());
                     for (int nid = 0; nid < 3; nid++) Assert.Contains("X.misc.noticesms(" + deal + "," + (nid + 1) + ")", a.Get("/ajax/manage.aspx?action=noticesms&id=" + deal + "&nid=" + nid));
                     Assert.Contains("发送完毕", a.Get("/ajax/manage.aspx?action=noticesms&id=" + deal + "&nid=3"));
-                    List<string> buyers = sms.GetRange(3, 3).ConvertAll(t => Regex.Match(t, "Mobile=(\\d+)").Groups[1].Value);
+                    List<string> buyers = sms().GetRange(3, 3);
                     buyers.Sort();
                     Assert.Equal(new[] { "13633333333", "13633333333", "13644444444" }, buyers);
                     Assert.Contains("noticenextsms(" + deal + ",2)", a.Get("/ajax/manage.aspx?action=noticesmssubscribe&id=" + deal + "&nid=0"));
-                    Assert.Contains("Mobile=13711111111,13722222222&Content=", sms[6]);
+                    Assert.Equal("13711111111,13722222222", sms()[6]);
                     Assert.Contains("订阅短信发送完毕", a.Get("/ajax/manage.aspx?action=noticesmssubscribe&id=" + deal + "&nid=2"));
                     for (int nid = 0; nid < 2; nid++) Assert.Contains("X.misc.noticenext(" + deal + "," + (nid + 1) + ")", a.Get("/ajax/manage.aspx?action=noticesubscribe&id=" + deal + "&nid=" + nid));
                     Assert.Contains("订阅邮件发送完毕", a.Get("/ajax/manage.aspx?action=noticesubscribe&id=" + deal + "&nid=2"));
@@ -235,12 +233,8 @@ namespace Tests
                 finally
                 {
                     Sql("update [System] set mailhost=@p0,mailport=@p1,mailuser=@p2,mailpass=@p3,mailfrom=@p4,mailinterval=@p5,smsuser=@p6,smspass=@p7 where Id=1", settings);
-                    File.WriteAllText(config, original);
-                    File.SetLastWriteTime(Path.Combine(site.SiteRoot, "Web.config"), DateTime.Now);
                     mail.Kill();
                     mail.WaitForExit();
-                    Thread.Sleep(3000);
-                    new Browser(site).Get("/index.aspx");
                 }
             }
             foreach (string m in mails)
@@ -251,6 +245,12 @@ namespace Tests
                 Assert.Contains(">" + title + "</a>", html);
                 Assert.Contains("unsubscribe.aspx?code=" + m, html);
             }
+        }
+
+        static bool Listens(int port)
+        {
+            try { using (new TcpClient("127.0.0.1", port)) return true; }
+            catch (SocketException) { return false; }
         }
 
         [Fact]
