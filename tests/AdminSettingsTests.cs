@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -219,38 +220,23 @@ namespace Tests
         public void SmsReachTheProviderOnlyWithAnSmsAccount()
         {
             Browser a = Admin();
-            List<string> sms = new List<string>();
-            string config = Path.Combine(site.SiteRoot, "database.config"), original = File.ReadAllText(config);
+            // the SMS stand-in start.sh runs logs "time<TAB>CorpID<TAB>Mobile<TAB>Content" a message in DATA_DIR/sms.log
+            string log = Path.Combine(Path.GetDirectoryName(site.SiteRoot), "data", "sms.log");
+            int before = File.Exists(log) ? File.ReadAllLines(log).Length : 0;
             object[] account = { Sql("select smsuser from [System] where Id=1"), Sql("select smspass from [System] where Id=1") };
-            using (LocalHttpServer server = new LocalHttpServer((target, body) => { lock (sms) sms.Add(target); return "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<int xmlns=\"http://tempuri.org/\">1</int>"; }))
+            try
             {
-                // the site reads appSettings once: SMSServiceUrl goes in before a restart
-                File.WriteAllText(config, original.Replace("</appSettings>", "<add key=\"SMSServiceUrl\" value=\"" + server.Url + "/sms\" /></appSettings>"));
-                File.SetLastWriteTime(Path.Combine(site.SiteRoot, "Web.config"), DateTime.Now);
-                Thread.Sleep(3000);
-                try
-                {
-                    Submit(a, "/WebPage/SheZhi_Duanxin.aspx", "sms_user", "", "sms_pass", "");
-                    Assert.Contains("发送失败", a.Post("/WebPage/YingXiao_DuanxinQunfa.aspx", "phones", "13511111111", "content", "hi"));
-                    Assert.Contains("设置成功", Submit(a, "/WebPage/SheZhi_Duanxin.aspx", "sms_user", "corp", "sms_pass", "pw"));
-                    Assert.Contains("发送成功", a.Post("/WebPage/YingXiao_DuanxinQunfa.aspx", "phones", "13511111111,13522222222", "content", "hi"));
-                    Assert.Contains("13533333333", a.Get("/ajax/misc.aspx?action=sms&v=13533333333"));
-                    Assert.Contains("call_succ()", a.Post("/ajax/misc.aspx", "action", "smssend", "v", "13533333333", "content", "hi"));
-                    lock (sms)
-                    {
-                        Assert.Equal(2, sms.Count);
-                        Assert.Contains("CorpID=corp&pwd=pw&Mobile=13511111111%2c13522222222&", sms[0]);
-                        Assert.Contains("Mobile=13533333333&", sms[1]);
-                    }
-                }
-                finally
-                {
-                    Sql("update [System] set smsuser=@p0, smspass=@p1 where Id=1", account);
-                    File.WriteAllText(config, original);
-                    File.SetLastWriteTime(Path.Combine(site.SiteRoot, "Web.config"), DateTime.Now);
-                    Thread.Sleep(3000);
-                }
+                Submit(a, "/WebPage/SheZhi_Duanxin.aspx", "sms_user", "", "sms_pass", "");
+                Assert.Contains("发送失败", a.Post("/WebPage/YingXiao_DuanxinQunfa.aspx", "phones", "13511111111", "content", "hi"));
+                Assert.Contains("设置成功", Submit(a, "/WebPage/SheZhi_Duanxin.aspx", "sms_user", "corp", "sms_pass", "pw"));
+                Assert.Contains("发送成功", a.Post("/WebPage/YingXiao_DuanxinQunfa.aspx", "phones", "13511111111,13522222222", "content", "群发"));
+                Assert.Contains("13533333333", a.Get("/ajax/misc.aspx?action=sms&v=13533333333"));
+                Assert.Contains("call_succ()", a.Post("/ajax/misc.aspx", "action", "smssend", "v", "13533333333", "content", "单发"));
+                string[] sent = File.ReadAllLines(log);
+                Assert.Equal(new[] { "corp\t13511111111,13522222222\t群发", "corp\t13533333333\t单发" },
+                    Array.ConvertAll(sent, l => l.Substring(l.IndexOf('\t') + 1)).Skip(before));
             }
+            finally { Sql("update [System] set smsuser=@p0, smspass=@p1 where Id=1", account); }
         }
 
         /// <summary>A deal in a new city bought by two users of that city (paid by balance and in
