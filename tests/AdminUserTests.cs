@@ -278,11 +278,11 @@ namespace Tests
         public void CategoriesAndCitiesAddedThroughTheDialogShowInListsAndTheCitySwitcher()
         {
             Browser admin = Admin();
-            string city = NewName("城"), group = NewName("类");
+            string city = NewName("城"), grade = NewName("级");
             Submit(admin, Dialog(admin, "/ajax/manage.aspx?action=categoryedit&zone=city"), "/WebPage/Type_XiangmuFenlei.aspx",
                 "name", city, "ename", city, "letter", "C", "buttontype", "确定");
-            Assert.Contains(city, Submit(admin, Dialog(admin, "/ajax/manage.aspx?action=categoryedit&zone=group"), "/WebPage/Type_XiangmuFenlei.aspx",
-                "name", group, "buttontype", "确定"));
+            Assert.Contains("<td>" + grade + "</td>", Submit(admin, Dialog(admin, "/ajax/manage.aspx?action=categoryedit&zone=grade"), "/WebPage/Type_YonghuDengji.aspx",
+                "name", grade, "buttontype", "确定"));
             Assert.Contains(">" + city + "</a>", new Browser(site).Get("/city.aspx"));
 
             object id = Sql("select Id from Category where Name=@p0 and Zone='city'", city);
