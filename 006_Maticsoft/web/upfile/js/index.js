@@ -5,6 +5,7 @@
 document.write('<script src="' + document.currentScript.src.replace(/index\.js.*$/, 'jquery.js') + '"><\/script>');
 document.write('<script>jQuery.fn.pngFix = function () { return this; };<\/script>');
 
+var outtime;
 var X = {
     get: function (url) {
         jQuery.get(url, X.json, 'json');
@@ -25,6 +26,12 @@ var X = {
     boxClose: function () {
         jQuery('#dialog-box').remove();
         return false;
+    },
+    // the deal notices: /ajax/manage.aspx answers each step with script that asks for the next
+    misc: {
+        noticesms: function (id, nid) { return X.get('/ajax/manage.aspx?action=noticesms&id=' + id + '&nid=' + nid); },
+        noticenextsms: function (id, nid) { return X.get('/ajax/manage.aspx?action=noticesmssubscribe&id=' + id + '&nid=' + nid); },
+        noticenext: function (id, nid) { return X.get('/ajax/manage.aspx?action=noticesubscribe&id=' + id + '&nid=' + nid); }
     }
 };
 
