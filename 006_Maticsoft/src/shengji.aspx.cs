@@ -23,7 +23,7 @@ public partial class WebPage_SheZhi_Shengji : tuanWeb.SystemBBasePage
             //检测新版
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load("http://update.example/grade.aspx?old=" + 3.9M);
+            doc.Load((System.Configuration.ConfigurationManager.AppSettings["UpdateUrl"] ?? "http://update.example") + "/grade.aspx?old=" + 3.9M);
             XmlNodeList l = doc.SelectSingleNode("/root").ChildNodes;
             serverversion = Convert.ToDecimal(l[0].InnerText);
             if (serverversion > 3.9M)

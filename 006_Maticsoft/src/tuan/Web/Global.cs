@@ -71,7 +71,7 @@ namespace tuan.Web
                     WebClient wc = new WebClient();
                     wc.Encoding = Encoding.UTF8;
 
-                    string s = wc.DownloadString("http://update.example/db.aspx?old=" + siteversion + "&new=" + nowversion);
+                    string s = wc.DownloadString((System.Configuration.ConfigurationManager.AppSettings["UpdateUrl"] ?? "http://update.example") + "/db.aspx?old=" + siteversion + "&new=" + nowversion);
                     //执行下载的数据库更新文件
                     if (WebSiteHelper.Restore(s))
                     {
