@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -15,55 +14,26 @@ namespace Tests
         readonly SiteFixture site;
         public AdminOrderTests(SiteFixture site) { this.site = site; site.EnsureInstalled(); }
 
-        static string NewName() { return "k" + Guid.NewGuid().ToString("N").Substring(0, 9); }
-
-        object Sql(string sql, params object[] values)
-        {
-            using (SqlConnection c = new SqlConnection(site.ConnectionString))
-            {
-                c.Open();
-                SqlCommand cmd = new SqlCommand(sql, c);
-                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                return cmd.ExecuteScalar();
-            }
-        }
-
-        /// <summary>A new user logged in; manager with the given rights when auth is not null.</summary>
-        Browser User(string auth = null)
-        {
-            string name = NewName();
-            Browser b = new Browser(site);
-            b.PostBack("/account/signup.aspx", "email", name + "@example.com", "username", name, "password", "pw" + name,
-                "passwordconfirm", "pw" + name, "mobile", "13900000002", "city", "0", "loginsubmit", "注册");
-            if (auth != null) Sql("update [User] set Manager='Y', Auth=@p1 where Username=@p0", name, auth);
-            b.PostBack("/account/login.aspx", "email", name, "password", "pw" + name, "loginsubmit", "登录");
-            return b;
-        }
+        static string NewName() { return SiteFixture.NewName("k"); }
 
         /// <summary>A running deal (delivery coupon or express, fare 8) of the given fare template.</summary>
         int Deal(string delivery, int freighttype = 0)
         {
-            return Convert.ToInt32(Sql("insert into Team(User_id,Title,Summary,City_id,Partner_id,Team_price,Market_price,Product,Per_number,Min_number,Max_number,Now_number," +
-                "Image,Credit,Fare,Farefree,Delivery,Team_type,Conduser,Buyonce,Bulletin,Expire_time,Begin_time,End_time,freighttype) values" +
-                "(1,@p0,'',0,0,10,20,@p0,0,1,0,0,'',0,8,0,@p1,'normal','N','N','',@p3,@p2,@p3,@p4); select @@IDENTITY",
-                NewName(), delivery, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(5), freighttype));
+            return site.Deal("Fare", 8, "Delivery", delivery, "freighttype", freighttype);
         }
 
-        /// <summary>Buys the deal through team/buy.aspx and order/check.aspx; returns the order id.</summary>
-        int Buy(Browser b, int team, int quantity)
+        /// <summary>Buys the deal with delivery details; returns the order id.</summary>
+        static int Buy(Browser b, int team, int quantity)
         {
-            b.PostBack("/team/buy.aspx?id=" + team, "quantity", quantity.ToString(), "realname", "收货人", "mobile", "13911112222",
-                "address", "某路1号", "zipcode", "310000", "btnBuy", "确认无误，购买");
-            Assert.StartsWith("/order/check.aspx?id=", b.Url);
-            return int.Parse(b.Url.Substring(b.Url.IndexOf('=') + 1));
+            return b.Buy(team, quantity, "realname", "收货人", "mobile", "13911112222", "address", "某路1号", "zipcode", "310000");
         }
 
-        string State(int order) { return Convert.ToString(Sql("select State from [Order] where Id=@p0", order)); }
+        string State(int order) { return Convert.ToString(site.Sql("select State from [Order] where Id=@p0", order)); }
 
         [Fact]
         public void ManagerMarksCashDeletesViewsAndRemarksOrders()
         {
-            Browser buyer = User(), admin = User("{order}");
+            Browser buyer = site.User(), admin = site.User("{order}");
             int paid = Buy(buyer, Deal("coupon"), 2), unpaid = Buy(buyer, Deal("express"), 1);
 
             admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?id=" + paid);
@@ -91,7 +61,7 @@ namespace Tests
         [Fact]
         public void DailyReportsListTheDaysOrdersAndDeleteOnlyUnpaidOnes()
         {
-            Browser buyer = User(), admin = User("{order}");
+            Browser buyer = site.User(), admin = site.User("{order}");
             int team = Deal("coupon");
             int paid = Buy(buyer, team, 1), unpaid = Buy(buyer, team, 3);
             admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?id=" + paid);
@@ -116,9 +86,9 @@ namespace Tests
         public void ExpressOrderGetsCourierAndWaybillNumberAndPrints()
         {
             string courier = NewName();
-            Sql("insert into Category(Zone,Czone,Name,Ename,Letter,Sort_order,Display) values('express','',@p0,@p0,'K',0,'Y')", courier);
-            int express = Convert.ToInt32(Sql("select Id from Category where Name=@p0", courier));
-            Browser buyer = User(), admin = User("{order}{admin}");
+            site.Sql("insert into Category(Zone,Czone,Name,Ename,Letter,Sort_order,Display) values('express','',@p0,@p0,'K',0,'Y')", courier);
+            int express = Convert.ToInt32(site.Sql("select Id from Category where Name=@p0", courier));
+            Browser buyer = site.User(), admin = site.User("{order}{admin}");
             int order = Buy(buyer, Deal("express"), 2);
             admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?id=" + order);
 
@@ -150,10 +120,10 @@ namespace Tests
         [Fact]
         public void CartChargesTheFareOfTheTemplateAreaOrTheCourier()
         {
-            Browser admin = User("{admin}{logistics}");
+            Browser admin = site.User("{admin}{logistics}");
             string courier = NewName(), province = NewName(), other = NewName();
-            Sql("insert into Category(Zone,Czone,Name,Ename,Letter,Sort_order,Display) values('express','',@p0,@p0,'K',0,'Y')", courier);
-            int express = Convert.ToInt32(Sql("select Id from Category where Name=@p0", courier));
+            site.Sql("insert into Category(Zone,Czone,Name,Ename,Letter,Sort_order,Display) values('express','',@p0,@p0,'K',0,'Y')", courier);
+            int express = Convert.ToInt32(site.Sql("select Id from Category where Name=@p0", courier));
             admin.Post("/ajax/manage.aspx?action=freightedit&id=" + express, "oneprice", "12", "twoprice", "3");
             Assert.Equal("/WebPage/Type_KuaidiGongsi.aspx", admin.Url);
             admin.PostBack("/WebPage/logistic_citys.aspx", "pid", "0", "name", province);
@@ -161,19 +131,19 @@ namespace Tests
             Assert.Contains(province, admin.Body);
             admin.Post("/ajax/fare_template.aspx?action=addsave", "name", courier,
                 "value", "[{\"city\":\"" + province + "\",\"onefare\":\"5\",\"number\":\"2\",\"fareadd\":\"1\"}]");
-            int template = Convert.ToInt32(Sql("select max(id) from faretemplate where name=@p0", courier));
+            int template = Convert.ToInt32(site.Sql("select max(id) from faretemplate where name=@p0", courier));
             int team = Deal("express", template);
 
             Func<string, decimal> fare = p =>
             {
-                Browser buyer = User();
+                Browser buyer = site.User();
                 buyer.Get("/ajax/car.aspx?id=" + team);
                 buyer.Get("/ajax/car.aspx?proid=" + team + "&num=3");
                 buyer.PostBack("/shopcart/show.aspx", "buy2", "确认无误，去结算");
                 string order = buyer.Url.Substring(buyer.Url.IndexOf('=') + 1);
                 buyer.PostBack(buyer.Url, "realname", "张三", "mobile", "13900001111", "address", "路1号", "zipcode", "310000",
                     "province", p, "express", express.ToString(), "btnadd", "确认订单，付款");
-                return Convert.ToDecimal(Sql("select Fare from [Order] where Id=@p0", int.Parse(order)));
+                return Convert.ToDecimal(site.Sql("select Fare from [Order] where Id=@p0", int.Parse(order)));
             };
             Assert.Equal(6m, fare(province));
             Assert.Equal(18m, fare(other));

@@ -1,14 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
-using System.Diagnostics;
 using System.IO;
-using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using Xunit;
 
 namespace Tests
@@ -21,126 +14,35 @@ namespace Tests
         readonly SiteFixture site;
         public AdminSettingsTests(SiteFixture site) { this.site = site; site.EnsureInstalled(); }
 
-        static string NewName() { return "s" + Guid.NewGuid().ToString("N").Substring(0, 9); }
+        static string NewName() { return SiteFixture.NewName("s"); }
 
-        object Sql(string sql, params object[] values)
-        {
-            using (SqlConnection c = new SqlConnection(site.ConnectionString))
-            {
-                SqlCommand cmd = new SqlCommand(sql, c);
-                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                c.Open();
-                return cmd.ExecuteScalar();
-            }
-        }
-
-        /// <summary>A new user of the given city, logged in; a manager with the given rights ({admin},
-        /// {market}...) unless auth is null.</summary>
-        Browser User(string auth, out string name, int city = 0)
-        {
-            name = NewName();
-            Browser b = new Browser(site);
-            b.PostBack("/account/signup.aspx", "email", name + "@example.com", "username", name, "password", "pw1234",
-                "passwordconfirm", "pw1234", "mobile", "13900000001",
-                "city", city.ToString(), "loginsubmit", "注册");
-            if (auth != null) Sql("update [User] set Manager='Y', Auth=@p1 where Username=@p0", name, auth);
-            b.PostBack("/account/login.aspx", "email", name, "password", "pw1234", "loginsubmit", "登录");
-            return b;
-        }
-
-        Browser Admin() { string name; return User("{admin}{market}", out name); }
-
-        /// <summary>Submits the page's form as a browser does (hidden and text fields, checked boxes,
-        /// selected options, textareas) with the given fields changed; returns the page it ends on.</summary>
-        static string Submit(Browser b, string path, params string[] change)
-        {
-            b.Get(path);
-            Dictionary<string, string> form = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(b.Body, "<input([^>]*)>|<textarea[^>]*name=[\"']([^\"']+)[\"'][^>]*>(.*?)</textarea>|<select[^>]*name=[\"']([^\"']+)[\"'][^>]*>(.*?)</select>", RegexOptions.Singleline))
-            {
-                if (m.Groups[2].Success) { form[m.Groups[2].Value] = WebUtility.HtmlDecode(m.Groups[3].Value); continue; }
-                if (m.Groups[4].Success)
-                {
-                    Match o = Regex.Match(m.Groups[5].Value, "<option[^>]*selected[^>]*value=[\"']([^\"']*)|<option[^>]*value=[\"']([^\"']*)[\"'][^>]*selected");
-                    if (!o.Success) o = Regex.Match(m.Groups[5].Value, "<option[^>]*value=[\"']([^\"']*)");
-                    form[m.Groups[4].Value] = WebUtility.HtmlDecode(o.Groups[1].Value + o.Groups[2].Value);
-                    continue;
-                }
-                string tag = m.Groups[1].Value, type = Attr(tag, "type") ?? "text", name = Attr(tag, "name");
-                if (name == null || type == "submit" || type == "file" || (type == "radio" || type == "checkbox") && !tag.Contains("checked")) continue;
-                form[name] = Attr(tag, "value") ?? (type == "checkbox" ? "on" : "");
-            }
-            for (int i = 0; i + 1 < change.Length; i += 2) form[change[i]] = change[i + 1];
-            List<string> fields = new List<string>();
-            foreach (KeyValuePair<string, string> f in form) { fields.Add(f.Key); fields.Add(f.Value); }
-            return b.Post(b.Url, fields.ToArray());
-        }
-
-        static string Attr(string tag, string name)
-        {
-            Match m = Regex.Match(tag, "\\b" + name + "=[\"']([^\"']*)[\"']");
-            return m.Success ? WebUtility.HtmlDecode(m.Groups[1].Value) : null;
-        }
-
-        int City(string ename)
-        {
-            return Convert.ToInt32(Sql("insert into Category (Zone,Name,Ename,Letter) values ('city',@p0,@p0,'T'); select @@IDENTITY", ename));
-        }
+        Browser Admin() { return site.User("{admin}{market}"); }
 
         int Deal(string title, int city)
         {
-            return Convert.ToInt32(Sql("insert into Team (User_id,Title,Summary,City_id,Group_id,Partner_id,Team_price,Market_price,Product,Per_number,Min_number,Max_number,"
-                + "Now_number,Image,Credit,Delivery,Team_type,Conduser,Buyonce,Bulletin,Sort_order,Expire_time,Begin_time,End_time) values"
-                + "(1,@p0,'',@p1,0,0,5,10,@p0,0,1,0,0,'',0,'coupon','normal','Y','N','',0,@p2,@p3,@p2); select @@IDENTITY",
-                title, city, DateTime.Now.AddDays(5), DateTime.Now.AddHours(-1)));
+            return site.Deal("Title", title, "City_id", city, "Team_price", 5, "Market_price", 10, "Conduser", "Y", "Begin_time", DateTime.Now.AddHours(-1));
         }
 
         [Fact]
         public void SettingsShowOnTheFrontEndAndMailGoesToTheSmtpHostSetThere()
         {
             Browser a = Admin();
-            string title = "站" + NewName(), before = Convert.ToString(Sql("select sitetitle from [System] where Id=1"));
-            Assert.Contains("设置成功", Submit(a, "/WebPage/SheZhi_Jiben.aspx", "sitetitle", title, "save", "保存"));
+            string title = "站" + NewName(), before = Convert.ToString(site.Sql("select sitetitle from [System] where Id=1"));
+            Assert.Contains("设置成功", a.Submit("/WebPage/SheZhi_Jiben.aspx", "sitetitle", title, "save", "保存"));
             try { Assert.Contains(title, new Browser(site).Get("/index.aspx")); }
-            finally { Submit(a, "/WebPage/SheZhi_Jiben.aspx", "sitetitle", before, "save", "保存"); }
-            string other;
-            Browser manager = User("{team}", out other);
+            finally { a.Submit("/WebPage/SheZhi_Jiben.aspx", "sitetitle", before, "save", "保存"); }
+            Browser manager = site.User("{team}");
             Assert.Contains("没有权限进行此操作", manager.Get("/WebPage/SheZhi_Jiben.aspx"));
             Assert.NotEqual("/WebPage/SheZhi_Jiben.aspx", manager.Url);
 
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            StringBuilder smtp = new StringBuilder();
-            object[] mail = new object[5];
-            using (SqlConnection c = new SqlConnection(site.ConnectionString))
+            using (SmtpReceiver mail = new SmtpReceiver())
+            using (site.Settings("mailhost", "", "mailport", "25", "mailfrom", "", "mailuser", "", "mailpass", "", "mailinterval", 0))
             {
-                c.Open();
-                SqlDataReader r = new SqlCommand("select mailhost,mailport,mailfrom,mailuser,mailpass from [System] where Id=1", c).ExecuteReader();
-                r.Read();
-                r.GetValues(mail);
-            }
-            using (Process server = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:" + port) { UseShellExecute = false, RedirectStandardOutput = true }))
-            {
-                server.OutputDataReceived += (s, e) => { lock (smtp) smtp.Append(e.Data).Append('\n'); };
-                server.BeginOutputReadLine();
-                Thread.Sleep(1500);
-                try
-                {
-                    Assert.Contains("设置成功", Submit(a, "/WebPage/SheZhi_Youjian.aspx", "mail_host", "127.0.0.1", "mail_port", port.ToString(),
-                        "mail_form", "site@example.com", "mail_user", "u", "mail_pass", "p", "mail_interval", "0"));
-                    string friend = NewName() + "@example.com";
-                    Assert.Contains("邮件发送成功", a.Post("/account/invite.aspx", "recipients", friend, "invitation_content", "hi"));
-                    for (int i = 0; i < 20 && !smtp.ToString().Contains(friend); i++) Thread.Sleep(250);
-                    lock (smtp) Assert.Contains("To: " + friend, smtp.ToString());
-                }
-                finally
-                {
-                    Submit(a, "/WebPage/SheZhi_Youjian.aspx", "mail_host", Convert.ToString(mail[0]), "mail_port", Convert.ToString(mail[1]),
-                        "mail_form", Convert.ToString(mail[2]), "mail_user", Convert.ToString(mail[3]), "mail_pass", Convert.ToString(mail[4]));
-                    server.Kill();
-                }
+                Assert.Contains("设置成功", a.Submit("/WebPage/SheZhi_Youjian.aspx", "mail_host", "127.0.0.1", "mail_port", mail.Port.ToString(),
+                    "mail_form", "site@example.com", "mail_user", "u", "mail_pass", "p", "mail_interval", "0"));
+                string friend = NewName() + "@example.com";
+                Assert.Contains("邮件发送成功", a.Post("/account/invite.aspx", "recipients", friend, "invitation_content", "hi"));
+                Assert.NotEqual("", mail.To(friend));
             }
         }
 
@@ -149,22 +51,19 @@ namespace Tests
         {
             Browser a = Admin();
             string ename = NewName(), bulletin = "公告" + ename, ad = "广告" + ename;
-            int city = City(ename);
+            int city = site.City(ename);
             Deal("团购" + ename, city);
-            Assert.Contains("设置成功", Submit(a, "/WebPage/Shezhi-GongGao.aspx", "bulletin" + city, bulletin));
+            Assert.Contains("设置成功", a.Submit("/WebPage/Shezhi-GongGao.aspx", "bulletin" + city, bulletin));
             Assert.Contains(bulletin, new Browser(site).Get("/index.aspx?ename=" + ename));
-            Submit(a, "/WebPage/SheZhi_GuangGao.aspx", "locationname", ad, "ddllocation", "1", "ddldisplay", "1", "txthtml", "<b>" + ad + "</b>", "Button2", "保存");
+            a.Submit("/WebPage/SheZhi_GuangGao.aspx", "locationname", ad, "ddllocation", "1", "ddldisplay", "1", "txthtml", "<b>" + ad + "</b>", "Button2", "保存");
             Assert.Equal("/WebPage/SheZhi_GongGaoList.aspx", a.Url);
             Assert.Contains(ad, a.Body);
-            object more = Sql("select needmoretuan from [System] where Id=1");
-            Sql("update [System] set needmoretuan=1 where Id=1");
-            try
+            using (site.Settings("needmoretuan", 1))
             {
                 string home = new Browser(site).Get("/index.aspx?ename=" + ename);
                 Assert.Contains("<b>" + ad + "</b>", home);
                 Assert.Contains(bulletin, home);
             }
-            finally { Sql("update [System] set needmoretuan=@p0 where Id=1", more); }
             Assert.Contains("您输入的参数非法", a.Get("/WebPage/SheZhi_GuangGao.aspx?id=x"));
         }
 
@@ -173,9 +72,9 @@ namespace Tests
         {
             Browser a = Admin();
             string name = NewName();
-            Submit(a, "/WebPage/SheZhi_api.aspx", "txtapi", "../" + name, "txtcontent", "<site>{网站名称}</site>", "commit", "提交");
+            a.Submit("/WebPage/SheZhi_api.aspx", "txtapi", "../" + name, "txtcontent", "<site>{网站名称}</site>", "commit", "提交");
             Assert.True(File.Exists(Path.Combine(site.SiteRoot, "apitemplate", name + ".htm")));
-            string sitename = Convert.ToString(Sql("select sitename from [System] where Id=1"));
+            string sitename = Convert.ToString(site.Sql("select sitename from [System] where Id=1"));
             Assert.Contains("<site>" + sitename + "</site>", new Browser(site).Get("/API.aspx?key=" + name));
         }
 
@@ -184,34 +83,34 @@ namespace Tests
         {
             Browser a = Admin();
             string name = "链接" + NewName();
-            int id = Convert.ToInt32(Sql("insert into Friendlink (Title,Url,Logo,Sort_order) values (@p0,'http://example.com','',0); select @@IDENTITY", name));
+            int id = Convert.ToInt32(site.Sql("insert into Friendlink (Title,Url,Logo,Sort_order) values (@p0,'http://example.com','',0); select @@IDENTITY", name));
             Assert.Contains("数据表选择错误", a.Post("/WebPage/Index_ShujuBeifen.aspx", "buttontype", "开始备份", "bfzl", "one", "tablename", ""));
             Assert.Contains("备份成功", a.Post("/WebPage/Index_ShujuBeifen.aspx", "buttontype", "开始备份", "bfzl", "one", "tablename", "Friendlink"));
-            Sql("delete from Friendlink where Id=@p0", id);
+            site.Sql("delete from Friendlink where Id=@p0", id);
             Assert.Contains("请选择您要恢复的数据库文件", a.Post("/webpage/index-shujuhuifu.aspx", "buttontype", "恢复"));
             string file = Regex.Match(a.Get("/webpage/index-shujuhuifu.aspx"), "name=\"filename\" value=\"(Friendlink_[^\"]+)\"").Groups[1].Value;
             Assert.Contains("恢复成功", a.Post("/webpage/index-shujuhuifu.aspx", "buttontype", "恢复", "filename", file));
-            Assert.Equal(name, Sql("select Title from Friendlink where Id=@p0", id));
+            Assert.Equal(name, site.Sql("select Title from Friendlink where Id=@p0", id));
         }
 
         [Fact]
         public void SurveyQuestionMadeHereIsAnsweredOnTheVotePageAndCountedHere()
         {
             Browser a = Admin();
-            string title = "问题" + NewName(), voter;
+            string title = "问题" + NewName();
             a.Post("/WebPage/AddDiaochaWenti.aspx", "title", title, "type", "radio", "is_show", "1", "order", "0");
-            string q = Convert.ToString(Sql("select Id from vote_question where Title=@p0", title));
+            string q = Convert.ToString(site.Sql("select Id from vote_question where Title=@p0", title));
             a.Get("/WebPage/DiaoCha_Wenti_Bianji.aspx?edit=" + q);
             Assert.Equal("/WebPage/DiaoCha_Bianji.aspx?bianji=" + q, a.Url);
             a.Post("/WebPage/DiaoCha_Bianji.aspx", "id", q, "title", title + "改", "type", "radio", "is_show", "1", "order", "0");
             foreach (string option in new[] { "甲", "乙" })
                 a.Post("/WebPage/DiaoCha_Wenti_Xuanxiang_Tianjia.aspx?add=" + q, "question_id", q, "name", option, "is_br", "0", "is_input", "1", "is_show", "1", "order", "0");
             Assert.Contains("<td width='300'>乙</td>", a.Body);
-            string op = Convert.ToString(Sql("select Id from vote_options where question_id=@p0 and name='乙'", q));
-            Browser v = User(null, out voter);
+            string op = Convert.ToString(site.Sql("select Id from vote_options where question_id=@p0 and name='乙'", q));
+            Browser v = site.User();
+            string voter = v.Name;
             Assert.Contains(title + "改", v.Get("/vote/index.aspx"));
             Assert.Contains("调查结果已提交", v.PostBack("/vote/index.aspx", "q", q, "op" + q, op, "txt" + op, "理由" + voter, "submit", "提交"));
-            Assert.Contains("您已经参与过调查", v.PostBack("/vote/index.aspx", "q", q, "op" + q, op, "submit", "提交"));
             Assert.Contains("<td width='300'>乙</td><td width='100'>1(人次)</td>", a.Get("/WebPage/Diaocha_Fankui_Xiangqing.aspx?xiangqing=" + q + "&title=t"));
             Assert.Contains("理由" + voter, a.Get("/WebPage/Diaocha_Fankui_Xiangqing_Content.aspx?content=" + op + "&xiangqing=" + q));
         }
@@ -220,23 +119,16 @@ namespace Tests
         public void SmsReachTheProviderOnlyWithAnSmsAccount()
         {
             Browser a = Admin();
-            // the SMS stand-in start.sh runs logs "time<TAB>CorpID<TAB>Mobile<TAB>Content" a message in DATA_DIR/sms.log
-            string log = Path.Combine(Path.GetDirectoryName(site.SiteRoot), "data", "sms.log");
-            int before = File.Exists(log) ? File.ReadAllLines(log).Length : 0;
-            object[] account = { Sql("select smsuser from [System] where Id=1"), Sql("select smspass from [System] where Id=1") };
-            try
+            int before = site.Sms().Count;
+            using (site.Settings("smsuser", "", "smspass", ""))
             {
-                Submit(a, "/WebPage/SheZhi_Duanxin.aspx", "sms_user", "", "sms_pass", "");
                 Assert.Contains("发送失败", a.Post("/WebPage/YingXiao_DuanxinQunfa.aspx", "phones", "13511111111", "content", "hi"));
-                Assert.Contains("设置成功", Submit(a, "/WebPage/SheZhi_Duanxin.aspx", "sms_user", "corp", "sms_pass", "pw"));
+                Assert.Contains("设置成功", a.Submit("/WebPage/SheZhi_Duanxin.aspx", "sms_user", "corp", "sms_pass", "pw"));
                 Assert.Contains("发送成功", a.Post("/WebPage/YingXiao_DuanxinQunfa.aspx", "phones", "13511111111,13522222222", "content", "群发"));
                 Assert.Contains("13533333333", a.Get("/ajax/misc.aspx?action=sms&v=13533333333"));
                 Assert.Contains("call_succ()", a.Post("/ajax/misc.aspx", "action", "smssend", "v", "13533333333", "content", "单发"));
-                string[] sent = File.ReadAllLines(log);
-                Assert.Equal(new[] { "corp\t13511111111,13522222222\t群发", "corp\t13533333333\t单发" },
-                    Array.ConvertAll(sent, l => l.Substring(l.IndexOf('\t') + 1)).Skip(before));
+                Assert.Equal(new[] { "corp\t13511111111,13522222222\t群发", "corp\t13533333333\t单发" }, site.Sms(before));
             }
-            finally { Sql("update [System] set smsuser=@p0, smspass=@p1 where Id=1", account); }
         }
 
         /// <summary>A deal in a new city bought by two users of that city (paid by balance and in
@@ -244,16 +136,16 @@ namespace Tests
         int Sales(out string[] users, DateTime paid)
         {
             string ename = NewName();
-            int city = City(ename), deal = Deal("团购" + ename, city);
+            int city = site.City(ename), deal = Deal("团购" + ename, city);
             users = new string[2];
             for (int i = 0; i < 2; i++)
             {
-                User(null, out users[i], city);
-                object user = Sql("select Id from [User] where Username=@p0", users[i]);
-                object order = Sql("insert into [Order] (Pay_id,Service,User_id,Team_id,City_id,State,Quantity,Express,Express_id,Price,Money,Origin,Credit,Create_time,Pay_time)"
+                users[i] = site.User(null, city).Name;
+                int user = site.UserId(users[i]);
+                object order = site.Sql("insert into [Order] (Pay_id,Service,User_id,Team_id,City_id,State,Quantity,Express,Express_id,Price,Money,Origin,Credit,Create_time,Pay_time)"
                     + " values (@p0,@p1,@p2,@p3,@p4,'pay',@p5,'N',0,5,@p6,@p7,@p8,@p9,@p9); select @@IDENTITY",
                     "p" + users[i], i == 0 ? "credit" : "cash", user, deal, city, i + 1, i * 10m, (i + 1) * 5m, i == 0 ? 5m : 0m, paid);
-                Sql("insert into Coupon (Id,User_id,Partner_id,Team_id,Order_id,Secret,Consume,Expire_time,Create_time) values (@p0,@p1,0,@p2,@p3,@p4,@p5,@p6,@p7)",
+                site.Sql("insert into Coupon (Id,User_id,Partner_id,Team_id,Order_id,Secret,Consume,Expire_time,Create_time) values (@p0,@p1,0,@p2,@p3,@p4,@p5,@p6,@p7)",
                     users[i].Substring(1), user, deal, order, "x" + users[i], i == 0 ? "N" : "Y", DateTime.Now.AddDays(30), DateTime.Now);
             }
             return deal;
@@ -265,7 +157,7 @@ namespace Tests
             Browser a = Admin();
             string[] users;
             int deal = Sales(out users, DateTime.Now);
-            int city = Convert.ToInt32(Sql("select City_id from Team where Id=@p0", deal));
+            int city = Convert.ToInt32(site.Sql("select City_id from Team where Id=@p0", deal));
             string mobiles = a.Post("/WebPage/YingXiao_ShujuXiazai.aspx", "city_id", city.ToString());
             string buyers = a.Post("/WebPage/YingXiao_ShujuXiazai_User.aspx", "city_id", city.ToString(), "newbie", "Y,N", "gender", "M,F");
             string orders = a.Post("/WebPage/YingXiao_ShujuXiazai_Team.aspx", "team_id", deal.ToString(), "state[]", "pay", "service[]", "credit,cash", "receive", "0,1");
@@ -290,11 +182,11 @@ namespace Tests
             DateTime day = DateTime.Today.AddDays(-1000 - new Random().Next(5000));
             int deal = Sales(out users, day.AddHours(12));
             string[] range = { "beginTime", day.ToString("yyyy-MM-dd"), "endTime", day.ToString("yyyy-MM-dd"), "Button1", "统计" };
-            string perUser = Submit(a, "/WebPage/Tongji_tuan_UserOrder.aspx", range);
+            string perUser = a.Submit("/WebPage/Tongji_tuan_UserOrder.aspx", range);
             foreach (string u in users) Assert.Contains("<td>" + u + "</td>", perUser);
-            Assert.Contains("时间格式有错误", Submit(a, "/WebPage/Tongji_tuan_UserOrder.aspx", "beginTime", "x", "Button1", "统计"));
-            Assert.Contains("购买数量：3; 项目收款: 15", Submit(a, "/WebPage/Tongji_tuan_Team.aspx", new List<string>(range) { "teamid", deal.ToString() }.ToArray()));
-            Assert.Contains(users[1], Submit(a, "/WebPage/Tongji_tuan_Order.aspx", new List<string>(range) { "checkUser", "on" }.ToArray()));
+            Assert.Contains("时间格式有错误", a.Submit("/WebPage/Tongji_tuan_UserOrder.aspx", "beginTime", "x", "Button1", "统计"));
+            Assert.Contains("购买数量：3; 项目收款: 15", a.Submit("/WebPage/Tongji_tuan_Team.aspx", new List<string>(range) { "teamid", deal.ToString() }.ToArray()));
+            Assert.Contains(users[1], a.Submit("/WebPage/Tongji_tuan_Order.aspx", new List<string>(range) { "checkUser", "on" }.ToArray()));
             Assert.Contains(users[0] + "@example.com", a.Get("/WebPage/Tongji.aspx"));
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Maticsoft.DBUtility;
 using Xunit;
@@ -12,28 +11,20 @@ namespace Tests
     [Collection("SqlServer")]
     public class DataLayerTests : IDisposable
     {
-        static bool loaded;
         readonly SqlServerFixture server;
 
         public DataLayerTests(SqlServerFixture server)
         {
             this.server = server;
-            SqlServerFixture.SetAppSetting("ConnectionString", server.ConnectionString.Replace("database=" + SqlServerFixture.Database, "database=datalayer"));
+            Assert.True(server.UseSchema("datalayer"));
             // As Web.config has it: cached models (BLL GetModelByCache) live 30 minutes. Outside a web host Mono's
             // cache timer fails when an entry expires, so none may expire during the run.
-            SqlServerFixture.SetAppSetting("ModelCache", "30");
-            if (!loaded)
-            {
-                string root = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(root, "tuan.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-                Assert.True(Utils.WebSiteHelper.Restore(File.ReadAllText(Path.Combine(root, "006_Maticsoft", "web", "db", "db.sql"))));
-                loaded = true;
-            }
+            TestSettings.Set("ModelCache", "30");
         }
 
         public void Dispose()
         {
-            SqlServerFixture.SetAppSetting("ConnectionString", server.ConnectionString);
+            TestSettings.Set("ConnectionString", server.ConnectionString);
         }
 
         static int AddUser(string name, decimal money)

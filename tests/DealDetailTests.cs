@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using Xunit;
 
 namespace Tests
@@ -12,24 +11,11 @@ namespace Tests
         readonly string tag = "d" + Guid.NewGuid().ToString("N").Substring(0, 8);
         public DealDetailTests(SiteFixture site) { this.site = site; site.EnsureInstalled(); }
 
-        /// <summary>Runs a statement on the site's database; returns @@IDENTITY.</summary>
-        int Sql(string sql, params object[] values)
-        {
-            using (SqlConnection c = new SqlConnection(site.ConnectionString))
-            {
-                c.Open();
-                SqlCommand cmd = new SqlCommand(sql + ";select @@IDENTITY", c);
-                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                return Convert.ToInt32(cmd.ExecuteScalar());
-            }
-        }
-
         /// <summary>A deal of the type in a city of its own running since yesterday, first in the side lists.</summary>
         int Deal(string type)
         {
-            int city = Sql("insert into Category (Zone,Name,Ename,Letter) values ('city',@p0,@p0,'D')", tag);
-            return Sql("insert into Team (Title,City_id,Team_price,Market_price,Min_number,Max_number,Per_number,Team_type,Sort_order,Begin_time,End_time)"
-                + " values (@p0,@p1,8,20,1,0,1,@p2,1000000,@p3,@p4)", tag + type, city, type, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1));
+            return site.Deal("Title", tag + type, "City_id", site.City(tag), "Team_price", 8, "Per_number", 1, "Team_type", type, "Sort_order", 1000000,
+                "End_time", DateTime.Now.AddDays(1));
         }
 
         [Fact]

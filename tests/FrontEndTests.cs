@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Data.SqlClient;
-using System.Net;
 using System.Text.RegularExpressions;
 using System.Web.Security;
 using Xunit;
@@ -17,62 +14,28 @@ namespace Tests
         readonly string tag = "f" + Guid.NewGuid().ToString("N").Substring(0, 8);
         public FrontEndTests(SiteFixture site) { this.site = site; site.EnsureInstalled(); }
 
-        /// <summary>Runs a statement on the site's database; returns @@IDENTITY (0 if none).</summary>
-        int Sql(string sql, params object[] values)
-        {
-            using (SqlConnection c = new SqlConnection(site.ConnectionString))
-            {
-                c.Open();
-                SqlCommand cmd = new SqlCommand(sql + ";select @@IDENTITY", c);
-                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                object id = cmd.ExecuteScalar();
-                return id == null || id == DBNull.Value ? 0 : Convert.ToInt32(id);
-            }
-        }
-
-        int City(string ename)
-        {
-            return Sql("insert into Category (Zone,Name,Ename,Letter,Sort_order) values ('city',@p0,@p0,'Q',0)", ename);
-        }
-
         /// <summary>A deal of the city running from begin to end days from now.</summary>
         int Deal(string title, int city, string type, int begin, int end, int partner = 0, int now = 5)
         {
-            return Sql("insert into Team (User_id,Title,Summary,City_id,Partner_id,Team_price,Market_price,Product,Min_number,Max_number,Now_number,Per_number,Team_type,Sort_order,Begin_time,End_time)"
-                + " values (1,@p0,@p0,@p1,@p2,88,200,@p0,1,0,@p3,1,@p4,0,@p5,@p6)",
-                title, city, partner, now, type, DateTime.Now.AddDays(begin), DateTime.Now.AddDays(end));
+            return site.Deal("Title", title, "Summary", title, "City_id", city, "Partner_id", partner, "Team_price", 88, "Market_price", 200, "Now_number", now,
+                "Per_number", 1, "Team_type", type, "Begin_time", DateTime.Now.AddDays(begin), "End_time", DateTime.Now.AddDays(end));
         }
 
         /// <summary>A browser logged in as a new user; returns the user id through id.</summary>
         Browser User(out int id)
         {
-            id = Sql("insert into [User] (Email,Username,Password,City_id,Enable,Manager,Create_time) values (@p0,@p0,@p1,0,'Y','N',@p2)",
+            id = site.Insert("insert into [User] (Email,Username,Password,City_id,Enable,Manager,Create_time) values (@p0,@p0,@p1,0,'Y','N',@p2)",
                 tag, FormsAuthentication.HashPasswordForStoringInConfigFile("pw" + tag + "PASSWORD_KEY_PLACEHOLDER", "md5"), DateTime.Now);
-            Browser b = new Browser(site);
-            b.PostBack("/account/login.aspx", "email", tag, "password", "pw" + tag, "loginsubmit", "登录");
-            return b;
-        }
-
-        /// <summary>Clicks a page link of the pager on the page last fetched: posts its state back
-        /// with the pager as the event target.</summary>
-        static void ClickPage(Browser b, string pager, int page)
-        {
-            List<string> form = new List<string> { "__EVENTTARGET", pager, "__EVENTARGUMENT", page.ToString() };
-            foreach (Match m in Regex.Matches(b.Body, "name=\"(__VIEWSTATE\\w*|__EVENTVALIDATION)\"[^>]*value=\"([^\"]*)\""))
-            {
-                form.Add(m.Groups[1].Value);
-                form.Add(WebUtility.HtmlDecode(m.Groups[2].Value));
-            }
-            b.Post(b.Url, form.ToArray());
+            return site.LogIn(tag, "pw" + tag);
         }
 
         [Fact]
         public void CityPageListsCitiesByLetterAndSelectsOne()
         {
-            int id = City(tag);
+            int id = site.City(tag);
             Browser b = new Browser(site);
             b.Get("/city.aspx");
-            Assert.Matches("<dt>Q</dt>\\s*<dd>[^\\n]*<a href=\"/city.aspx\\?ename=" + tag + "\">" + tag + "</a>", b.Body);
+            Assert.Matches("<dt>T</dt>\\s*<dd>[^\\n]*<a href=\"/city.aspx\\?ename=" + tag + "\">" + tag + "</a>", b.Body);
             b.Get("/city.aspx?ename=" + tag);
             Assert.Equal("/index.aspx", b.Url);
             Assert.Equal(id.ToString(), b.Cookies.GetCookies(new Uri("http://127.0.0.1:" + site.Port + "/"))["cityid"].Value);
@@ -81,7 +44,7 @@ namespace Tests
         [Fact]
         public void DealListsShowTheirKindOfDealAndPage()
         {
-            int city = City(tag);
+            int city = site.City(tag);
             for (int i = 1; i <= 9; i++) Deal(tag + "now" + i, city, "normal", -1, 1);
             Deal(tag + "past", city, "normal", -5, -3, 0, 0);
             Deal(tag + "goods", city, "goods", -1, 300);
@@ -93,7 +56,7 @@ namespace Tests
             Assert.Contains("4.4折", b.Body);
             Assert.DoesNotContain(tag + "past", b.Body);
             Assert.Equal(8, Regex.Matches(b.Body, "<h4>").Count);
-            ClickPage(b, "pager", 2);
+            b.PostBack(b.Url, "__EVENTTARGET", "pager", "__EVENTARGUMENT", "2");
             Assert.Equal(3, Regex.Matches(b.Body, "<h4>").Count);
             b.Get("/team/index.aspx");
             Assert.Contains(tag + "past</a></h4><p class=\"total\"><strong class=\"count\">0</strong>人购买，失败", b.Body);
@@ -106,8 +69,8 @@ namespace Tests
         [Fact]
         public void MerchantDirectoryAndProfile()
         {
-            int open = Sql("insert into Partner (Title,Phone,Other,[Open],Create_time) values (@p0,'010-1',@p1,'Y',@p2)", tag + "open", "老店", DateTime.Now.AddDays(1));
-            Sql("insert into Partner (Title,[Open],Create_time) values (@p0,'N',@p1)", tag + "closed", DateTime.Now.AddDays(1));
+            int open = site.Insert("insert into Partner (Title,Phone,Other,[Open],Create_time) values (@p0,'010-1',@p1,'Y',@p2)", tag + "open", "老店", DateTime.Now.AddDays(1));
+            site.Sql("insert into Partner (Title,[Open],Create_time) values (@p0,'N',@p1)", tag + "closed", DateTime.Now.AddDays(1));
             Deal(tag + "deal", 0, "normal", -1, 1, open, 7);
             Browser b = new Browser(site);
             b.Get("/partner/index.aspx");
@@ -129,16 +92,16 @@ namespace Tests
         [InlineData("about_us", "/about/us.aspx")]
         public void HelpPagesShowTheirText(string page, string url)
         {
-            Sql("delete from Page where Id=@p0", page);
-            Sql("insert into Page (Id,Value) values (@p0,@p1)", page, "<p>" + tag + "</p>");
+            site.Sql("delete from Page where Id=@p0", page);
+            site.Sql("insert into Page (Id,Value) values (@p0,@p1)", page, "<p>" + tag + "</p>");
             Assert.Contains("<div class=\"content\"><p>" + tag + "</p></div>", new Browser(site).Get(url));
         }
 
         [Fact]
         public void LinkPageShowsLogosAndTitles()
         {
-            Sql("insert into Friendlink (Title,url,Logo) values (@p0,'http://a.example',@p1)", tag + "logo", "/upfile/" + tag + ".png");
-            Sql("insert into Friendlink (Title,url,Logo) values (@p0,'http://b.example','')", tag + "text");
+            site.Sql("insert into Friendlink (Title,url,Logo) values (@p0,'http://a.example',@p1)", tag + "logo", "/upfile/" + tag + ".png");
+            site.Sql("insert into Friendlink (Title,url,Logo) values (@p0,'http://b.example','')", tag + "text");
             string body = new Browser(site).Get("/help/link.aspx");
             Assert.Contains("<img src=\"/upfile/" + tag + ".png\" alt=\"" + tag + "logo\" />", body);
             Assert.Contains("<li><a href='http://b.example' target=\"_blank\">" + tag + "text</a></li>", body);
@@ -147,10 +110,10 @@ namespace Tests
         [Fact]
         public void WidgetShowsTheChosenCitysDeal()
         {
-            int city = City(tag), other = City(tag + "b");
+            int city = site.City(tag), other = site.City(tag + "b");
             Deal(tag + "here", city, "normal", -1, 1);
             Deal(tag + "there", other, "normal", -1, 1);
-            Sql("update Team set Sort_order=999 where Title like @p0", tag + "%"); // before the deals of all cities
+            site.Sql("update Team set Sort_order=999 where Title like @p0", tag + "%"); // before the deals of all cities
             Browser b = new Browser(site);
             b.Get("/help/pendant.aspx?cityid=" + city + "&stype=2&bg=3&width=300&height=400");
             Assert.Contains("/help/pendantShow.aspx?cityid=" + city + "&amp;amp;stype=2", b.Body);
@@ -164,8 +127,8 @@ namespace Tests
         [Fact]
         public void FeedAndApiListTheCitysDeals()
         {
-            int city = City(tag);
-            int partner = Sql("insert into Partner (Title,Phone) values (@p0,'021-9')", tag + "shop");
+            int city = site.City(tag);
+            int partner = site.Insert("insert into Partner (Title,Phone) values (@p0,'021-9')", tag + "shop");
             int deal = Deal(tag + "deal", city, "normal", -1, 1, partner);
             Deal(tag + "past", city, "normal", -5, -3);
             Browser b = new Browser(site);
@@ -183,13 +146,13 @@ namespace Tests
         [Fact]
         public void UnsubscribeDeletesTheMailerAndSmsDialogNamesTheCity()
         {
-            City(tag);
-            Sql("insert into Mailer (Email,City_id,Secret) values (@p0,0,@p0)", tag);
+            site.City(tag);
+            site.Sql("insert into Mailer (Email,City_id,Secret) values (@p0,0,@p0)", tag);
             Browser b = new Browser(site);
             b.Get("/unsubscribe.aspx?code=" + tag);
             Assert.Equal("/index.aspx", b.Url);
             Assert.Contains("退订成功", b.Body);
-            Assert.Equal(0, Sql("select count(*) from Mailer where Secret=@p0", tag));
+            Assert.Equal(0, site.Sql("select count(*) from Mailer where Secret=@p0", tag));
             b.Get("/city.aspx?ename=" + tag);
             Assert.Contains("短信订阅 " + tag + " 每日团购", b.Get("/AjaxPage/ajax_dialog_smssub.aspx"));
         }
@@ -209,7 +172,7 @@ namespace Tests
         {
             int deal = Deal(tag + "deal", 0, "normal", -1, 1), user;
             Browser b = User(out user);
-            Sql("insert into Ask (User_id,Team_id,City_id,Content,Comment,Create_time) values (@p0,@p1,0,@p2,@p3,@p4)", user, deal, tag + "q", tag + "a", DateTime.Now);
+            site.Sql("insert into Ask (User_id,Team_id,City_id,Content,Comment,Create_time) values (@p0,@p1,0,@p2,@p3,@p4)", user, deal, tag + "q", tag + "a", DateTime.Now);
             Browser anonymous = new Browser(site);
             anonymous.Get("/team/ask.aspx?id=" + deal);
             Assert.Contains("<div id=\"PLogin\">", anonymous.Body);
@@ -219,7 +182,7 @@ namespace Tests
             b.PostBack("/team/ask.aspx?id=" + deal, "team_id", deal.ToString(), "consult_content", "<b>" + tag + "</b>", "commit", "提交");
             Assert.Equal("/team/ask.aspx?id=" + deal + "&type=0", b.Url);
             Assert.Contains("consult-add-succ", b.Body);
-            Assert.Equal(1, Sql("select count(*) from Ask where Team_id=@p0 and User_id=@p1 and Content=@p2", deal, user, "&lt;b&gt;" + tag + "&lt;/b&gt;"));
+            Assert.Equal(1, site.Sql("select count(*) from Ask where Team_id=@p0 and User_id=@p1 and Content=@p2", deal, user, "&lt;b&gt;" + tag + "&lt;/b&gt;"));
         }
 
         [Fact]
@@ -234,8 +197,8 @@ namespace Tests
             Assert.Equal("/feedback/success.aspx", b.Url);
             b.PostBack("/feedback/suggest.aspx", "feedbackfullname", tag, "feedbackemailaddress", tag + "@example.com", "feedbacksuggest", tag + "idea", "feedbacksubmit", "提交");
             Assert.Equal("/feedback/success.aspx", b.Url);
-            Assert.Equal(1, Sql("select count(*) from Feedback where Category='seller' and User_id=@p0 and Content=@p1", user, tag + "seller"));
-            Assert.Equal(1, Sql("select count(*) from Feedback where Category='suggest' and Content=@p0", tag + "idea"));
+            Assert.Equal(1, site.Sql("select count(*) from Feedback where Category='seller' and User_id=@p0 and Content=@p1", user, tag + "seller"));
+            Assert.Equal(1, site.Sql("select count(*) from Feedback where Category='suggest' and Content=@p0", tag + "idea"));
         }
 
         [Fact]
@@ -243,9 +206,9 @@ namespace Tests
         {
             int deal = Deal(tag + "deal", 0, "normal", -3, 1), user;
             User(out user);
-            Sql("insert into Userreview (user_id,team_id,comment,create_time,state) values (@p0,@p1,@p2,@p3,1)", user, deal, tag + "good", DateTime.Now.AddHours(-2));
-            Sql("insert into Userreview (user_id,team_id,comment,create_time,state) values (@p0,@p1,@p2,@p3,1)", user, deal, tag + "fine", DateTime.Now.AddHours(-1));
-            Sql("insert into Userreview (user_id,team_id,comment,create_time,state) values (@p0,@p1,@p2,@p3,2)", user, deal, tag + "removed", DateTime.Now);
+            site.Sql("insert into Userreview (user_id,team_id,comment,create_time,state) values (@p0,@p1,@p2,@p3,1)", user, deal, tag + "good", DateTime.Now.AddHours(-2));
+            site.Sql("insert into Userreview (user_id,team_id,comment,create_time,state) values (@p0,@p1,@p2,@p3,1)", user, deal, tag + "fine", DateTime.Now.AddHours(-1));
+            site.Sql("insert into Userreview (user_id,team_id,comment,create_time,state) values (@p0,@p1,@p2,@p3,2)", user, deal, tag + "removed", DateTime.Now);
             string body = new Browser(site).Get("/buy/list_comments.aspx?id=" + deal);
             Assert.Contains("买家点评：<a href=\"/team.aspx?id=" + deal + "\">" + tag + "deal</a>", body);
             Assert.True(body.IndexOf(tag + "fine") < body.IndexOf(tag + "good"));

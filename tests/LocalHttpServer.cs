@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -26,6 +27,16 @@ namespace Tests
         }
 
         public string Url { get { return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+        /// <summary>A port on 127.0.0.1 free at the time of asking.</summary>
+        public static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
 
         void Serve()
         {
@@ -74,6 +85,69 @@ namespace Tests
                 head.Append((char)b);
             }
             return head.ToString();
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
+        }
+    }
+
+    /// <summary>An SMTP server on 127.0.0.1 (free port) that keeps each mail's decoded body by recipient.</summary>
+    public sealed class SmtpReceiver : IDisposable
+    {
+        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        readonly Dictionary<string, string> mails = new Dictionary<string, string>();
+
+        public SmtpReceiver()
+        {
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+        /// <summary>The body of the last mail to the address, "" when none came.</summary>
+        public string To(string address)
+        {
+            lock (mails) return mails.ContainsKey(address) ? mails[address] : "";
+        }
+
+        void Serve()
+        {
+            try
+            {
+                while (true)
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    {
+                        StreamReader r = new StreamReader(client.GetStream());
+                        StreamWriter w = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+                        w.WriteLine("220 test");
+                        string line, to = null;
+                        bool data = false;
+                        StringBuilder body = null;
+                        while ((line = r.ReadLine()) != null)
+                        {
+                            if (data && line != ".")
+                            {
+                                if (body != null) body.Append(line); else if (line == "") body = new StringBuilder();
+                                continue;
+                            }
+                            if (data)
+                            {
+                                lock (mails) mails[to] = Encoding.UTF8.GetString(Convert.FromBase64String(body.ToString()));
+                                data = false;
+                                body = null;
+                            }
+                            else if (line.StartsWith("RCPT TO:")) to = line.Substring(8).Trim('<', '>', ' ');
+                            else if (line == "DATA") { data = true; w.WriteLine("354 go on"); continue; }
+                            else if (line == "QUIT") { w.WriteLine("221 bye"); break; }
+                            w.WriteLine("250 ok");
+                        }
+                    }
+            }
+            catch (SocketException) { }
+            catch (ObjectDisposedException) { }
         }
 
         public void Dispose()

@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using System.Web.Security;
 using Xunit;
 
@@ -12,39 +11,26 @@ namespace Tests
         readonly SiteFixture site;
         public MerchantTests(SiteFixture site) { this.site = site; site.EnsureInstalled(); }
 
-        object Sql(string sql, params object[] values)
-        {
-            using (SqlConnection c = new SqlConnection(site.ConnectionString))
-            {
-                c.Open();
-                SqlCommand cmd = new SqlCommand(sql, c);
-                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                return cmd.ExecuteScalar();
-            }
-        }
-
         /// <summary>A merchant (password "pw" + name, stored as the admin pages store it) with one deal; returns the deal id.</summary>
         int Merchant(string name)
         {
-            Sql("insert into Partner (Username,Password,Title) values (@p0,@p1,@p2)", name,
+            site.Sql("insert into Partner (Username,Password,Title) values (@p0,@p1,@p2)", name,
                 FormsAuthentication.HashPasswordForStoringInConfigFile("pw" + name + "PASSWORD_KEY_PLACEHOLDER", "md5"), "商户" + name);
-            int partner = Convert.ToInt32(Sql("select Id from Partner where Username=@p0", name));
-            Sql("insert into Team (User_id,Title,City_id,Partner_id,Team_price,Market_price,Product,Min_number,Now_number,Begin_time,End_time) values (1,@p0,0,@p1,10,20,@p0,1,1,@p2,@p3)",
-                "deal" + name, partner, DateTime.Today.AddDays(-10), DateTime.Today.AddDays(-1));
-            return Convert.ToInt32(Sql("select Id from Team where Title=@p0", "deal" + name));
+            return site.Deal("Title", "deal" + name, "Partner_id", site.Sql("select Id from Partner where Username=@p0", name), "Now_number", 1,
+                "Begin_time", DateTime.Today.AddDays(-10), "End_time", DateTime.Today.AddDays(-1));
         }
 
         /// <summary>A coupon of the deal bought by a new user; returns its id (the secret is "S" + id).</summary>
         string Coupon(int team, string consume, DateTime expire)
         {
             string id = (Math.Abs((long)Guid.NewGuid().GetHashCode()) % 1000000000000L).ToString("D12");
-            Sql("insert into [User] (Email,Username,Money) values (@p0,@p0,0)", "u" + id);
-            Sql("insert into Coupon (Id,User_id,Partner_id,Team_id,Order_id,Secret,Consume,Expire_time,Consume_time,Create_time) select @p0,(select Id from [User] where Username=@p6),Partner_id,Id,0,@p1,@p2,@p3,@p4,@p4 from Team where Id=@p5",
+            site.Sql("insert into [User] (Email,Username,Money) values (@p0,@p0,0)", "u" + id);
+            site.Sql("insert into Coupon (Id,User_id,Partner_id,Team_id,Order_id,Secret,Consume,Expire_time,Consume_time,Create_time) select @p0,(select Id from [User] where Username=@p6),Partner_id,Id,0,@p1,@p2,@p3,@p4,@p4 from Team where Id=@p5",
                 id, "S" + id, consume, expire, DateTime.Now.AddDays(-2), team, "u" + id);
             return id;
         }
 
-        static string NewName() { return "m" + Guid.NewGuid().ToString("N").Substring(0, 9); }
+        static string NewName() { return SiteFixture.NewName("m"); }
 
         Browser LogIn(string name, string password)
         {
@@ -71,7 +57,7 @@ namespace Tests
 
             m.PostBack("/biz/settings.aspx", "partnercreatetitle", "新名" + a, "partnercreatephone", "0571", "partnersubmit", "保存");
             Assert.Contains("修改信息成功！", m.Body);
-            Assert.Equal("新名" + a, Sql("select Title from Partner where Username=@p0", a));
+            Assert.Equal("新名" + a, site.Sql("select Title from Partner where Username=@p0", a));
             Assert.Equal("/biz/index.aspx", LogIn(a, "pw" + a).Url);
         }
 
@@ -89,11 +75,11 @@ namespace Tests
             Assert.Contains("有效", m.Get("/ajax/coupon.aspx?action=query&id=" + valid));
             Assert.Contains("编号密码不正确", m.Get("/ajax/coupon.aspx?action=consume&id=" + valid + "&secret=x"));
             Assert.Contains("本次消费成功", m.Get("/ajax/coupon.aspx?action=consume&id=" + valid + "&secret=S" + valid));
-            Assert.Equal("Y", Sql("select Consume from Coupon where Id=@p0", valid));
+            Assert.Equal("Y", site.Sql("select Consume from Coupon where Id=@p0", valid));
             Assert.Contains("已消费", m.Get("/ajax/coupon.aspx?action=consume&id=" + used + "&secret=S" + used));
             Assert.Contains("已过期", m.Get("/ajax/coupon.aspx?action=consume&id=" + expired + "&secret=S" + expired));
             Assert.Contains("无效", m.Get("/ajax/coupon.aspx?action=consume&id=" + others + "&secret=S" + others));
-            Assert.Equal("N", Sql("select Consume from Coupon where Id=@p0", others));
+            Assert.Equal("N", site.Sql("select Consume from Coupon where Id=@p0", others));
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -9,7 +8,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
-using System.Xml;
 using Xunit;
 
 namespace Tests
@@ -35,18 +33,12 @@ namespace Tests
             lock (setup)
             {
                 if (buyer != null) return;
-                Sql("update [System] set alipaymid='2088', Alipaysec=@p0, alipayacc='seller@example.com', tenpaymid='1200', tenpaysec=@p0,"
+                site.Sql("update [System] set alipaymid='2088', Alipaysec=@p0, alipayacc='seller@example.com', tenpaymid='1200', tenpaysec=@p0,"
                     + " yeepaymid='1000', yeepaysec=@p0, chinabankmid='2001', chinabanksec=@p0", Key);
                 // the mobile platform's merchant id, key and product live in config/data.config, its
                 // addresses in bin/MerchantInfo.xml (both read once a run): the platform is this listener,
                 // which gives a session signed with the key to every request
-                string config = Path.Combine(site.SiteRoot, "config", "data.config");
-                XmlDocument doc = new XmlDocument();
-                doc.Load(config);
-                XmlNode system = doc.SelectSingleNode("/root/system");
-                foreach (string[] s in new[] { new[] { "chinamobilepay_id", "M100" }, new[] { "chinamobilepay_sec", Key }, new[] { "chinamobil_id", "P1" }, new[] { "chinamobil_desc", "deal" } })
-                    (system.SelectSingleNode(s[0]) ?? system.AppendChild(doc.CreateElement(s[0]))).InnerText = s[1];
-                doc.Save(config);
+                site.DataConfig("chinamobilepay_id", "M100", "chinamobilepay_sec", Key, "chinamobil_id", "P1", "chinamobil_desc", "deal");
                 mobile = new LocalHttpServer((target, body) =>
                 {
                     mobileRequest = body;
@@ -56,13 +48,8 @@ namespace Tests
                 });
                 string merchantInfo = Path.Combine(site.SiteRoot, "bin", "MerchantInfo.xml");
                 File.WriteAllText(merchantInfo, File.ReadAllText(merchantInfo).Replace("http://127.0.0.1:9/", mobile.Url + "/"));
-                string name = "p" + Guid.NewGuid().ToString("N").Substring(0, 9);
-                Browser b = new Browser(site);
-                b.PostBack("/account/signup.aspx", "email", name + "@example.com", "username", name, "password", "pw" + name,
-                    "passwordconfirm", "pw" + name, "mobile", "13800000000", "city", "0", "loginsubmit", "注册");
-                b.PostBack("/account/login.aspx", "email", name, "password", "pw" + name, "loginsubmit", "登录");
-                buyerId = Convert.ToInt32(Sql("select Id from [User] where Username=@p0", name));
-                buyer = b;
+                buyer = site.User();
+                buyerId = site.UserId(buyer.Name);
             }
         }
 
@@ -79,9 +66,9 @@ namespace Tests
             NewOrder(service, out id);
             if (handoff == null)
             {
-                Sql("update [System] set alipaymid=''");
+                site.Sql("update [System] set alipaymid=''");
                 buyer.Get("/order/pay.aspx?orderid=" + id);
-                Sql("update [System] set alipaymid='2088'");
+                site.Sql("update [System] set alipaymid='2088'");
                 Assert.Contains("请您选择支付方式", buyer.Body);
                 Assert.DoesNotContain("/order/alipay/pay.aspx", buyer.Body);
                 return;
@@ -91,7 +78,10 @@ namespace Tests
             List<string> fields = new List<string>();
             foreach (Match m in Regex.Matches(form, "name=\"(\\w+)\" value=\"([^\"]*)\""))
                 fields.AddRange(new[] { m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value) });
-            string location = Redirect(handoff, Form(fields.ToArray()));
+            buyer.Follow = false;
+            buyer.Post(handoff, fields.ToArray());
+            buyer.Follow = true;
+            string location = buyer.Location;
             NameValueCollection q;
             if (service == "chinamobilepay")
             {
@@ -127,11 +117,11 @@ namespace Tests
             Dictionary<string, string> n = Notification(service, payId, Key, out path), tampered = Notification(service, payId, "other-key", out path);
             bool get = service == "tenpay" || service == "yeepay";
             Send(path, tampered, get);
-            Assert.Equal("unpay", Sql("select State from [Order] where Id=@p0", id));
+            Assert.Equal("unpay", site.Sql("select State from [Order] where Id=@p0", id));
             Send(path, n, get);
-            Assert.Equal("pay", Sql("select State from [Order] where Id=@p0", id));
-            Assert.Equal(2, Convert.ToInt32(Sql("select count(*) from Coupon where Order_id=@p0", id)));
-            Assert.Equal(1, Convert.ToInt32(Sql("select count(*) from Flow where Detail_id=@p0 and Action='buy' and Money=100", payId)));
+            Assert.Equal("pay", site.Sql("select State from [Order] where Id=@p0", id));
+            Assert.Equal(2, Convert.ToInt32(site.Sql("select count(*) from Coupon where Order_id=@p0", id)));
+            Assert.Equal(1, Convert.ToInt32(site.Sql("select count(*) from Flow where Detail_id=@p0 and Action='buy' and Money=100", payId)));
         }
 
         /// <summary>What the gateway sends when the order's rest (¥50, the buyer has ¥50) is paid,
@@ -178,14 +168,13 @@ namespace Tests
         string NewOrder(string service, out int id)
         {
             DateTime now = DateTime.Now;
-            int team = Convert.ToInt32(Sql("insert into Team (User_id, Title, Product, Team_price, Market_price, Min_number, Max_number, Now_number, Per_number,"
-                + " Delivery, Conduser, Team_type, State, Begin_time, End_time, Expire_time, start_time) values (@p0, 'Pay deal', 'Pay product', 50, 100, 1, 1000, 0, 0,"
-                + " 'coupon', 'N', 'normal', 'none', @p1, @p2, @p2, @p1); select @@IDENTITY", buyerId, now.AddDays(-1), now.AddDays(30)));
-            Sql("update [User] set Money=50 where Id=@p0", buyerId);
-            id = Convert.ToInt32(Sql("insert into [Order] (User_id, Team_id, State, Quantity, Price, Origin, Service, Create_time)"
+            int team = site.Deal("User_id", buyerId, "Title", "Pay deal", "Product", "Pay product", "Team_price", 50, "Market_price", 100, "Max_number", 1000,
+                "State", "none", "End_time", now.AddDays(30));
+            site.Sql("update [User] set Money=50 where Id=@p0", buyerId);
+            id = Convert.ToInt32(site.Sql("insert into [Order] (User_id, Team_id, State, Quantity, Price, Origin, Service, Create_time)"
                 + " values (@p0, @p1, 'unpay', 2, 50, 100, @p2, @p3); select @@IDENTITY", buyerId, team, service, now));
             string payId = team + "as" + buyerId + "as" + id + "as" + now.ToString("hhmmss");
-            Sql("update [Order] set Pay_id=@p0 where Id=@p1", payId, id);
+            site.Sql("update [Order] set Pay_id=@p0 where Id=@p1", payId, id);
             return payId;
         }
 
@@ -228,45 +217,13 @@ namespace Tests
             return BitConverter.ToString(b).Replace("-", "").ToLower();
         }
 
-        static string Form(params string[] fields)
-        {
-            StringBuilder sb = new StringBuilder();
-            for (int i = 0; i + 1 < fields.Length; i += 2)
-                sb.Append(sb.Length == 0 ? "" : "&").Append(Uri.EscapeDataString(fields[i])).Append('=').Append(Uri.EscapeDataString(fields[i + 1]));
-            return sb.ToString();
-        }
-
         /// <summary>Sends the notification as the gateway would (a plain request, no session), in
         /// the query string or as a posted form.</summary>
         void Send(string path, Dictionary<string, string> n, bool get)
         {
             string[] fields = n.SelectMany(x => new[] { x.Key, x.Value }).ToArray();
-            if (get) new Browser(site).Get(path + "?" + Form(fields));
+            if (get) new Browser(site).Get(path + "?" + Browser.Query(fields));
             else new Browser(site).Post(path, fields);
-        }
-
-        /// <summary>POSTs the form as the buyer and returns where the page sends the browser.</summary>
-        string Redirect(string path, string form)
-        {
-            HttpWebRequest req = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + site.Port + path);
-            req.CookieContainer = buyer.Cookies;
-            req.AllowAutoRedirect = false;
-            req.Method = "POST";
-            req.ContentType = "application/x-www-form-urlencoded";
-            byte[] data = Encoding.UTF8.GetBytes(form);
-            using (Stream s = req.GetRequestStream()) s.Write(data, 0, data.Length);
-            using (HttpWebResponse res = (HttpWebResponse)req.GetResponse()) return res.Headers["Location"];
-        }
-
-        object Sql(string sql, params object[] values)
-        {
-            using (SqlConnection c = new SqlConnection(site.ConnectionString))
-            {
-                c.Open();
-                SqlCommand cmd = new SqlCommand(sql, c);
-                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                return cmd.ExecuteScalar();
-            }
         }
     }
 }

@@ -17,31 +17,18 @@ namespace Tests
     [Collection("SqlServer")]
     public class SchemaTests : IDisposable
     {
-        static readonly string Script = File.ReadAllText(Path.Combine(Root(), "006_Maticsoft", "web", "db", "db.sql"));
-        static bool restored, loaded;
         readonly SqlServerFixture server;
+        readonly bool restored;
 
         public SchemaTests(SqlServerFixture server)
         {
             this.server = server;
-            SqlServerFixture.SetAppSetting("ConnectionString", server.ConnectionString.Replace("database=" + SqlServerFixture.Database, "database=schema"));
-            if (!loaded)
-            {
-                restored = Utils.WebSiteHelper.Restore(Script);
-                loaded = true;
-            }
+            restored = server.UseSchema("schema");
         }
 
         public void Dispose()
         {
-            SqlServerFixture.SetAppSetting("ConnectionString", server.ConnectionString);
-        }
-
-        static string Root()
-        {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "tuan.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-            return root;
+            TestSettings.Set("ConnectionString", server.ConnectionString);
         }
 
         static void AddTeam(string title, DateTime begin, DateTime end)
@@ -54,7 +41,8 @@ namespace Tests
         public void RestoreLoadsEveryTableAndTheSystemRow()
         {
             Assert.True(restored);
-            string[] expected = Regex.Matches(Script, @"CREATE TABLE \[(\w+)\]").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n).ToArray();
+            string script = File.ReadAllText(Path.Combine(TestSettings.Root, "006_Maticsoft", "web", "db", "db.sql"));
+            string[] expected = Regex.Matches(script, @"CREATE TABLE \[(\w+)\]").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n).ToArray();
             string[] tables = DbHelperSQL.Query("select name from sysobjects where xtype='U'").Tables[0].Rows.Cast<DataRow>()
                 .Select(r => r["name"].ToString()).OrderBy(n => n).ToArray();
             Assert.Equal(32, expected.Length);

@@ -1,9 +1,7 @@
 using System;
-using System.Data.SqlClient;
 using System.IO;
 using System.Net;
 using System.Threading;
-using System.Xml.Linq;
 using Xunit;
 
 namespace Tests
@@ -53,19 +51,12 @@ namespace Tests
         {
             site.EnsureInstalled();
             string ename = layout + Environment.TickCount;
-            int city = Run("insert into Category (Zone,Name,Ename,Letter) values ('city',@p0,@p1,'T')", ename, ename);
             string title = "团购" + ename;
-            int deal = Run("insert into Team (Title,City_id,Team_price,Market_price,Min_number,Max_number,Per_number,Delivery,Team_type,Begin_time,End_time)"
-                + " values (@p0,@p1,@p2,@p3,1,100,1,'express','normal',@p4,@p5)",
-                title, city, 19.9m, 99m, DateTime.Now.AddHours(-1), DateTime.Now.AddDays(1));
-            string config = Path.Combine(site.SiteRoot, "config", "data.config");
-            string before = File.ReadAllText(config);
-            try
+            int deal = site.Deal("Title", title, "City_id", site.City(ename), "Team_price", 19.9m, "Market_price", 99m, "Max_number", 100, "Per_number", 1,
+                "Delivery", "express", "Begin_time", DateTime.Now.AddHours(-1), "End_time", DateTime.Now.AddDays(1));
+            using (site.Settings("needmoretuan", needmoretuan))
+            using (site.DataConfig("moretuan", moretuan))
             {
-                Run("update [system] set needmoretuan=@p0 where id=1", needmoretuan);
-                XDocument settings = XDocument.Parse(before);
-                settings.Root.Element("system").SetElementValue("moretuan", moretuan);
-                File.WriteAllText(config, settings.ToString());
                 Browser b = new Browser(site);
                 b.Get("/index.aspx?ename=" + ename);
                 // the site drops its cached settings when it sees data.config change
@@ -78,24 +69,6 @@ namespace Tests
                 Assert.Contains(title, b.Body);
                 Assert.Contains("19.9", b.Body);
                 Assert.Contains("/ajax/car.aspx?id=" + deal, b.Body);
-            }
-            finally
-            {
-                Run("update [system] set needmoretuan=0 where id=1");
-                File.WriteAllText(config, before);
-            }
-        }
-
-        /// <summary>Runs a statement on the site's database; returns @@IDENTITY (0 if none).</summary>
-        int Run(string sql, params object[] values)
-        {
-            using (SqlConnection c = new SqlConnection(site.ConnectionString))
-            {
-                c.Open();
-                SqlCommand cmd = new SqlCommand(sql + ";select @@IDENTITY", c);
-                for (int i = 0; i < values.Length; i++) cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                object id = cmd.ExecuteScalar();
-                return id == null || id == DBNull.Value ? 0 : Convert.ToInt32(id);
             }
         }
     }

@@ -1,8 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Xunit;
@@ -24,16 +24,12 @@ namespace Tests
         public readonly int Port;
         public readonly string DataFolder = Path.Combine(Path.GetTempPath(), "tuan-sql-" + Guid.NewGuid().ToString("N"));
         readonly Process process;
+        readonly Dictionary<string, bool> schemas = new Dictionary<string, bool>();
 
         public SqlServerFixture()
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "tuan.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
-            string dll = Path.Combine(root, "stubs", "SqlServer", "bin", "Debug", "net10.0", "SqlServerStandIn.dll");
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            string dll = Path.Combine(TestSettings.Root, "stubs", "SqlServer", "bin", "Debug", "net10.0", "SqlServerStandIn.dll");
+            Port = LocalHttpServer.FreePort();
             ProcessStartInfo psi = new ProcessStartInfo("dotnet",
                 string.Format("\"{0}\" {1} \"{2}\" {3} {4}", dll, Port, DataFolder, User, Password));
             psi.UseShellExecute = false;
@@ -51,7 +47,7 @@ namespace Tests
                     Thread.Sleep(100);
                 }
             }
-            SetAppSetting("ConnectionString", ConnectionString);
+            TestSettings.Set("ConnectionString", ConnectionString);
         }
 
         public string ConnectionString
@@ -64,10 +60,17 @@ namespace Tests
             return "server=127.0.0.1," + Port + ";database=" + Database + ";uid=" + User + ";pwd=" + password;
         }
 
-        /// <summary>Sets an appSettings value for this run (TestSettings.Set).</summary>
-        public static void SetAppSetting(string key, string value)
+        /// <summary>Points ConnectionString at the database of that name, loaded with db/db.sql through
+        /// WebSiteHelper.Restore on first use; returns what Restore returned then.</summary>
+        public bool UseSchema(string database)
         {
-            TestSettings.Set(key, value);
+            TestSettings.Set("ConnectionString", ConnectionString.Replace("database=" + Database, "database=" + database));
+            lock (schemas)
+            {
+                if (!schemas.ContainsKey(database))
+                    schemas[database] = Utils.WebSiteHelper.Restore(File.ReadAllText(Path.Combine(TestSettings.Root, "006_Maticsoft", "web", "db", "db.sql")));
+                return schemas[database];
+            }
         }
 
         public void Dispose()

@@ -28,7 +28,7 @@ namespace Tests
         [Fact]
         public void WrongPasswordIsRefused()
         {
-            SqlServerFixture.SetAppSetting("ConnectionString", server.ConnectionStringWith("wrong"));
+            TestSettings.Set("ConnectionString", server.ConnectionStringWith("wrong"));
             try
             {
                 SqlException e = Assert.Throws<SqlException>(() => new tuanDataBase(false));
@@ -37,7 +37,7 @@ namespace Tests
             }
             finally
             {
-                SqlServerFixture.SetAppSetting("ConnectionString", server.ConnectionString);
+                TestSettings.Set("ConnectionString", server.ConnectionString);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.IO;
 using System.Reflection;
 
 namespace Tests
@@ -18,6 +19,16 @@ namespace Tests
     {
         static readonly FieldInfo ConfigSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
         static readonly Type ClientSystem = typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem");
+
+        /// <summary>The checkout's root folder (where tuan.sln is).</summary>
+        public static readonly string Root = FindRoot();
+
+        static string FindRoot()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "tuan.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
+            return root;
+        }
 
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void HostSystemWeb()

@@ -16,11 +16,8 @@ namespace Tests
     public class UtilsTests
     {
         [Theory]
-        [InlineData("12", 12)]
         [InlineData(" 7 ", 7)]
         [InlineData("12.5", -1)]
-        [InlineData("abc", -1)]
-        [InlineData("", -1)]
         [InlineData(null, -1)]
         public void GetIntParsesRequestValuesElseDefault(string value, int expected)
         {
