@@ -1,6 +1,4 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -93,9 +91,8 @@ namespace Tests
                 Func<string, Browser> visit = key =>
                 {
                     string text = passport + "|nick|" + DateTimeOffset.FromUnixTimeSeconds(time).LocalDateTime.ToString("yyyy-MM-dd HH:mm:ss") + "|" + key;
-                    string sign = BitConverter.ToString(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(text))).Replace("-", "").ToLowerInvariant();
                     Browser b = new Browser(site);
-                    b.Get("/account/signuped.aspx?passport=" + Uri.EscapeDataString(passport) + "&nick=nick&time=" + time + "&sign=" + sign);
+                    b.Get("/account/signuped.aspx?passport=" + Uri.EscapeDataString(passport) + "&nick=nick&time=" + time + "&sign=" + PaymentTests.Md5(text));
                     return b;
                 };
                 Assert.DoesNotContain("<span>" + passport + "</span>", visit("otherkey").Body);
@@ -138,7 +135,7 @@ namespace Tests
             string a = NewName(), f = NewName();
             Browser b = site.SignUp(a);
             b.Get("/account/invite.aspx");
-            Assert.Contains("?r=" + site.UserId(a), b.Body);
+            Assert.Contains("?r=" + b.Id, b.Body);
             string link;
             using (SmtpReceiver mail = new SmtpReceiver())
             using (site.MailTo(mail))

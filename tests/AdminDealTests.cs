@@ -137,9 +137,8 @@ namespace Tests
             foreach (string m in mails) site.Sql("insert into Mailer(Email,City_id,Secret) values(@p0,@p1,@p0)", m, city);
             site.Sql("insert into Smssubscribe(Mobile,City_id,Secret,Enable) values('13711111111',@p0,'a','Y'); insert into Smssubscribe(Mobile,City_id,Secret,Enable) values('13722222222',@p0,'b','Y')", city);
             Browser a = site.User("{team}");
-            int uid = site.UserId(a.Name);
             site.Sql("insert into [Order](User_id,Team_id,State,Quantity,Mobile,Create_time) values(@p2,@p0,'pay',2,'13633333333',@p1); " +
-                "insert into [Order](User_id,Team_id,State,Quantity,Mobile,Create_time) values(@p2,@p0,'pay',1,'13644444444',@p1)", deal, DateTime.Now, uid);
+                "insert into [Order](User_id,Team_id,State,Quantity,Mobile,Create_time) values(@p2,@p0,'pay',1,'13644444444',@p1)", deal, DateTime.Now, a.Id);
 
             int before = site.Sms().Count;
             Func<List<string>> sms = () => site.Sms(before).ConvertAll(l => l.Split('\t')[1]);

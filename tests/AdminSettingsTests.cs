@@ -140,8 +140,9 @@ namespace Tests
             users = new string[2];
             for (int i = 0; i < 2; i++)
             {
-                users[i] = site.User(null, city).Name;
-                int user = site.UserId(users[i]);
+                Browser b = site.User(null, city);
+                users[i] = b.Name;
+                int user = b.Id;
                 object order = site.Sql("insert into [Order] (Pay_id,Service,User_id,Team_id,City_id,State,Quantity,Express,Express_id,Price,Money,Origin,Credit,Create_time,Pay_time)"
                     + " values (@p0,@p1,@p2,@p3,@p4,'pay',@p5,'N',0,5,@p6,@p7,@p8,@p9,@p9); select @@IDENTITY",
                     "p" + users[i], i == 0 ? "credit" : "cash", user, deal, city, i + 1, i * 10m, (i + 1) * 5m, i == 0 ? 5m : 0m, paid);

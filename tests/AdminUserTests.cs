@@ -19,13 +19,11 @@ namespace Tests
         static string NewName(string prefix) { return SiteFixture.NewName(prefix); }
 
         /// <summary>A new user signed up after a visit to the given page (password "pw" + name), logged in.</summary>
-        Browser User(out int id, string from = "/index.aspx")
+        Browser User(string from = "/index.aspx")
         {
             Browser b = new Browser(site);
             b.Get(from);
-            site.SignUp(NewName("u"), b: b);
-            id = site.UserId(b.Name);
-            return b;
+            return site.SignUp(NewName("u"), b: b);
         }
 
         /// <summary>A coupon deal open now, with the given price, voucher allowance and invite bonus.</summary>
@@ -34,9 +32,9 @@ namespace Tests
             return site.Deal("Team_price", price, "Market_price", price, "Card", card, "Bonus", bonus);
         }
 
-        void BuyFromBalance(Browser b, int user, int deal)
+        void BuyFromBalance(Browser b, int deal)
         {
-            site.Sql("update [User] set Money=Money+100 where Id=@p0", user);
+            site.Sql("update [User] set Money=Money+100 where Id=@p0", b.Id);
             int order = b.Buy(deal, 1);
             b.PayFromBalance(order);
             Assert.Equal("pay", site.Sql("select State from [Order] where Id=@p0", order));
@@ -78,8 +76,8 @@ namespace Tests
             admin.PostBack("/WebPage/Youhui_WeiDaijinquan.aspx", "txtcode", code, "download", "下载");
             Assert.Contains("'" + cards[1].Groups[1].Value + "'", admin.Body);
 
-            int uid;
-            Browser buyer = User(out uid);
+            Browser buyer = User();
+            int uid = buyer.Id;
             buyer.Buy(Deal(20, card: 10), 1);
             buyer.PostBack(buyer.Url, "cardcode", cards[0].Groups[1].Value, "submit", "确认使用");
             Assert.Contains("代金券使用成功", buyer.Body);
@@ -92,9 +90,10 @@ namespace Tests
         [Fact]
         public void UnconsumedCouponsListedAndTheirSmsResentWithinTheInterval()
         {
-            int deal = Deal(10), uid;
-            BuyFromBalance(User(out uid), uid, deal);
-            string coupon = Convert.ToString(site.Sql("select Id from Coupon where User_id=@p0", uid));
+            int deal = Deal(10);
+            Browser buyer = User();
+            BuyFromBalance(buyer, deal);
+            string coupon = Convert.ToString(site.Sql("select Id from Coupon where User_id=@p0", buyer.Id));
             // sent when bought, an hour ago: the interval has passed for the first re-send
             site.Sql("update Coupon set Sms_time=@p1 where Id=@p0", coupon, DateTime.Now.AddHours(-1));
             Browser admin = site.User(AllRights);
@@ -113,8 +112,9 @@ namespace Tests
         [Fact]
         public void UserEditedAndBalanceAdjustedShowToTheUser()
         {
-            int uid;
-            string name = User(out uid).Name;
+            Browser u = User();
+            int uid = u.Id;
+            string name = u.Name;
             Browser admin = site.User(AllRights);
             admin.PostBack("/WebPage/User.aspx", "txtuser", name, "txtemail", "", "ddlcity", "0");
             Assert.Contains("User_Bianji.aspx?id=" + uid + "'", admin.Body);
@@ -172,8 +172,8 @@ namespace Tests
         [Fact]
         public void FeedbackHandledAndReviewsApprovedOnce()
         {
-            int uid;
-            Browser user = User(out uid);
+            Browser user = User();
+            int uid = user.Id;
             string name = user.Name;
             string content = NewName("意见");
             user.PostBack("/feedback/suggest.aspx", "feedbackfullname", name, "feedbackemailaddress", name + "@example.com", "feedbacksuggest", content, "feedbacksubmit", "提交");
@@ -186,7 +186,7 @@ namespace Tests
             Assert.NotEqual(0, Convert.ToInt32(site.Sql("select User_id from Feedback where Content=@p0", content)));
 
             int deal = Deal(10);
-            BuyFromBalance(user, uid, deal);
+            BuyFromBalance(user, deal);
             user.Get("/ajax/list_comments.aspx?Id=" + deal + "&uid=" + uid + "&content=" + Uri.EscapeDataString(content));
             object review = site.Sql("select Id from userreview where user_id=@p0 and team_id=@p1", uid, deal);
             using (site.DataConfig("navUserreview", "1"))
@@ -204,11 +204,11 @@ namespace Tests
         [Fact]
         public void InviteRebateConfirmedCreditsTheInviterOnlyForDealsWithABonus()
         {
-            int inviter, first, second;
-            User(out inviter);
-            BuyFromBalance(User(out first, "/index.aspx?r=" + inviter), first, Deal(10, bonus: 5));
-            BuyFromBalance(User(out second, "/index.aspx?r=" + inviter), second, Deal(10));
-            object rewarded = site.Sql("select Id from Invite where Other_user_id=@p0", first), plain = site.Sql("select Id from Invite where Other_user_id=@p0", second);
+            int inviter = User().Id;
+            Browser first = User("/index.aspx?r=" + inviter), second = User("/index.aspx?r=" + inviter);
+            BuyFromBalance(first, Deal(10, bonus: 5));
+            BuyFromBalance(second, Deal(10));
+            object rewarded = site.Sql("select Id from Invite where Other_user_id=@p0", first.Id), plain = site.Sql("select Id from Invite where Other_user_id=@p0", second.Id);
             Browser admin = site.User(AllRights);
             Assert.Contains("Index-YaoqingFanli.aspx?confir=" + rewarded + "'", admin.Get("/WebPage/Index-YaoqingFanli.aspx"));
             admin.Get("/WebPage/Index-YaoqingFanli.aspx?confir=" + rewarded);
@@ -225,11 +225,10 @@ namespace Tests
         [Fact]
         public void FinancialRecordsListTheAdminsTopUps()
         {
-            int uid;
-            string name = User(out uid).Name;
+            Browser u = User();
             Browser admin = site.User(AllRights);
-            Submit(admin, Dialog(admin, "/ajax/manage.aspx?action=userview&Id=" + uid), "/WebPage/User.aspx", "inputmoeny", "12");
-            Assert.Contains(name + "@example.com/" + name + "</td><td width='100'>线下充值</td><td width='160'>12", admin.Get("/WebPage/Index_CaiwuJilu.aspx?s=store"));
+            Submit(admin, Dialog(admin, "/ajax/manage.aspx?action=userview&Id=" + u.Id), "/WebPage/User.aspx", "inputmoeny", "12");
+            Assert.Contains(u.Name + "@example.com/" + u.Name + "</td><td width='100'>线下充值</td><td width='160'>12", admin.Get("/WebPage/Index_CaiwuJilu.aspx?s=store"));
         }
 
         [Fact]

@@ -15,11 +15,10 @@ namespace Tests
         static string NewName(string prefix) { return SiteFixture.NewName(prefix); }
 
         /// <summary>A new user, signed up and logged in, with the given balance.</summary>
-        Browser User(out int id, decimal money = 0)
+        Browser User(decimal money = 0)
         {
             Browser b = site.User();
-            site.Sql("update [User] set Money=@p1 where Username=@p0", b.Name, money);
-            id = site.UserId(b.Name);
+            site.Sql("update [User] set Money=@p1 where Id=@p0", b.Id, money);
             return b;
         }
 
@@ -44,8 +43,8 @@ namespace Tests
             int limited = Deal("normal", "coupon", 10, 5, 2, 5, card: 5), closed = Deal("normal", "coupon", 10, 0, 0, -1),
                 express = Deal("seconds", "express", 20, 0, 0, 5, fare: 8);
             string card = Card(8);
-            int uid;
-            Browser b = User(out uid);
+            Browser b = User();
+            int uid = b.Id;
             b.Get("/ajax/car.aspx?id=" + limited);
             Assert.Equal("/team/buy.aspx?id=" + limited, b.Url);
             b.PostBack(b.Url, "quantity", "3", "btnBuy", "确认无误，购买");
@@ -79,8 +78,7 @@ namespace Tests
             site.Sql("insert into farecitys(pid,name) values(0,@p0)", province);
             int template = Convert.ToInt32(site.Sql("insert into faretemplate(name,value) values('t',''); select @@IDENTITY"));
             site.Sql("insert into faretemplate_details(templateid,cityname,onefare,number,fareadd) values(@p0,@p1,12,1,2); update Team set freighttype=@p0 where Id=@p2", template, province, templated);
-            int uid;
-            Browser b = User(out uid);
+            Browser b = User();
             b.Get("/ajax/car.aspx?id=" + goods);
             b.Get("/ajax/car.aspx?id=" + templated);
             Assert.Equal("/shopcart/show.aspx", b.Url);
@@ -110,8 +108,8 @@ namespace Tests
         public void BalancePaysWhenItCoversTheOrderAndShowsInTheRecords()
         {
             int deal = Deal("normal", "coupon", 10, 0, 0, 5);
-            int rich, poor;
-            Browser b = User(out rich, 100), p = User(out poor);
+            Browser b = User(100), p = User();
+            int rich = b.Id;
             int order = b.Buy(deal, 1);
             b.PayFromBalance(order);
             Assert.Equal("pay", site.Sql("select State from [Order] where Id=@p0", order));
@@ -134,8 +132,7 @@ namespace Tests
         public void OrdersListedByStateViewedByTheirOwnerAndOnlyUnpaidOnesDeleted()
         {
             int first = Deal("normal", "coupon", 10, 0, 0, 5), second = Deal("normal", "coupon", 12, 0, 0, 5);
-            int uid;
-            Browser b = User(out uid, 10), other = User(out uid);
+            Browser b = User(10), other = User();
             int paid = b.Buy(first, 1), unpaid = b.Buy(second, 1);
             b.PayFromBalance(paid);
             b.Get("/order/index.aspx");
@@ -161,8 +158,7 @@ namespace Tests
             using (site.Settings("smsuser", "corp", "smspass", "pw", "smsinterval", "0"))
             {
                 int deal = Deal("normal", "coupon", 10, 0, 0, 5);
-                int uid;
-                Browser b = User(out uid, 20), other = User(out uid);
+                Browser b = User(20), other = User();
                 int unpaid = other.Buy(deal, 1);
                 b.PayFromBalance(b.Buy(deal, 2));
                 Assert.Equal(0, Convert.ToInt32(site.Sql("select count(*) from Coupon where Order_id=@p0", unpaid)));
@@ -185,8 +181,8 @@ namespace Tests
         public void ReviewsOnlyForPaidDealsAndOncePerDeal()
         {
             int deal = Deal("normal", "coupon", 10, 0, 0, 5);
-            int uid, stranger;
-            Browser b = User(out uid, 10), other = User(out stranger);
+            Browser b = User(10), other = User();
+            int uid = b.Id, stranger = other.Id;
             int order = b.Buy(deal, 1);
             b.PayFromBalance(order);
             b.Get("/buy/Open_list_comments.aspx?Id=" + order);
@@ -208,8 +204,8 @@ namespace Tests
             int check = Convert.ToInt32(site.Sql("insert into vote_question(Title,Type,is_show,[order]) values(@p0,'checkbox',1,1); select @@IDENTITY", NewName("q")));
             string option = "insert into vote_options(question_id,name,is_br,is_input,is_show,[order]) values(@p0,'o',0,@p1,1,1); select @@IDENTITY";
             object other = site.Sql(option, radio, 1), food = site.Sql(option, check, 0), film = site.Sql(option, check, 0);
-            int uid;
-            Browser b = User(out uid);
+            Browser b = User();
+            int uid = b.Id;
             b.Get("/vote/index.aspx");
             Assert.Contains("name=\"op" + check + "\"", b.Body);
             string[] answers = { "q", radio.ToString(), "q", check.ToString(), "op" + radio, other.ToString(), "txt" + other, "ads",

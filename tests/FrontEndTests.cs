@@ -1,6 +1,5 @@
 using System;
 using System.Text.RegularExpressions;
-using System.Web.Security;
 using Xunit;
 
 namespace Tests
@@ -19,14 +18,6 @@ namespace Tests
         {
             return site.Deal("Title", title, "Summary", title, "City_id", city, "Partner_id", partner, "Team_price", 88, "Market_price", 200, "Now_number", now,
                 "Per_number", 1, "Team_type", type, "Begin_time", DateTime.Now.AddDays(begin), "End_time", DateTime.Now.AddDays(end));
-        }
-
-        /// <summary>A browser logged in as a new user; returns the user id through id.</summary>
-        Browser User(out int id)
-        {
-            id = site.Insert("insert into [User] (Email,Username,Password,City_id,Enable,Manager,Create_time) values (@p0,@p0,@p1,0,'Y','N',@p2)",
-                tag, FormsAuthentication.HashPasswordForStoringInConfigFile("pw" + tag + "PASSWORD_KEY_PLACEHOLDER", "md5"), DateTime.Now);
-            return site.LogIn(tag, "pw" + tag);
         }
 
         [Fact]
@@ -170,8 +161,9 @@ namespace Tests
         [Fact]
         public void AskPageShowsAnswersAndTakesQuestionsFromUsers()
         {
-            int deal = Deal(tag + "deal", 0, "normal", -1, 1), user;
-            Browser b = User(out user);
+            int deal = Deal(tag + "deal", 0, "normal", -1, 1);
+            Browser b = site.User();
+            int user = b.Id;
             site.Sql("insert into Ask (User_id,Team_id,City_id,Content,Comment,Create_time) values (@p0,@p1,0,@p2,@p3,@p4)", user, deal, tag + "q", tag + "a", DateTime.Now);
             Browser anonymous = new Browser(site);
             anonymous.Get("/team/ask.aspx?id=" + deal);
@@ -188,8 +180,8 @@ namespace Tests
         [Fact]
         public void FeedbackFormsStoreSellerAndSuggestion()
         {
-            int user;
-            Browser b = User(out user);
+            Browser b = site.User();
+            int user = b.Id;
             b.PostBack("/feedback/seller.aspx", "feedbackfullname", tag, "feedbackemailaddress", "", "feedbacksuggest", "x", "feedbacksubmit", "提交");
             Assert.Equal("/feedback/seller.aspx", b.Url);
             Assert.Contains("请完成信息后再提交", b.Body);
@@ -204,15 +196,16 @@ namespace Tests
         [Fact]
         public void ReviewWallShowsApprovedReviews()
         {
-            int deal = Deal(tag + "deal", 0, "normal", -3, 1), user;
-            User(out user);
+            int deal = Deal(tag + "deal", 0, "normal", -3, 1);
+            Browser u = site.User();
+            int user = u.Id;
             site.Sql("insert into Userreview (user_id,team_id,comment,create_time,state) values (@p0,@p1,@p2,@p3,1)", user, deal, tag + "good", DateTime.Now.AddHours(-2));
             site.Sql("insert into Userreview (user_id,team_id,comment,create_time,state) values (@p0,@p1,@p2,@p3,1)", user, deal, tag + "fine", DateTime.Now.AddHours(-1));
             site.Sql("insert into Userreview (user_id,team_id,comment,create_time,state) values (@p0,@p1,@p2,@p3,2)", user, deal, tag + "removed", DateTime.Now);
             string body = new Browser(site).Get("/buy/list_comments.aspx?id=" + deal);
             Assert.Contains("买家点评：<a href=\"/team.aspx?id=" + deal + "\">" + tag + "deal</a>", body);
             Assert.True(body.IndexOf(tag + "fine") < body.IndexOf(tag + "good"));
-            Assert.Contains(tag + " 评论了TA", body);
+            Assert.Contains(u.Name + " 评论了TA", body);
             Assert.DoesNotContain(tag + "removed", body);
         }
     }

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Specialized;
-using System.Security.Cryptography;
-using System.Text;
 using System.Web;
 using com.cyvilor.iposm.net;
 using Xunit;
@@ -30,10 +28,7 @@ namespace Tests
 
         static string Sign(params string[] values)
         {
-            using (HMACMD5 md5 = new HMACMD5(Encoding.UTF8.GetBytes(Key)))
-            {
-                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(string.Concat(values)))).Replace("-", "");
-            }
+            return PaymentTests.Hmac(Key, string.Concat(values)).ToUpper();
         }
 
         static MerchantQueryOrderReq Query()

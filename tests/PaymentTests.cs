@@ -49,7 +49,7 @@ namespace Tests
                 string merchantInfo = Path.Combine(site.SiteRoot, "bin", "MerchantInfo.xml");
                 File.WriteAllText(merchantInfo, File.ReadAllText(merchantInfo).Replace("http://127.0.0.1:9/", mobile.Url + "/"));
                 buyer = site.User();
-                buyerId = site.UserId(buyer.Name);
+                buyerId = buyer.Id;
             }
         }
 
@@ -202,12 +202,12 @@ namespace Tests
             return Sorted(q.AllKeys.Select(k => new KeyValuePair<string, string>(k, q[k])));
         }
 
-        static string Md5(string s)
+        internal static string Md5(string s)
         {
             using (MD5 md5 = MD5.Create()) return Hex(md5.ComputeHash(Encoding.UTF8.GetBytes(s)));
         }
 
-        static string Hmac(string key, string s)
+        internal static string Hmac(string key, string s)
         {
             using (HMACMD5 h = new HMACMD5(Encoding.UTF8.GetBytes(key))) return Hex(h.ComputeHash(Encoding.UTF8.GetBytes(s)));
         }

@@ -129,6 +129,7 @@ namespace Tests
             b.Name = name;
             b.PostBack(path, "email", name + "@example.com", "username", name, "password", "pw" + name,
                 "passwordconfirm", "pw" + name, "mobile", "13900000000", "city", city.ToString(), "loginsubmit", "注册");
+            b.Id = Convert.ToInt32(Sql("select Id from [User] where Username=@p0", name));
             return b;
         }
 
@@ -147,11 +148,6 @@ namespace Tests
             if (auth == null) return b;
             Sql("update [User] set Manager='Y', Auth=@p1 where Username=@p0", b.Name, auth);
             return LogIn(b.Name, "pw" + b.Name, b);
-        }
-
-        public int UserId(string name)
-        {
-            return Convert.ToInt32(Sql("select Id from [User] where Username=@p0", name));
         }
 
         /// <summary>A new city (category of zone city) of that name and ename, under the letter T.</summary>
@@ -270,6 +266,7 @@ namespace Tests
         public string Location { get; private set; }
         /// <summary>The user signed up in this session.</summary>
         public string Name;
+        public int Id;
         /// <summary>The page (path) sent as the Referer of the next requests, when set.</summary>
         public string Referer;
         public bool Follow = true;

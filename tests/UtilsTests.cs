@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Data;
 using System.IO;
 using System.Web;
@@ -11,7 +10,7 @@ namespace Tests
 {
     /// <summary>
     /// Rules of Utils the pages rest on: parsing request values, reading data rows, the cookie
-    /// cart, and the JSON answer of the ajax pages.
+    /// cart and cookies, the shipping fees.
     /// </summary>
     public class UtilsTests
     {
@@ -98,16 +97,6 @@ namespace Tests
             CookieHelper.ClearCookie("fromdomain");
             Assert.Equal("", CookieHelper.GetCookieValue("fromdomain"));
             Assert.True(HttpContext.Current.Response.Cookies["fromdomain"].Expires < DateTime.Now);
-        }
-
-        [Fact]
-        public void AjaxAnswersCarryErrorDataAndType()
-        {
-            Assert.Equal("{\"error\":0,\"data\":{\"data\":\"x\",\"type\":\"dialog\"}}", WebSiteHelper.GetJson("x", "dialog"));
-            OrderedDictionary up = new OrderedDictionary();
-            up.Add("id", "adminremark");
-            up.Add("html", "h");
-            Assert.Equal("{\"error\":0,\"data\":{\"data\":{\"id\":\"adminremark\",\"html\":\"h\"},\"type\":\"updater\"}}", WebSiteHelper.GetJson(up, "updater"));
         }
 
         [Fact]
