@@ -20,17 +20,16 @@ namespace Tests
     {
         public const string DbUser = "sa", DbPassword = "Tuan.2026", DbName = "tuan";
         public readonly int Port = LocalHttpServer.FreePort(), DbPort = LocalHttpServer.FreePort();
-        public readonly string Root, SiteRoot;
+        public readonly string SiteRoot;
         readonly string temp;
         readonly Process process;
         readonly StringBuilder log = new StringBuilder();
 
         public SiteFixture()
         {
-            Root = TestSettings.Root;
             temp = Path.Combine(Path.GetTempPath(), "tuan-test-" + Guid.NewGuid().ToString("N"));
             SiteRoot = Path.Combine(temp, "web");
-            Copy(Path.Combine(Root, "006_Maticsoft", "web"), SiteRoot);
+            Copy(Path.Combine(TestSettings.Root, "006_Maticsoft", "web"), SiteRoot);
             // the copy's database.config names this run's stand-in, as the tracked one names start.sh's
             // default, so installing changes nothing and start.sh does not restart the site under the tests
             string config = Path.Combine(SiteRoot, "database.config");
@@ -38,7 +37,7 @@ namespace Tests
             int smsPort = LocalHttpServer.FreePort();
             string webConfig = Path.Combine(SiteRoot, "Web.config");
             File.WriteAllText(webConfig, File.ReadAllText(webConfig).Replace("127.0.0.1:14332", "127.0.0.1:" + smsPort));
-            ProcessStartInfo psi = new ProcessStartInfo(Path.Combine(Root, "start.sh"), Port.ToString());
+            ProcessStartInfo psi = new ProcessStartInfo(Path.Combine(TestSettings.Root, "start.sh"), Port.ToString());
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = psi.RedirectStandardError = true;
             psi.EnvironmentVariables["NO_BUILD"] = "1";
