@@ -83,7 +83,7 @@ namespace Tests
         {
             Browser a = Admin();
             string name = "链接" + NewName();
-            int id = Convert.ToInt32(site.Sql("insert into Friendlink (Title,Url,Logo,Sort_order) values (@p0,'http://example.com','',0); select @@IDENTITY", name));
+            int id = site.Insert("insert into Friendlink (Title,Url,Logo,Sort_order) values (@p0,'http://example.com','',0)", name);
             Assert.Contains("数据表选择错误", a.Post("/WebPage/Index_ShujuBeifen.aspx", "buttontype", "开始备份", "bfzl", "one", "tablename", ""));
             Assert.Contains("备份成功", a.Post("/WebPage/Index_ShujuBeifen.aspx", "buttontype", "开始备份", "bfzl", "one", "tablename", "Friendlink"));
             site.Sql("delete from Friendlink where Id=@p0", id);
@@ -143,8 +143,8 @@ namespace Tests
                 Browser b = site.User(null, city);
                 users[i] = b.Name;
                 int user = b.Id;
-                object order = site.Sql("insert into [Order] (Pay_id,Service,User_id,Team_id,City_id,State,Quantity,Express,Express_id,Price,Money,Origin,Credit,Create_time,Pay_time)"
-                    + " values (@p0,@p1,@p2,@p3,@p4,'pay',@p5,'N',0,5,@p6,@p7,@p8,@p9,@p9); select @@IDENTITY",
+                int order = site.Insert("insert into [Order] (Pay_id,Service,User_id,Team_id,City_id,State,Quantity,Express,Express_id,Price,Money,Origin,Credit,Create_time,Pay_time)"
+                    + " values (@p0,@p1,@p2,@p3,@p4,'pay',@p5,'N',0,5,@p6,@p7,@p8,@p9,@p9)",
                     "p" + users[i], i == 0 ? "credit" : "cash", user, deal, city, i + 1, i * 10m, (i + 1) * 5m, i == 0 ? 5m : 0m, paid);
                 site.Sql("insert into Coupon (Id,User_id,Partner_id,Team_id,Order_id,Secret,Consume,Expire_time,Create_time) values (@p0,@p1,0,@p2,@p3,@p4,@p5,@p6,@p7)",
                     users[i].Substring(1), user, deal, order, "x" + users[i], i == 0 ? "N" : "Y", DateTime.Now.AddDays(30), DateTime.Now);

@@ -76,7 +76,7 @@ namespace Tests
             int goods = Deal("goods", "express", 30, 0, 0, 5, card: 4, fare: 6), templated = Deal("goods", "express", 15, 0, 0, 5, fare: 10);
             string province = NewName("p"), card = Card(8);
             site.Sql("insert into farecitys(pid,name) values(0,@p0)", province);
-            int template = Convert.ToInt32(site.Sql("insert into faretemplate(name,value) values('t',''); select @@IDENTITY"));
+            int template = site.Insert("insert into faretemplate(name,value) values('t','')");
             site.Sql("insert into faretemplate_details(templateid,cityname,onefare,number,fareadd) values(@p0,@p1,12,1,2); update Team set freighttype=@p0 where Id=@p2", template, province, templated);
             Browser b = User();
             b.Get("/ajax/car.aspx?id=" + goods);
@@ -200,10 +200,10 @@ namespace Tests
         [Fact]
         public void SurveyStoresEveryAnsweredQuestionOncePerUser()
         {
-            int radio = Convert.ToInt32(site.Sql("insert into vote_question(Title,Type,is_show,[order]) values(@p0,'radio',1,2); select @@IDENTITY", NewName("q")));
-            int check = Convert.ToInt32(site.Sql("insert into vote_question(Title,Type,is_show,[order]) values(@p0,'checkbox',1,1); select @@IDENTITY", NewName("q")));
-            string option = "insert into vote_options(question_id,name,is_br,is_input,is_show,[order]) values(@p0,'o',0,@p1,1,1); select @@IDENTITY";
-            object other = site.Sql(option, radio, 1), food = site.Sql(option, check, 0), film = site.Sql(option, check, 0);
+            int radio = site.Insert("insert into vote_question(Title,Type,is_show,[order]) values(@p0,'radio',1,2)", NewName("q"));
+            int check = site.Insert("insert into vote_question(Title,Type,is_show,[order]) values(@p0,'checkbox',1,1)", NewName("q"));
+            string option = "insert into vote_options(question_id,name,is_br,is_input,is_show,[order]) values(@p0,'o',0,@p1,1,1)";
+            int other = site.Insert(option, radio, 1), food = site.Insert(option, check, 0), film = site.Insert(option, check, 0);
             Browser b = User();
             int uid = b.Id;
             b.Get("/vote/index.aspx");

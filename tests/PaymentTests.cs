@@ -21,7 +21,6 @@ namespace Tests
         const string Key = "pay-key";
         static readonly object setup = new object();
         static Browser buyer;
-        static int buyerId;
         static LocalHttpServer mobile;
         static string mobileRequest;
         readonly SiteFixture site;
@@ -49,7 +48,6 @@ namespace Tests
                 string merchantInfo = Path.Combine(site.SiteRoot, "bin", "MerchantInfo.xml");
                 File.WriteAllText(merchantInfo, File.ReadAllText(merchantInfo).Replace("http://127.0.0.1:9/", mobile.Url + "/"));
                 buyer = site.User();
-                buyerId = buyer.Id;
             }
         }
 
@@ -168,12 +166,12 @@ namespace Tests
         string NewOrder(string service, out int id)
         {
             DateTime now = DateTime.Now;
-            int team = site.Deal("User_id", buyerId, "Title", "Pay deal", "Product", "Pay product", "Team_price", 50, "Market_price", 100, "Max_number", 1000,
+            int team = site.Deal("User_id", buyer.Id, "Title", "Pay deal", "Product", "Pay product", "Team_price", 50, "Market_price", 100, "Max_number", 1000,
                 "State", "none", "End_time", now.AddDays(30));
-            site.Sql("update [User] set Money=50 where Id=@p0", buyerId);
-            id = Convert.ToInt32(site.Sql("insert into [Order] (User_id, Team_id, State, Quantity, Price, Origin, Service, Create_time)"
-                + " values (@p0, @p1, 'unpay', 2, 50, 100, @p2, @p3); select @@IDENTITY", buyerId, team, service, now));
-            string payId = team + "as" + buyerId + "as" + id + "as" + now.ToString("hhmmss");
+            site.Sql("update [User] set Money=50 where Id=@p0", buyer.Id);
+            id = site.Insert("insert into [Order] (User_id, Team_id, State, Quantity, Price, Origin, Service, Create_time)"
+                + " values (@p0, @p1, 'unpay', 2, 50, 100, @p2, @p3)", buyer.Id, team, service, now);
+            string payId = team + "as" + buyer.Id + "as" + id + "as" + now.ToString("hhmmss");
             site.Sql("update [Order] set Pay_id=@p0 where Id=@p1", payId, id);
             return payId;
         }
