@@ -135,11 +135,15 @@ namespace Tests
         }
 
         [Fact]
-        public void UnsubscribeDeletesTheMailerAndSmsDialogNamesTheCity()
+        public void SubscribeAddsAMailerUnsubscribeDeletesItAndSmsDialogNamesTheCity()
         {
             site.City(tag);
-            site.Sql("insert into Mailer (Email,City_id,Secret) values (@p0,0,@p0)", tag);
             Browser b = new Browser(site);
+            Assert.Contains("请输入正确的Email地址", b.Post("/subscribe.aspx", "email", tag));
+            b.Post("/subscribe.aspx", "email", tag + "@example.com");
+            Assert.Contains("订阅成功", b.Body);
+            Assert.Equal(tag + "@example.com", site.Sql("select Email from Mailer where Email=@p0", tag + "@example.com"));
+            site.Sql("update Mailer set Secret=@p0 where Email=@p1", tag, tag + "@example.com");
             b.Get("/unsubscribe.aspx?code=" + tag);
             Assert.Equal("/index.aspx", b.Url);
             Assert.Contains("退订成功", b.Body);
