@@ -23,7 +23,5 @@
     <% } %>
   </div>
   <asp:Literal ID="Literal1" runat="server" />
-  <% if (Session["err"] != null) { %>
-  <div id="sysmsg-<%= Session["type"] %>" class="sysmsgw"><%= Session["err"] %></div>
-  <% Session.Remove("err"); Session.Remove("type"); } %>
+  <!-- #include file="sysmsg.inc" -->
 </div>

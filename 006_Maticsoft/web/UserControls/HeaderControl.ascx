@@ -16,7 +16,5 @@
     <li id="tongji" runat="server"><a href="/WebPage/Tongji.aspx">统计</a></li>
     <li id="fuwu" runat="server"><a href="/WebPage/Type_KuaidiGongsi.aspx">物流</a></li>
   </ul>
-  <% if (Session["err"] != null) { %>
-  <div id="sysmsg-<%= Session["type"] %>" class="sysmsgw"><%= Session["err"] %></div>
-  <% Session.Remove("err"); Session.Remove("type"); } %>
+  <!-- #include file="sysmsg.inc" -->
 </div>

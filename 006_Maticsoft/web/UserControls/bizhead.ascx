@@ -5,7 +5,5 @@
   <div id="user"><span><%= partner["Title"] %> (<%= partner["Username"] %>)</span> <a href="/ajax/coupon.aspx?action=dialog" class="ajaxlink">验证<%= ASSystem.Couponname %></a> <a href="/biz/logout.aspx">退出</a></div>
   <ul id="nav"><%= menuhtml %></ul>
   <% } %>
-  <% if (Session["err"] != null) { %>
-  <div id="sysmsg-<%= Session["type"] %>" class="sysmsgw"><%= Session["err"] %></div>
-  <% Session.Remove("err"); Session.Remove("type"); } %>
+  <!-- #include file="sysmsg.inc" -->
 </div>

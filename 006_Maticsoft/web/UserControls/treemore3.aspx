@@ -17,28 +17,7 @@
 <body class="treemore3">
 <form id="form1" runat="server">
 <uc:CHeaderControl ID="CHeaderControl1" runat="server" />
-<uc:uc_Location ID="uc_Location1" runat="server" Location="1" />
-<div id="deal-<%= team["Id"] %>" class="deal <%= teamstatestring %>">
-  <h2><%= strtitle %>：<a href="/team.aspx?id=<%= team["Id"] %>"><%= team["Title"] %></a></h2>
-  <p>团购价 <b><%= ASSystem.Currency %><%= GetMoney(team["Team_price"]) %></b>
-     原价 <%= ASSystem.Currency %><%= GetMoney(team["Market_price"]) %></p>
-  <% if (!over) { %>
-  <p><a class="buy" href="/ajax/car.aspx?id=<%= team["Id"] %>">购买</a>
-     <% if (order["Id"] != null) { %><a href="/order/pay.aspx?orderid=<%= order["Id"] %>">您有未付款的订单</a><% } %></p>
-  <p>剩余时间 <span class="deal-timeleft" curtime="<%= curtimefix %>" diff="<%= difftimefix %>"></span>，截止 <%= team["End_time"] %></p>
-  <% } else { %>
-  <p>本团购已于 <%= overtime %> 结束</p>
-  <% } %>
-  <p>已有 <%= team["Now_number"] %> 人购买<% if (twoline == 0) { %>，最低 <%= team["Min_number"] %> 人成团<% } %></p>
-  <div class="summary"><%= team["Summary"] %></div>
-  <div class="detail"><%= team["Detail"] %></div>
-  <div class="notice"><%= team["Notice"] %></div>
-  <div class="partner"><b><%= partner["Title"] %></b> <%= partner["Address"] %> <%= partner["Phone"] %> <a href="<%= partner["Homepage"] %>"><%= partner["Homepage"] %></a></div>
-  <div class="review"><%= team["Userreview"] %> <%= team["Systemreview"] %></div>
-</div>
-<uc:blockflv ID="blockflv1" runat="server" />
-<uc:blockshare ID="blockshare1" runat="server" />
-<uc:blockcomment ID="blockcomment1" runat="server" />
+<!-- #include file="tuanmore.inc" -->
 <div id="others">
   <% foreach (Maticsoft.Model.Team t in otherteams) { %>
   <div class="deal"><h3><%= type(t) %>：<a href="/team.aspx?id=<%= t.Id %>"><%= t.Title %></a></h3>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Maticsoft.Web.Template.mail_subscribe_team" %>
-<div style="width:600px;font-size:14px;">
+<div>
   <p><a href="<%= WWWprefix %>index.aspx"><%= ASSystem.sitename %></a> <%= city["Name"] %> <%= today %> 今日团购</p>
   <h2><a href="<%= WWWprefix %>team.aspx?id=<%= team["Id"] %>"><%= team["Title"] %></a></h2>
   <p>原价 <%= ASSystem.Currency %><%= team["Market_price"] %>，现价 <%= ASSystem.Currency %><%= team["Team_price"] %></p>

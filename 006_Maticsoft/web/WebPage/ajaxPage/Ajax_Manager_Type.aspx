@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Maticsoft.Web.WebPage.ajaxPage.Ajax_Manager_Type" %>
-<div id="order-pay-dialog" class="order-pay-dialog-c" style="width:400px;">
+<div id="order-pay-dialog" class="order-pay-dialog-c">
 <h3><span id="order-pay-dialog-close" class="close" onclick="return X.boxClose();">关闭</span>管理权限 <%= user != null ? HttpUtility.HtmlEncode(user.Username) : "" %></h3>
 <% if (user != null) { %>
 <form method="post" action="/WebPage/ajaxPage/Ajax_Manager_Type.aspx?id=<%= user.Id %>">

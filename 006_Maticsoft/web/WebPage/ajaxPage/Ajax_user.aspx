@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Maticsoft.Web.WebPage.ajaxPage.Ajax_user" %>
-<div id="order-pay-dialog" class="order-pay-dialog-c" style="width:600px;">
+<div id="order-pay-dialog" class="order-pay-dialog-c">
 <h3><span id="order-pay-dialog-close" class="close" onclick="return X.boxClose();">关闭</span>用户详情</h3>
 <table width="96%" class="coupons-table-xq">
 <tr><td width="80"><b>Email：</b></td><td><span id="user_email" runat="server" /></td></tr>

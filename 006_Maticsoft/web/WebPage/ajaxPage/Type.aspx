@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Maticsoft.Web.WebPage.ajaxPage.NewType1" %>
-<div id="order-pay-dialog" class="order-pay-dialog-c" style="width:500px;">
+<div id="order-pay-dialog" class="order-pay-dialog-c">
 <h3><span id="order-pay-dialog-close" class="close" onclick="return X.boxClose();">关闭</span><span id="bian" runat="server">编辑</span><span id="xin" runat="server">新建</span><span id="mingcheng" runat="server"></span></h3>
 <form id="categoryform" runat="server" action="/WebPage/ajaxPage/Type.aspx">
 <input type="hidden" name="id" value="<%= cid %>" /><input type="hidden" name="zone" value="<%= zone %>" />

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Maticsoft.Web.WebPage.ajaxPage.YouqingLianjie" %>
-<div id="order-pay-dialog" class="order-pay-dialog-c" style="width:500px;">
+<div id="order-pay-dialog" class="order-pay-dialog-c">
 <h3><span id="order-pay-dialog-close" class="close" onclick="return X.boxClose();">关闭</span><%= id > 0 ? "编辑" : tit %>友情链接</h3>
 <form method="post" action="/webpage/ajaxPage/YouqingLianjie.aspx?id=<%= id %>">
 <table width="96%" class="coupons-table-xq">

@@ -55,7 +55,7 @@ namespace Maticsoft.Web.account
             string name = Utils.Helper.GetString(Request.Form["email"], String.Empty).Trim();
             string password = Utils.Helper.GetString(Request.Form["password"], String.Empty).Trim();
             Maticsoft.Model.UserInfo user = name == String.Empty ? null : new Maticsoft.BLL.UserInfo().GetUserOrEmail(name);
-            if (user == null || user.Password != FormsAuthentication.HashPasswordForStoringInConfigFile(password + PassWordKey, "md5"))
+            if (user == null || user.Password != Maticsoft.Web.password.PassWord.MD5(password))
             {
                 SetError("用户名或密码错误！");
                 Response.Redirect("login.aspx");

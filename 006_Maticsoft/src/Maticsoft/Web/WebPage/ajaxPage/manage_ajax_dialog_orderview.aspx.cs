@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using Maticsoft.DBUtility;
 using Utils;
 
 namespace Maticsoft.Web.WebPage.ajaxPage
@@ -43,9 +42,9 @@ namespace Maticsoft.Web.WebPage.ajaxPage
                 Response.End();
             }
             user = new Maticsoft.BLL.UserInfo().GetModel(order.User_id);
-            teams = DbHelperSQL.SelectByFilter("*", string.Empty, "teamid asc", "(select t.*,product from(select ISNULL(teamid,team_id) as teamid,ISNULL(num,quantity) as num,ISNULL([orderdetail].result,[Order].result) as result from [Order] left join [orderdetail] on([Order].Id=[orderdetail].Order_id) where [Order].Id=" + id + ")t left join [Team] on(t.teamid=Team.Id))t");
             using (tuanDataBase db = new tuanDataBase(false))
             {
+                teams = db.SqlExecDatatable("select * from (select t.*,product from(select ISNULL(teamid,team_id) as teamid,ISNULL(num,quantity) as num,ISNULL([orderdetail].result,[Order].result) as result from [Order] left join [orderdetail] on([Order].Id=[orderdetail].Order_id) where [Order].Id=@id)t left join [Team] on(t.teamid=Team.Id))t order by teamid asc", new SqlParameter[] { new SqlParameter("id", id) });
                 expresses = db.SqlExecDatatable("select id,Name from Category where zone='express' order by Sort_order desc");
             }
             adminremark = WebSiteHelper.LoadPageString("~/webpage/ajaxpage/manage_getorder_adminremark.aspx?id=" + id);
