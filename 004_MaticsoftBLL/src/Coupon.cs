@@ -90,7 +90,7 @@ namespace Maticsoft.BLL
 		public List<Maticsoft.Model.Coupon> GetList1(int PageSize,int PageIndex,string strWhere)
 		{
 			DataSet ds = dal.GetList(PageSize,PageIndex,strWhere);
-			return DataTableToList(ds.Tables[0]);
+			return dal.DataTableToList(ds.Tables[0]);
 		}
 		/// <summary>
 		/// 获得数据列表
@@ -98,16 +98,7 @@ namespace Maticsoft.BLL
 		public List<Maticsoft.Model.Coupon> GetModelList(string strWhere)
 		{
 			DataSet ds = dal.GetList(strWhere);
-			return DataTableToList(ds.Tables[0]);
-		}
-		private List<Maticsoft.Model.Coupon> DataTableToList(DataTable dt)
-		{
-			List<Maticsoft.Model.Coupon> modelList = new List<Maticsoft.Model.Coupon>();
-			foreach (DataRow row in dt.Rows)
-			{
-				modelList.Add(dal.DataRowToModel(row));
-			}
-			return modelList;
+			return dal.DataTableToList(ds.Tables[0]);
 		}
 		/// <summary>
 		/// 分页搜索优惠券

@@ -75,7 +75,7 @@ namespace Maticsoft.BLL
 		public List<Maticsoft.Model.Partner> GetList(int PageSize,int PageIndex,string strWhere)
 		{
 			DataSet ds = dal.GetList(PageSize,PageIndex,strWhere);
-			return DataTableToList(ds.Tables[0]);
+			return dal.DataTableToList(ds.Tables[0]);
 		}
 		/// <summary>
 		/// 获得数据列表
@@ -83,16 +83,7 @@ namespace Maticsoft.BLL
 		public List<Maticsoft.Model.Partner> GetModelList(string strWhere)
 		{
 			DataSet ds = dal.GetList(strWhere);
-			return DataTableToList(ds.Tables[0]);
-		}
-		private List<Maticsoft.Model.Partner> DataTableToList(DataTable dt)
-		{
-			List<Maticsoft.Model.Partner> modelList = new List<Maticsoft.Model.Partner>();
-			foreach (DataRow row in dt.Rows)
-			{
-				modelList.Add(dal.DataRowToModel(row));
-			}
-			return modelList;
+			return dal.DataTableToList(ds.Tables[0]);
 		}
 
 		#endregion  BasicMethod

@@ -104,7 +104,7 @@ namespace Maticsoft.BLL
 		public List<Maticsoft.Model.UserInfo> GetList(int PageSize,int PageIndex,string strWhere)
 		{
 			DataSet ds = dal.GetList(PageSize,PageIndex,strWhere);
-			return DataTableToList(ds.Tables[0]);
+			return dal.DataTableToList(ds.Tables[0]);
 		}
 		/// <summary>
 		/// 获得数据列表
@@ -112,19 +112,7 @@ namespace Maticsoft.BLL
 		public List<Maticsoft.Model.UserInfo> GetModelList(string strWhere)
 		{
 			DataSet ds = dal.GetList(strWhere);
-			return DataTableToList(ds.Tables[0]);
-		}
-		/// <summary>
-		/// 获得数据列表
-		/// </summary>
-		private List<Maticsoft.Model.UserInfo> DataTableToList(DataTable dt)
-		{
-			List<Maticsoft.Model.UserInfo> modelList = new List<Maticsoft.Model.UserInfo>();
-			foreach (DataRow row in dt.Rows)
-			{
-				modelList.Add(dal.DataRowToModel(row));
-			}
-			return modelList;
+			return dal.DataTableToList(ds.Tables[0]);
 		}
 
 		#endregion  BasicMethod

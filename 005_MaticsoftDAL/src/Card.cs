@@ -9,9 +9,9 @@ namespace Maticsoft.DAL
 	/// <summary>
 	/// 数据访问类:Card (代金券)
 	/// </summary>
-	public class Card
+	public class Card : DALBase<Maticsoft.Model.Card, string>
 	{
-		public Card()
+		public Card() : base("Card", "Id", "")
 		{}
 		#region  BasicMethod
 
@@ -64,47 +64,11 @@ namespace Maticsoft.DAL
 		}
 
 		/// <summary>
-		/// 删除一条数据
-		/// </summary>
-		public void Delete(string Id)
-		{
-			SqlParameter[] parameters = {
-					new SqlParameter("@Id", SqlDbType.VarChar,16)};
-			parameters[0].Value = Id;
-			DbHelperSQL.ExecuteSql("delete from Card where Id=@Id", parameters);
-		}
-
-		/// <summary>
 		/// 删除全部未消费的代金券
 		/// </summary>
 		public void DeleteByConsume()
 		{
 			DbHelperSQL.ExecuteSql("delete from Card where consume='N'");
-		}
-
-		/// <summary>
-		/// 获得数据列表
-		/// </summary>
-		public DataSet GetList(string strWhere)
-		{
-			StringBuilder strSql=new StringBuilder();
-			strSql.Append("select * FROM Card ");
-			if(strWhere.Trim()!="")
-			{
-				strSql.Append(" where "+strWhere);
-			}
-			return DbHelperSQL.Query(strSql.ToString());
-		}
-
-		/// <summary>
-		/// 得到一个对象实体
-		/// </summary>
-		public Maticsoft.Model.Card GetModel(string Id)
-		{
-			SqlParameter[] parameters = {
-					new SqlParameter("@Id", SqlDbType.VarChar,16)};
-			parameters[0].Value = Id;
-			return GetModelBy("Id=@Id", parameters);
 		}
 
 		/// <summary>
@@ -117,26 +81,13 @@ namespace Maticsoft.DAL
 					new SqlParameter("@Order_id", SqlDbType.Int,4)};
 			parameters[0].Value = teamid;
 			parameters[1].Value = orderid;
-			return GetModelBy("Team_id=@Team_id and Order_id=@Order_id", parameters);
-		}
-
-		private Maticsoft.Model.Card GetModelBy(string where, SqlParameter[] parameters)
-		{
-			DataSet ds=DbHelperSQL.Query("select top 1 * from Card where " + where, parameters);
-			if(ds.Tables[0].Rows.Count>0)
-			{
-				return DataRowToModel(ds.Tables[0].Rows[0]);
-			}
-			else
-			{
-				return null;
-			}
+			return FirstModel("Team_id=@Team_id and Order_id=@Order_id", parameters);
 		}
 
 		/// <summary>
 		/// 得到一个对象实体
 		/// </summary>
-		public Maticsoft.Model.Card DataRowToModel(DataRow row)
+		protected override Maticsoft.Model.Card DataRowToModel(DataRow row)
 		{
 			Maticsoft.Model.Card model=new Maticsoft.Model.Card();
 			model.Id=row["Id"].ToString();
@@ -175,13 +126,8 @@ namespace Maticsoft.DAL
 		public List<Maticsoft.Model.Card> SearchCard(int pageSize, int currentPage, string fields,
 			string orderString, string whereString, out int count)
 		{
-			List<Maticsoft.Model.Card> modelList = new List<Maticsoft.Model.Card>();
 			DataSet ds = DbHelperSQL.Page(pageSize, currentPage, "Card", whereString, orderString, fields, out count);
-			foreach (DataRow row in ds.Tables[0].Rows)
-			{
-				modelList.Add(DataRowToModel(row));
-			}
-			return modelList;
+			return DataTableToList(ds.Tables[0]);
 		}
 
 		#endregion  BasicMethod

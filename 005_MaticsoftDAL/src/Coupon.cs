@@ -9,9 +9,9 @@ namespace Maticsoft.DAL
 	/// <summary>
 	/// 数据访问类:Coupon (优惠券)
 	/// </summary>
-	public class Coupon
+	public class Coupon : DALBase<Maticsoft.Model.Coupon, string>
 	{
-		public Coupon()
+		public Coupon() : base("Coupon", "Id", "")
 		{}
 		#region  BasicMethod
 
@@ -92,50 +92,6 @@ namespace Maticsoft.DAL
 		}
 
 		/// <summary>
-		/// 获得数据列表
-		/// </summary>
-		public DataSet GetList(string strWhere)
-		{
-			StringBuilder strSql=new StringBuilder();
-			strSql.Append("select * FROM Coupon ");
-			if(strWhere.Trim()!="")
-			{
-				strSql.Append(" where "+strWhere);
-			}
-			return DbHelperSQL.Query(strSql.ToString());
-		}
-
-		/// <summary>
-		/// 获得前几行数据(strWhere 可带 order by)
-		/// </summary>
-		public DataSet GetList(int PageSize,int PageIndex,string strWhere)
-		{
-			StringBuilder strSql=new StringBuilder();
-			strSql.Append("select ");
-			if(PageSize>0)
-			{
-				strSql.Append(" top "+PageSize);
-			}
-			strSql.Append(" * FROM Coupon ");
-			if(strWhere.Trim()!="")
-			{
-				strSql.Append(" where "+strWhere);
-			}
-			return DbHelperSQL.Query(strSql.ToString());
-		}
-
-		/// <summary>
-		/// 得到一个对象实体
-		/// </summary>
-		public Maticsoft.Model.Coupon GetModel(string Id)
-		{
-			SqlParameter[] parameters = {
-					new SqlParameter("@Id", SqlDbType.VarChar,12)};
-			parameters[0].Value = Id;
-			return GetModelBy("Id=@Id", parameters);
-		}
-
-		/// <summary>
 		/// 得到某团购项目的一张优惠券,没有时为 null
 		/// </summary>
 		public Maticsoft.Model.Coupon GetCouponTeamid(int teamid)
@@ -143,7 +99,7 @@ namespace Maticsoft.DAL
 			SqlParameter[] parameters = {
 					new SqlParameter("@Team_id", SqlDbType.Int,4)};
 			parameters[0].Value = teamid;
-			return GetModelBy("Team_id=@Team_id", parameters);
+			return FirstModel("Team_id=@Team_id", parameters);
 		}
 
 		/// <summary>
@@ -154,26 +110,13 @@ namespace Maticsoft.DAL
 			SqlParameter[] parameters = {
 					new SqlParameter("@Order_id", SqlDbType.Int,4)};
 			parameters[0].Value = orderid;
-			return GetModelBy("Order_id=@Order_id", parameters);
-		}
-
-		private Maticsoft.Model.Coupon GetModelBy(string where, SqlParameter[] parameters)
-		{
-			DataSet ds=DbHelperSQL.Query("select top 1 * from Coupon where " + where, parameters);
-			if(ds.Tables[0].Rows.Count>0)
-			{
-				return DataRowToModel(ds.Tables[0].Rows[0]);
-			}
-			else
-			{
-				return null;
-			}
+			return FirstModel("Order_id=@Order_id", parameters);
 		}
 
 		/// <summary>
 		/// 得到一个对象实体
 		/// </summary>
-		public Maticsoft.Model.Coupon DataRowToModel(DataRow row)
+		protected override Maticsoft.Model.Coupon DataRowToModel(DataRow row)
 		{
 			Maticsoft.Model.Coupon model=new Maticsoft.Model.Coupon();
 			model.Id=row["Id"].ToString();
@@ -233,13 +176,8 @@ namespace Maticsoft.DAL
 		public List<Maticsoft.Model.Coupon> SearchCoupon(int pageSize, int currentPage, string fields,
 			string orderString, string whereString, out int count)
 		{
-			List<Maticsoft.Model.Coupon> modelList = new List<Maticsoft.Model.Coupon>();
 			DataSet ds = DbHelperSQL.Page(pageSize, currentPage, "Coupon", whereString, orderString, fields, out count);
-			foreach (DataRow row in ds.Tables[0].Rows)
-			{
-				modelList.Add(DataRowToModel(row));
-			}
-			return modelList;
+			return DataTableToList(ds.Tables[0]);
 		}
 
 		#endregion  BasicMethod

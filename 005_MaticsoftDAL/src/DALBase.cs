@@ -6,14 +6,14 @@ using Maticsoft.DBUtility;
 namespace Maticsoft.DAL
 {
 	/// <summary>
-	/// 数据访问类的共用部分:按主键取记录/判断/删除、列表、最大ID,以及分页搜索和读取字段值
+	/// 数据访问类的共用部分:按主键取记录/判断/删除、列表,以及分页搜索和读取字段值
 	/// </summary>
 	/// <typeparam name="TModel">实体类</typeparam>
 	/// <typeparam name="TKey">主键类型</typeparam>
 	public abstract class DALBase<TModel, TKey> where TModel : class
 	{
-		private readonly string table;
-		private readonly string key;
+		protected readonly string table;
+		protected readonly string key;
 		private readonly string pageOrder;
 
 		/// <param name="table">表名(保留字加方括号,如 [Order])</param>
@@ -108,7 +108,7 @@ namespace Maticsoft.DAL
 		/// <summary>
 		/// 由多行数据得到实体列表
 		/// </summary>
-		protected List<TModel> DataTableToList(DataTable dt)
+		public List<TModel> DataTableToList(DataTable dt)
 		{
 			List<TModel> modelList = new List<TModel>();
 			foreach (DataRow row in dt.Rows)

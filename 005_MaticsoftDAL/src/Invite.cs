@@ -19,7 +19,7 @@ namespace Maticsoft.DAL
 		/// </summary>
 		public Maticsoft.Model.Invite GetByfrom(int userid)
 		{
-			return First("Other_user_id=@Other_user_id", new SqlParameter("@Other_user_id", userid));
+			return FirstModel("Other_user_id=@Other_user_id", new SqlParameter("@Other_user_id", userid));
 		}
 		/// <summary>
 		/// 执行求和

@@ -8,9 +8,9 @@ namespace Maticsoft.DAL
 	/// <summary>
 	/// 数据访问类:Partner (商户)
 	/// </summary>
-	public class Partner
+	public class Partner : DALBase<Maticsoft.Model.Partner, int>
 	{
-		public Partner()
+		public Partner() : base("Partner", "Id", "")
 		{}
 		#region  BasicMethod
 
@@ -107,17 +107,6 @@ namespace Maticsoft.DAL
 		}
 
 		/// <summary>
-		/// 删除一条数据
-		/// </summary>
-		public void Delete(int Id)
-		{
-			SqlParameter[] parameters = {
-					new SqlParameter("@Id", SqlDbType.Int,4)};
-			parameters[0].Value = Id;
-			DbHelperSQL.ExecuteSql("delete from Partner where Id=@Id", parameters);
-		}
-
-		/// <summary>
 		/// 清空商户的第 index 张图片(1:Image1,2:Image2)
 		/// </summary>
 		public void UpdateImg(int id, int index)
@@ -163,61 +152,9 @@ namespace Maticsoft.DAL
 		}
 
 		/// <summary>
-		/// 获得数据列表
-		/// </summary>
-		public DataSet GetList(string strWhere)
-		{
-			StringBuilder strSql=new StringBuilder();
-			strSql.Append("select * FROM Partner ");
-			if(strWhere.Trim()!="")
-			{
-				strSql.Append(" where "+strWhere);
-			}
-			return DbHelperSQL.Query(strSql.ToString());
-		}
-
-		/// <summary>
-		/// 获得前几行数据(strWhere 可带 order by)
-		/// </summary>
-		public DataSet GetList(int PageSize,int PageIndex,string strWhere)
-		{
-			StringBuilder strSql=new StringBuilder();
-			strSql.Append("select ");
-			if(PageSize>0)
-			{
-				strSql.Append(" top "+PageSize);
-			}
-			strSql.Append(" * FROM Partner ");
-			if(strWhere.Trim()!="")
-			{
-				strSql.Append(" where "+strWhere);
-			}
-			return DbHelperSQL.Query(strSql.ToString());
-		}
-
-		/// <summary>
 		/// 得到一个对象实体
 		/// </summary>
-		public Maticsoft.Model.Partner GetModel(int Id)
-		{
-			SqlParameter[] parameters = {
-					new SqlParameter("@Id", SqlDbType.Int,4)};
-			parameters[0].Value = Id;
-			DataSet ds=DbHelperSQL.Query("select top 1 * from Partner where Id=@Id", parameters);
-			if(ds.Tables[0].Rows.Count>0)
-			{
-				return DataRowToModel(ds.Tables[0].Rows[0]);
-			}
-			else
-			{
-				return null;
-			}
-		}
-
-		/// <summary>
-		/// 得到一个对象实体
-		/// </summary>
-		public Maticsoft.Model.Partner DataRowToModel(DataRow row)
+		protected override Maticsoft.Model.Partner DataRowToModel(DataRow row)
 		{
 			Maticsoft.Model.Partner model=new Maticsoft.Model.Partner();
 			if(row["Id"].ToString()!="")

@@ -12,18 +12,15 @@ namespace Maticsoft.DAL
 	/// 实体属性与列同名(不分大小写);读时 DBNull 的字符串列为空串、其他列保持默认值,
 	/// 写时 null 与 DateTime.MinValue(未赋值的时间)存为 NULL。
 	/// </summary>
-	public abstract class TableDal<T> where T : class, new()
+	public abstract class TableDal<T> : DALBase<T, int> where T : class, new()
 	{
-		private readonly string table;
-		private readonly string key;
 		private readonly string[] columns;
 		/// <param name="table">表名</param>
 		/// <param name="key">主键列</param>
 		/// <param name="columns">Add/Update 写入的列(不含主键)</param>
 		protected TableDal(string table, string key, params string[] columns)
+			: base(table, key, key)
 		{
-			this.table = table;
-			this.key = key;
 			this.columns = columns;
 		}
 		#region  BasicMethod
@@ -54,62 +51,6 @@ namespace Maticsoft.DAL
 			DbHelperSQL.ExecuteSql(strSql.ToString(), Parameters(model, names.ToArray()));
 		}
 		/// <summary>
-		/// 删除一条数据
-		/// </summary>
-		public void Delete(int id)
-		{
-			DbHelperSQL.ExecuteSql("delete from " + table + " where " + key + "=@" + key, new SqlParameter("@" + key, id));
-		}
-		/// <summary>
-		/// 得到一个对象实体,没有时为 null
-		/// </summary>
-		public T GetModel(int id)
-		{
-			return First(key + "=@" + key, new SqlParameter("@" + key, id));
-		}
-		/// <summary>
-		/// 按带参数的条件取第一条,没有时为 null
-		/// </summary>
-		protected T First(string strWhere, params SqlParameter[] parameters)
-		{
-			DataSet ds = DbHelperSQL.Query("select top 1 * from " + table + " where " + strWhere, parameters);
-			List<T> list = DataTableToList(ds.Tables[0]);
-			return list.Count > 0 ? list[0] : null;
-		}
-		/// <summary>
-		/// 获得数据列表(条件可自带 order by,此处不再追加)
-		/// </summary>
-		public DataSet GetList(string strWhere)
-		{
-			StringBuilder strSql = new StringBuilder();
-			strSql.Append("select * FROM " + table);
-			if (strWhere.Trim() != "")
-			{
-				strSql.Append(" where " + strWhere);
-			}
-			return DbHelperSQL.Query(strSql.ToString());
-		}
-		/// <summary>
-		/// 获得前几行数据,按主键升序。PageIndex 不用:调用方在条件里以
-		/// "Id not in(select top n Id ...)" 跳过前面各页。
-		/// </summary>
-		public DataSet GetList(int PageSize, int PageIndex, string strWhere)
-		{
-			StringBuilder strSql = new StringBuilder();
-			strSql.Append("select ");
-			if (PageSize > 0)
-			{
-				strSql.Append(" top " + PageSize);
-			}
-			strSql.Append(" * FROM " + table);
-			if (strWhere.Trim() != "")
-			{
-				strSql.Append(" where " + strWhere);
-			}
-			strSql.Append(" order by " + key);
-			return DbHelperSQL.Query(strSql.ToString());
-		}
-		/// <summary>
 		/// 获得数据列表
 		/// </summary>
 		public List<T> GetModelList(string strWhere)
@@ -117,35 +58,30 @@ namespace Maticsoft.DAL
 			return DataTableToList(GetList(strWhere).Tables[0]);
 		}
 		/// <summary>
-		/// 获得数据列表:每行按列名填入同名属性
+		/// 由一行数据得到实体:按列名填入同名属性
 		/// </summary>
-		public List<T> DataTableToList(DataTable dt)
+		protected override T DataRowToModel(DataRow row)
 		{
-			List<T> modelList = new List<T>();
-			foreach (DataRow row in dt.Rows)
+			T model = new T();
+			foreach (PropertyInfo p in typeof(T).GetProperties())
 			{
-				T model = new T();
-				foreach (PropertyInfo p in typeof(T).GetProperties())
+				if (!row.Table.Columns.Contains(p.Name))
 				{
-					if (!dt.Columns.Contains(p.Name))
-					{
-						continue;
-					}
-					object value = row[p.Name];
-					if (value == DBNull.Value)
-					{
-						if (p.PropertyType == typeof(string))
-						{
-							p.SetValue(model, "", null);
-						}
-						continue;
-					}
-					Type type = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
-					p.SetValue(model, type == typeof(string) ? value.ToString() : Convert.ChangeType(value, type), null);
+					continue;
 				}
-				modelList.Add(model);
+				object value = row[p.Name];
+				if (value == DBNull.Value)
+				{
+					if (p.PropertyType == typeof(string))
+					{
+						p.SetValue(model, "", null);
+					}
+					continue;
+				}
+				Type type = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
+				p.SetValue(model, type == typeof(string) ? value.ToString() : Convert.ChangeType(value, type), null);
 			}
-			return modelList;
+			return model;
 		}
 		#endregion  BasicMethod
 

@@ -8,9 +8,9 @@ namespace Maticsoft.DAL
 	/// <summary>
 	/// 数据访问类:UserInfo (表 [user])
 	/// </summary>
-	public class UserInfo
+	public class UserInfo : DALBase<Maticsoft.Model.UserInfo, int>
 	{
-		public UserInfo()
+		public UserInfo() : base("[user]", "Id", "")
 		{}
 		#region  BasicMethod
 
@@ -163,55 +163,11 @@ namespace Maticsoft.DAL
 		}
 
 		/// <summary>
-		/// 获得数据列表
-		/// </summary>
-		public DataSet GetList(string strWhere)
-		{
-			StringBuilder strSql=new StringBuilder();
-			strSql.Append("select * FROM [user] ");
-			if(strWhere.Trim()!="")
-			{
-				strSql.Append(" where "+strWhere);
-			}
-			return DbHelperSQL.Query(strSql.ToString());
-		}
-
-		/// <summary>
-		/// 获得前几行数据(strWhere 可带 order by)
-		/// </summary>
-		public DataSet GetList(int PageSize,int PageIndex,string strWhere)
-		{
-			StringBuilder strSql=new StringBuilder();
-			strSql.Append("select ");
-			if(PageSize>0)
-			{
-				strSql.Append(" top "+PageSize);
-			}
-			strSql.Append(" * FROM [user] ");
-			if(strWhere.Trim()!="")
-			{
-				strSql.Append(" where "+strWhere);
-			}
-			return DbHelperSQL.Query(strSql.ToString());
-		}
-
-		/// <summary>
 		/// 得到最大ID
 		/// </summary>
 		public int GetMaxId()
 		{
 			return DbHelperSQL.GetMaxID("Id", "[user]");
-		}
-
-		/// <summary>
-		/// 得到一个对象实体
-		/// </summary>
-		public Maticsoft.Model.UserInfo GetModel(int Id)
-		{
-			SqlParameter[] parameters = {
-					new SqlParameter("@Id", SqlDbType.Int,4)};
-			parameters[0].Value = Id;
-			return GetModelBy("Id=@Id", parameters);
 		}
 
 		/// <summary>
@@ -222,7 +178,7 @@ namespace Maticsoft.DAL
 			SqlParameter[] parameters = {
 					new SqlParameter("@Username", SqlDbType.NVarChar,50)};
 			parameters[0].Value = username;
-			return GetModelBy("Username=@Username", parameters);
+			return FirstModel("Username=@Username", parameters);
 		}
 
 		/// <summary>
@@ -233,26 +189,13 @@ namespace Maticsoft.DAL
 			SqlParameter[] parameters = {
 					new SqlParameter("@Username", SqlDbType.NVarChar,128)};
 			parameters[0].Value = name;
-			return GetModelBy("Username=@Username or Email=@Username", parameters);
-		}
-
-		private Maticsoft.Model.UserInfo GetModelBy(string where, SqlParameter[] parameters)
-		{
-			DataSet ds=DbHelperSQL.Query("select top 1 * from [user] where " + where, parameters);
-			if(ds.Tables[0].Rows.Count>0)
-			{
-				return DataRowToModel(ds.Tables[0].Rows[0]);
-			}
-			else
-			{
-				return null;
-			}
+			return FirstModel("Username=@Username or Email=@Username", parameters);
 		}
 
 		/// <summary>
 		/// 得到一个对象实体
 		/// </summary>
-		public Maticsoft.Model.UserInfo DataRowToModel(DataRow row)
+		protected override Maticsoft.Model.UserInfo DataRowToModel(DataRow row)
 		{
 			Maticsoft.Model.UserInfo model=new Maticsoft.Model.UserInfo();
 			if(row["Id"].ToString()!="")
