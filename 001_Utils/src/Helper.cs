@@ -170,6 +170,14 @@ namespace Utils
         /// </summary>
         public static string GetRandomString(int length)
         {
+            return GetRandomString(length, RandomChars);
+        }
+
+        /// <summary>
+        /// 由 chars 中的字符组成的随机串
+        /// </summary>
+        internal static string GetRandomString(int length, string chars)
+        {
             byte[] bytes = new byte[length];
             using (RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider())
             {
@@ -178,7 +186,7 @@ namespace Utils
             StringBuilder sb = new StringBuilder(length);
             for (int i = 0; i < length; i++)
             {
-                sb.Append(RandomChars[bytes[i] % RandomChars.Length]);
+                sb.Append(chars[bytes[i] % chars.Length]);
             }
             return sb.ToString();
         }

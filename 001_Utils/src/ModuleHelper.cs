@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 
 namespace Utils
 {
@@ -9,23 +8,13 @@ namespace Utils
     public class ModuleHelper
     {
         /// <summary>
-        /// 短信模块的类型名，可由 appSettings["SMSModule"] 指定
-        /// </summary>
-        private const string DefaultSMSModule = "ALSAREX.SMSHelper, ALSAREX";
-
-        /// <summary>
-        /// 短信模块；找不到模块时为 null
+        /// 短信模块（ALSAREX.SMSHelper）；找不到模块时为 null
         /// </summary>
         public static Module.ISMS SMSModule
         {
             get
             {
-                string name = ConfigurationManager.AppSettings["SMSModule"];
-                if (string.IsNullOrEmpty(name))
-                {
-                    name = DefaultSMSModule;
-                }
-                Type type = Type.GetType(name, false);
+                Type type = Type.GetType("ALSAREX.SMSHelper, ALSAREX", false);
                 if (type == null)
                 {
                     return null;

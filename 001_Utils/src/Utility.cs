@@ -1,6 +1,4 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 
 namespace Utils
@@ -31,17 +29,7 @@ namespace Utils
         /// </summary>
         public static string CreateValidateNumber(int length)
         {
-            byte[] bytes = new byte[length];
-            using (RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider())
-            {
-                rng.GetBytes(bytes);
-            }
-            StringBuilder sb = new StringBuilder(length);
-            for (int i = 0; i < length; i++)
-            {
-                sb.Append((char)('0' + bytes[i] % 10));
-            }
-            return sb.ToString();
+            return Helper.GetRandomString(length, "0123456789");
         }
 
         /// <summary>

@@ -28,16 +28,11 @@ namespace Maticsoft.DBUtility
         }
 
         /// <summary>
-        /// 执行SQL语句,返回第一行第一列
+        /// 执行SQL语句,返回第一行第一列(为空时返回 null)
         /// </summary>
         public object ExecuteScalar(string sql)
         {
-            using (SqlConnection connection = new SqlConnection(DbHelperSQL.connectionString))
-            using (SqlCommand cmd = new SqlCommand())
-            {
-                DbHelperSQL.PrepareCommand(cmd, connection, sql, null);
-                return cmd.ExecuteScalar();
-            }
+            return DbHelperSQL.GetSingle(sql);
         }
 
         /// <summary>

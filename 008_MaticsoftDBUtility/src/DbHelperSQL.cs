@@ -161,7 +161,7 @@ namespace Maticsoft.DBUtility
             string where, order;
             SplitOrderBy(filter, orderBy, out where, out order);
             string from = " from " + table + (where.Length > 0 ? " where " + where : "");
-            if (string.IsNullOrEmpty(fields) || fields.Trim().Length == 0)
+            if (string.IsNullOrWhiteSpace(fields))
                 fields = "*";
             total = 0;
             int skip = 0;
