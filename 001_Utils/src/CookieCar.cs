@@ -10,7 +10,7 @@ namespace Utils
     public class CookieCar
     {
         private const string CookieName = "car";
-        private const int Qid = 0, Quantity = 1, Fee = 7;
+        private const int Qid = 0, Quantity = 1, Farefree = 6, Fee = 7;
 
         /// <summary>
         /// 加入商品；已在车中时数量累加
@@ -95,7 +95,7 @@ namespace Utils
             {
                 if (Helper.GetDecimal(item[Fee], -2) == f)
                 {
-                    return item[6];
+                    return item[Farefree];
                 }
             }
             return string.Empty;

@@ -40,8 +40,6 @@ namespace Wuqi.Webdiyer
     /// <summary>
     /// 分页控件：显示页码链接，点击后回发并引发 PageChanging、PageChanged 事件
     /// </summary>
-    [DefaultEvent("PageChanged")]
-    [ToolboxData("<{0}:AspNetPager runat=server></{0}:AspNetPager>")]
     public class AspNetPager : WebControl, INamingContainer, IPostBackEventHandler
     {
         private static readonly object EventPageChanging = new object();

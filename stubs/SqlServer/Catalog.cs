@@ -32,19 +32,24 @@ sealed class Catalog
 
     public Catalog(SqliteConnection connection) { c = connection; }
 
-    object Scalar(string sql, params object[] args)
+    /// <summary>A command with its arguments bound as $0, $1, ...</summary>
+    SqliteCommand Command(string sql, params object[] args)
     {
-        using SqliteCommand cmd = c.CreateCommand();
+        SqliteCommand cmd = c.CreateCommand();
         cmd.CommandText = sql;
         for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("$" + i, args[i] ?? DBNull.Value);
+        return cmd;
+    }
+
+    object Scalar(string sql, params object[] args)
+    {
+        using SqliteCommand cmd = Command(sql, args);
         return cmd.ExecuteScalar();
     }
 
     void NonQuery(string sql, params object[] args)
     {
-        using SqliteCommand cmd = c.CreateCommand();
-        cmd.CommandText = sql;
-        for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("$" + i, args[i] ?? DBNull.Value);
+        using SqliteCommand cmd = Command(sql, args);
         cmd.ExecuteNonQuery();
     }
 
@@ -53,53 +58,48 @@ sealed class Catalog
 
     public List<Table> Refresh()
     {
+        long v = (long)Scalar("PRAGMA main.schema_version");
+        if (v == version) return tables;
+        var list = new List<Table>();
+        using (SqliteCommand cmd = Command("SELECT rowid, name, sql FROM main.sqlite_schema WHERE type='table' AND name NOT LIKE 'sqlite\\_%' ESCAPE '\\' AND name<>'" + ProcTable + "' ORDER BY rowid"))
         {
-            long v = (long)Scalar("PRAGMA main.schema_version");
-            if (v == version) return tables;
-            var list = new List<Table>();
-            using (SqliteCommand cmd = c.CreateCommand())
+            using SqliteDataReader r = cmd.ExecuteReader();
+            while (r.Read())
             {
-                cmd.CommandText = "SELECT rowid, name, sql FROM main.sqlite_schema WHERE type='table' AND name NOT LIKE 'sqlite\\_%' ESCAPE '\\' AND name<>'" + ProcTable + "' ORDER BY rowid";
-                using SqliteDataReader r = cmd.ExecuteReader();
-                while (r.Read())
-                {
-                    var t = new Table { Id = r.GetInt64(0) * 1000, Name = r.GetString(1) };
-                    t.Columns.Add(new Column { Default = r.IsDBNull(2) ? "" : r.GetString(2) });
-                    list.Add(t);
-                }
+                var t = new Table { Id = r.GetInt64(0) * 1000, Name = r.GetString(1) };
+                t.Columns.Add(new Column { Default = r.IsDBNull(2) ? "" : r.GetString(2) });
+                list.Add(t);
             }
-            foreach (Table t in list)
-            {
-                bool autoincrement = t.Columns[0].Default.IndexOf("AUTOINCREMENT", StringComparison.OrdinalIgnoreCase) >= 0;
-                t.Columns.Clear();
-                using SqliteCommand cmd = c.CreateCommand();
-                cmd.CommandText = "SELECT name, type, \"notnull\", dflt_value, pk FROM pragma_table_info($0) ORDER BY cid";
-                cmd.Parameters.AddWithValue("$0", t.Name);
-                using SqliteDataReader r = cmd.ExecuteReader();
-                while (r.Read())
-                {
-                    var col = new Column
-                    {
-                        Name = r.GetString(0),
-                        Declared = r.IsDBNull(1) || r.GetString(1) == "" ? "nvarchar" : r.GetString(1),
-                        NotNull = r.GetInt64(2) != 0,
-                        Default = r.IsDBNull(3) ? null : r.GetString(3),
-                        Key = r.GetInt64(4) > 0
-                    };
-                    col.Identity = col.Key && autoincrement && col.Declared.Equals("INTEGER", StringComparison.OrdinalIgnoreCase);
-                    if (col.Identity) { col.Declared = "int"; col.NotNull = true; }
-                    t.Columns.Add(col);
-                }
-            }
-            var types = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            foreach (Table t in list)
-                foreach (Column col in t.Columns)
-                    if (!types.ContainsKey(col.Name)) types[col.Name] = col.Declared;
-            tables = list;
-            columnTypes = types;
-            version = v;
-            return tables;
         }
+        foreach (Table t in list)
+        {
+            bool autoincrement = t.Columns[0].Default.IndexOf("AUTOINCREMENT", StringComparison.OrdinalIgnoreCase) >= 0;
+            t.Columns.Clear();
+            using SqliteCommand cmd = Command("SELECT name, type, \"notnull\", dflt_value, pk FROM pragma_table_info($0) ORDER BY cid", t.Name);
+            using SqliteDataReader r = cmd.ExecuteReader();
+            while (r.Read())
+            {
+                var col = new Column
+                {
+                    Name = r.GetString(0),
+                    Declared = r.IsDBNull(1) || r.GetString(1) == "" ? "nvarchar" : r.GetString(1),
+                    NotNull = r.GetInt64(2) != 0,
+                    Default = r.IsDBNull(3) ? null : r.GetString(3),
+                    Key = r.GetInt64(4) > 0
+                };
+                col.Identity = col.Key && autoincrement && col.Declared.Equals("INTEGER", StringComparison.OrdinalIgnoreCase);
+                if (col.Identity) { col.Declared = "int"; col.NotNull = true; }
+                t.Columns.Add(col);
+            }
+        }
+        var types = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        foreach (Table t in list)
+            foreach (Column col in t.Columns)
+                if (!types.ContainsKey(col.Name)) types[col.Name] = col.Declared;
+        tables = list;
+        columnTypes = types;
+        version = v;
+        return tables;
     }
 
     public Table Find(string name)
@@ -208,12 +208,16 @@ DELETE FROM temp.sysobjects; DELETE FROM temp.syscolumns; DELETE FROM temp.systy
         NonQuery("CREATE TABLE IF NOT EXISTS " + ProcTable + "(name TEXT PRIMARY KEY COLLATE NOCASE, definition TEXT NOT NULL)");
     }
 
+    bool HasProcTable()
+    {
+        return (long)Scalar("SELECT count(*) FROM main.sqlite_schema WHERE name='" + ProcTable + "'") > 0;
+    }
+
     List<string> Procedures()
     {
         var list = new List<string>();
-        if (Scalar("SELECT count(*) FROM main.sqlite_schema WHERE name='" + ProcTable + "'") is long n && n == 0) return list;
-        using SqliteCommand cmd = c.CreateCommand();
-        cmd.CommandText = "SELECT name FROM " + ProcTable + " ORDER BY name";
+        if (!HasProcTable()) return list;
+        using SqliteCommand cmd = Command("SELECT name FROM " + ProcTable + " ORDER BY name");
         using SqliteDataReader r = cmd.ExecuteReader();
         while (r.Read()) list.Add(r.GetString(0));
         return list;
@@ -236,7 +240,7 @@ DELETE FROM temp.sysobjects; DELETE FROM temp.syscolumns; DELETE FROM temp.systy
 
     public string LoadProcedure(string name)
     {
-        if (Scalar("SELECT count(*) FROM main.sqlite_schema WHERE name='" + ProcTable + "'") is long n && n == 0) return null;
+        if (!HasProcTable()) return null;
         return Scalar("SELECT definition FROM " + ProcTable + " WHERE name=$0", name) as string;
     }
 }
