@@ -47,14 +47,6 @@ namespace Maticsoft.DAL
 				new SqlParameter("@Id", model.Id) };
 		}
 
-		/// <summary>
-		/// 得到最大ID
-		/// </summary>
-		public int GetMaxId()
-		{
-			return DbHelperSQL.GetMaxID("Id", "Category");
-		}
-
 		protected override Maticsoft.Model.Category DataRowToModel(DataRow row)
 		{
 			Maticsoft.Model.Category model = new Maticsoft.Model.Category();

@@ -6,7 +6,7 @@ using Maticsoft.DBUtility;
 namespace Maticsoft.DAL
 {
 	/// <summary>
-	/// 数据访问类的共用部分:按主键取记录/判断/删除、列表,以及分页搜索和读取字段值
+	/// 数据访问类的共用部分:按主键取记录/判断/删除、列表、计数和最大ID,以及分页搜索和读取字段值
 	/// </summary>
 	/// <typeparam name="TModel">实体类</typeparam>
 	/// <typeparam name="TKey">主键类型</typeparam>
@@ -95,6 +95,28 @@ namespace Maticsoft.DAL
 				strSql += " order by " + filedOrder;
 			}
 			return DbHelperSQL.Query(strSql);
+		}
+
+		/// <summary>
+		/// 执行求和/计数:select strCount as num from 表 [where strWhere],空值为 "0"
+		/// </summary>
+		public string GetCount(string strCount, string strWhere)
+		{
+			string strSql = "select " + strCount + " as num FROM " + table;
+			if (strWhere.Trim() != "")
+			{
+				strSql += " where " + strWhere;
+			}
+			object obj = DbHelperSQL.GetSingle(strSql);
+			return obj == null ? "0" : obj.ToString();
+		}
+
+		/// <summary>
+		/// 得到最大ID
+		/// </summary>
+		public int GetMaxId()
+		{
+			return DbHelperSQL.GetMaxID(key, table);
 		}
 
 		/// <summary>

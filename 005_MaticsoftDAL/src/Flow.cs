@@ -49,14 +49,6 @@ namespace Maticsoft.DAL
 				new SqlParameter("@Id", model.Id) };
 		}
 
-		/// <summary>
-		/// 得到最大ID
-		/// </summary>
-		public int GetMaxId()
-		{
-			return DbHelperSQL.GetMaxID("Id", "Flow");
-		}
-
 		protected override Maticsoft.Model.Flow DataRowToModel(DataRow row)
 		{
 			Maticsoft.Model.Flow model = new Maticsoft.Model.Flow();

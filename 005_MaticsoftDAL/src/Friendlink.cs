@@ -44,14 +44,6 @@ namespace Maticsoft.DAL
 				new SqlParameter("@Id", model.Id) };
 		}
 
-		/// <summary>
-		/// 得到最大ID
-		/// </summary>
-		public int GetMaxId()
-		{
-			return DbHelperSQL.GetMaxID("Id", "Friendlink");
-		}
-
 		protected override Maticsoft.Model.Friendlink DataRowToModel(DataRow row)
 		{
 			Maticsoft.Model.Friendlink model = new Maticsoft.Model.Friendlink();

@@ -22,19 +22,6 @@ namespace Maticsoft.DAL
 			return FirstModel("Other_user_id=@Other_user_id", new SqlParameter("@Other_user_id", userid));
 		}
 		/// <summary>
-		/// 执行求和
-		/// </summary>
-		public string GetCount(string strCount, string strWhere)
-		{
-			string sql = "select " + strCount + " as num FROM Invite";
-			if (strWhere.Trim() != "")
-			{
-				sql += " where " + strWhere;
-			}
-			object obj = DbHelperSQL.GetSingle(sql);
-			return obj == null ? "0" : obj.ToString();
-		}
-		/// <summary>
 		/// 分页搜索邀请记录(连邀请人的 [User] 行,条件可用其 Email),count 为记录总数
 		/// </summary>
 		public List<Maticsoft.Model.Invite> SearchInvite(int pageSize, int currentPage, string fields,

@@ -73,14 +73,6 @@ namespace Maticsoft.DAL
 				new SqlParameter("@Id", model.Id) };
 		}
 
-		/// <summary>
-		/// 得到最大ID(调用方在 Add 之后用作新订单的 Id)
-		/// </summary>
-		public int GetMaxId()
-		{
-			return DbHelperSQL.GetMaxID("Id", "[Order]");
-		}
-
 		protected override Maticsoft.Model.Order DataRowToModel(DataRow row)
 		{
 			Maticsoft.Model.Order model = new Maticsoft.Model.Order();
@@ -116,20 +108,6 @@ namespace Maticsoft.DAL
 			model.Result = row["Result"].ToString();
 			model.Fromdomain = row["Fromdomain"].ToString();
 			return model;
-		}
-
-		/// <summary>
-		/// 执行求和/计数:select strCount as num from [Order] [where strWhere],空值为 "0"
-		/// </summary>
-		public string GetCount(string strCount, string strWhere)
-		{
-			string strSql = "select " + strCount + " as num FROM [Order]";
-			if (strWhere.Trim() != "")
-			{
-				strSql += " where " + strWhere;
-			}
-			object obj = DbHelperSQL.GetSingle(strSql);
-			return obj == null ? "0" : obj.ToString();
 		}
 
 		/// <summary>

@@ -148,29 +148,6 @@ namespace Maticsoft.DAL
 		}
 
 		/// <summary>
-		/// 执行求和
-		/// </summary>
-		public string GetCount(string strCount, string strWhere)
-		{
-			StringBuilder strSql=new StringBuilder();
-			strSql.Append("select " + strCount + " as num FROM [user] ");
-			if(strWhere.Trim()!="")
-			{
-				strSql.Append(" where "+strWhere);
-			}
-			object obj = DbHelperSQL.GetSingle(strSql.ToString());
-			return obj == null ? "0" : obj.ToString();
-		}
-
-		/// <summary>
-		/// 得到最大ID
-		/// </summary>
-		public int GetMaxId()
-		{
-			return DbHelperSQL.GetMaxID("Id", "[user]");
-		}
-
-		/// <summary>
 		/// 按用户名得到一个对象实体
 		/// </summary>
 		public Maticsoft.Model.UserInfo Getusername(string username)

@@ -50,14 +50,6 @@ namespace Maticsoft.DAL
 				new SqlParameter("@id", model.id) };
 		}
 
-		/// <summary>
-		/// 得到最大ID
-		/// </summary>
-		public int GetMaxId()
-		{
-			return DbHelperSQL.GetMaxID("id", "topic");
-		}
-
 		protected override Maticsoft.Model.topic DataRowToModel(DataRow row)
 		{
 			Maticsoft.Model.topic model = new Maticsoft.Model.topic();

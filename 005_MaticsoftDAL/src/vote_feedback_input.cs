@@ -40,14 +40,6 @@ namespace Maticsoft.DAL
 				new SqlParameter("@id", model.id) };
 		}
 
-		/// <summary>
-		/// 得到最大ID
-		/// </summary>
-		public int GetMaxId()
-		{
-			return DbHelperSQL.GetMaxID("id", "vote_feedback_input");
-		}
-
 		protected override Maticsoft.Model.vote_feedback_input DataRowToModel(DataRow row)
 		{
 			Maticsoft.Model.vote_feedback_input model = new Maticsoft.Model.vote_feedback_input();
