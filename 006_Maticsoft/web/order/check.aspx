@@ -21,9 +21,7 @@
 <uc:blockcard ID="blockcard1" runat="server" />
 <h3>支付方式</h3>
 <p>您的账户余额：<%= ASSystem.Currency %><%= GetMoney(AsUser.Money) %><% if (AsUser.Money >= ordermodel.Origin) { %>，余额足够支付本单<% } %></p>
-<p><% if (!string.IsNullOrEmpty(ASSystem.alipaymid)) { %><label><input type="radio" name="paytype" value="alipay" />支付宝</label><% } %>
-  <% if (!string.IsNullOrEmpty(ASSystem.tenpaymid)) { %><label><input type="radio" name="paytype" value="tenpay" />财付通</label><% } %>
-  <% if (!string.IsNullOrEmpty(ASSystem.chinabankmid)) { %><label><input type="radio" name="paytype" value="chinabank" />网银在线</label><% } %></p>
+<!-- #include file="paytype.inc" -->
 <p><input type="submit" id="btnPay" runat="server" value="确认订单，付款" onserverclick="btnPay_ServerClick" /></p>
 <% } else { %>
 <h2>未付款的订单</h2>

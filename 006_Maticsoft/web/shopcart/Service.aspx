@@ -12,9 +12,7 @@
 <p>订单号 <%= ordermodel.Id %>，收货人 <%= Server.HtmlEncode(ordermodel.Realname ?? "") %> <%= Server.HtmlEncode(ordermodel.Address ?? "") %></p>
 <p>运费 <%= ASSystem.Currency %><%= GetMoney(fare) %>，应付总额 <%= ASSystem.Currency %><span id="totalprice"><%= GetMoney(totalprice) %></span></p>
 <p>您的账户余额：<%= ASSystem.Currency %><%= AsUser == null ? "0" : GetMoney(AsUser.Money) %><% if (AsUser != null && AsUser.Money >= totalprice) { %>，余额足够支付本单<% } %></p>
-<p><% if (!string.IsNullOrEmpty(ASSystem.alipaymid)) { %><label><input type="radio" name="paytype" value="alipay" />支付宝</label><% } %>
-  <% if (!string.IsNullOrEmpty(ASSystem.tenpaymid)) { %><label><input type="radio" name="paytype" value="tenpay" />财付通</label><% } %>
-  <% if (!string.IsNullOrEmpty(ASSystem.chinabankmid)) { %><label><input type="radio" name="paytype" value="chinabank" />网银在线</label><% } %></p>
+<!-- #include virtual="/order/paytype.inc" -->
 <p style="display:none"><textarea id="txtremark" runat="server"></textarea></p>
 <p><input type="submit" name="btnadd" value="确认订单，付款" /></p>
 <uc:CFooterControl ID="CFooterControl1" runat="server" />

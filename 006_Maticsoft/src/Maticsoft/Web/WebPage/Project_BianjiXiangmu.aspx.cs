@@ -13,6 +13,7 @@ namespace Maticsoft.Web.WebPage
     using System.Collections.Specialized;
     using System.Net.Mail;
     using Maticsoft.Model;
+    using System = global::System;                        //Maticsoft.Model.System 与 System 命名空间同名
     using Maticsoft.BLL;
     using System.Drawing;
     using Utils;
@@ -344,11 +345,11 @@ namespace Maticsoft.Web.WebPage
         {
             using (tuanDataBase db = new tuanDataBase(false))
             {
-                global::System.Data.DataTable dtdorp = db.SqlExecDatatable("select id,name from faretemplate order by id asc");
+                System.Data.DataTable dtdorp = db.SqlExecDatatable("select id,name from faretemplate order by id asc");
                 for (int i = 0; i < dtdorp.Rows.Count; i++)
                 {
                     DataRowObject dro = new DataRowObject(dtdorp.Rows[i]);
-                    faretemplate_drop.Items.Add(new global::System.Web.UI.WebControls.ListItem(dro["name"], dro["id"]));
+                    faretemplate_drop.Items.Add(new System.Web.UI.WebControls.ListItem(dro["name"], dro["id"]));
                     if (templateid == dro.ToInt("id"))
                     {
                         faretemplate_drop.SelectedIndex = i;
@@ -543,7 +544,7 @@ namespace Maticsoft.Web.WebPage
 
                     }
                 }
-                catch (global::System.Exception ex)
+                catch (System.Exception ex)
                 {
                     Response.Write(ex);
                 }
@@ -592,7 +593,7 @@ namespace Maticsoft.Web.WebPage
                         }
                     }
                 }
-                catch (global::System.Exception ex)
+                catch (System.Exception ex)
                 {
                     Response.Write(ex);
                 }
@@ -639,7 +640,7 @@ namespace Maticsoft.Web.WebPage
                         Utils.ImageHelper.DrawImgWord(path + "\\" + news_id, ref showImg, ref showMediaDp, _system);
                     }
                 }
-                catch (global::System.Exception ex)
+                catch (System.Exception ex)
                 {
                     Response.Write(ex);
                 }
@@ -674,7 +675,7 @@ namespace Maticsoft.Web.WebPage
                 {
                     model.Fare = Convert.ToInt32(createfare.Value);
                 }
-                catch (global::System.Exception)
+                catch (System.Exception)
                 {
                     SetError("您输入的快递费用格式不正确,请重新输入");
                 }
@@ -683,7 +684,7 @@ namespace Maticsoft.Web.WebPage
             {
                 model.Credit = Convert.ToInt32(createcredit.Value);
             }
-            catch (global::System.Exception)
+            catch (System.Exception)
             {
                 SetError("您输入的消费返利格式不正确,请重新输入");
             }
@@ -702,7 +703,7 @@ namespace Maticsoft.Web.WebPage
                     model.FreightType = Helper.GetInt(faretemplate_drop.SelectedValue, 0);
                 }
             }
-            catch (global::System.Exception)
+            catch (System.Exception)
             {
                 SetError("您输入的名单数量不正确,请重新输入");
             }
@@ -724,7 +725,7 @@ namespace Maticsoft.Web.WebPage
                     mun = 0;
 
                 }
-                if (global::System.DateTime.Now > Convert.ToDateTime(endtime.Value))
+                if (System.DateTime.Now > Convert.ToDateTime(endtime.Value))
                 {
                     if (mun > model.Min_number && model.State != "soldout")
                     { model.State = "success"; }
@@ -747,7 +748,7 @@ namespace Maticsoft.Web.WebPage
                 model.Now_number = o;
                 if (model.Conduser == "Y")
                 {
-                    if (global::System.DateTime.Now > Convert.ToDateTime(endtime.Value))
+                    if (System.DateTime.Now > Convert.ToDateTime(endtime.Value))
                     {
                         if (o > model.Min_number && model.State != "soldout")
                             model.State = "success";
@@ -775,7 +776,7 @@ namespace Maticsoft.Web.WebPage
                         s += p.Quantity;
                     }
                     model.Now_number = s;
-                    if (global::System.DateTime.Now > Convert.ToDateTime(endtime.Value))
+                    if (System.DateTime.Now > Convert.ToDateTime(endtime.Value))
                     {
                         if (s > model.Min_number && model.State != "soldout")
                             model.State = "success";
@@ -824,7 +825,7 @@ namespace Maticsoft.Web.WebPage
 
 
         #region 实例变量
-        private global::System.Collections.Specialized.NameValueCollection _system = null;
+        private System.Collections.Specialized.NameValueCollection _system = null;
 
         /// <summary>
         /// 开始时间
@@ -842,7 +843,7 @@ namespace Maticsoft.Web.WebPage
         protected int headSum = 0;
         protected string headYes = "";
 
-        private global::System.Web.UI.WebControls.ListItem teamType = null;
+        private System.Web.UI.WebControls.ListItem teamType = null;
         protected bool hidden = false;
 
         protected string kuaidi1 = "";
@@ -856,68 +857,68 @@ namespace Maticsoft.Web.WebPage
         #endregion
 
         #region 页面字段
-        protected global::System.Web.UI.HtmlControls.HtmlInputText title;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText market_price;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText teamPrice;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText minnumber;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText maxnumber;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText pernumber;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText begintime;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText endtime;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText createStarttime;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText expiretime;
-        protected global::System.Web.UI.HtmlControls.HtmlTextArea createsummary;
-        protected global::System.Web.UI.HtmlControls.HtmlTextArea creatnotice;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText createsort_order;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText createcard;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText createbonus;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText createproduct;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText createmobile;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText createflv;
-        protected global::System.Web.UI.HtmlControls.HtmlTextArea createdetail;
-        protected global::System.Web.UI.HtmlControls.HtmlTextArea createuserreview;
-        protected global::System.Web.UI.HtmlControls.HtmlTextArea creatsystemreview;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText createcredit;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText createaddress;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText createfare;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText createfarefree;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText farefree2;
-        protected global::System.Web.UI.WebControls.DropDownList faretemplate_drop;
-        protected global::System.Web.UI.HtmlControls.HtmlTextArea createexpress;
-        protected global::System.Web.UI.WebControls.HiddenField hfimg1;
-        protected global::System.Web.UI.WebControls.HiddenField hfimg2;
-        protected global::System.Web.UI.WebControls.HiddenField HiddenField1;
-        protected global::System.Web.UI.HtmlControls.HtmlInputHidden Hidden1;
-        protected global::System.Web.UI.HtmlControls.HtmlInputHidden Hidden2;
-        protected global::System.Web.UI.HtmlControls.HtmlGenericControl lblImg2;
-        protected global::System.Web.UI.HtmlControls.HtmlInputText rech_time;
+        protected System.Web.UI.HtmlControls.HtmlInputText title;
+        protected System.Web.UI.HtmlControls.HtmlInputText market_price;
+        protected System.Web.UI.HtmlControls.HtmlInputText teamPrice;
+        protected System.Web.UI.HtmlControls.HtmlInputText minnumber;
+        protected System.Web.UI.HtmlControls.HtmlInputText maxnumber;
+        protected System.Web.UI.HtmlControls.HtmlInputText pernumber;
+        protected System.Web.UI.HtmlControls.HtmlInputText begintime;
+        protected System.Web.UI.HtmlControls.HtmlInputText endtime;
+        protected System.Web.UI.HtmlControls.HtmlInputText createStarttime;
+        protected System.Web.UI.HtmlControls.HtmlInputText expiretime;
+        protected System.Web.UI.HtmlControls.HtmlTextArea createsummary;
+        protected System.Web.UI.HtmlControls.HtmlTextArea creatnotice;
+        protected System.Web.UI.HtmlControls.HtmlInputText createsort_order;
+        protected System.Web.UI.HtmlControls.HtmlInputText createcard;
+        protected System.Web.UI.HtmlControls.HtmlInputText createbonus;
+        protected System.Web.UI.HtmlControls.HtmlInputText createproduct;
+        protected System.Web.UI.HtmlControls.HtmlInputText createmobile;
+        protected System.Web.UI.HtmlControls.HtmlInputText createflv;
+        protected System.Web.UI.HtmlControls.HtmlTextArea createdetail;
+        protected System.Web.UI.HtmlControls.HtmlTextArea createuserreview;
+        protected System.Web.UI.HtmlControls.HtmlTextArea creatsystemreview;
+        protected System.Web.UI.HtmlControls.HtmlInputText createcredit;
+        protected System.Web.UI.HtmlControls.HtmlInputText createaddress;
+        protected System.Web.UI.HtmlControls.HtmlInputText createfare;
+        protected System.Web.UI.HtmlControls.HtmlInputText createfarefree;
+        protected System.Web.UI.HtmlControls.HtmlInputText farefree2;
+        protected System.Web.UI.WebControls.DropDownList faretemplate_drop;
+        protected System.Web.UI.HtmlControls.HtmlTextArea createexpress;
+        protected System.Web.UI.WebControls.HiddenField hfimg1;
+        protected System.Web.UI.WebControls.HiddenField hfimg2;
+        protected System.Web.UI.WebControls.HiddenField HiddenField1;
+        protected System.Web.UI.HtmlControls.HtmlInputHidden Hidden1;
+        protected System.Web.UI.HtmlControls.HtmlInputHidden Hidden2;
+        protected System.Web.UI.HtmlControls.HtmlGenericControl lblImg2;
+        protected System.Web.UI.HtmlControls.HtmlInputText rech_time;
         /// <summary>
         /// 页面控件声明
         /// </summary>
-        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
-        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected System.Web.UI.HtmlControls.HtmlForm form1;
+        protected System.Web.UI.HtmlControls.HtmlHead Head1;
         protected UserControls_HeaderControl HeaderControl1;
         protected UserControls_FooterControl CFooterControl1;
         protected Maticsoft.Web.WebPage.UserControls.Project Project1;
-        protected global::System.Web.UI.WebControls.Literal Literal1;
-        protected global::System.Web.UI.WebControls.FileUpload Image;
-        protected global::System.Web.UI.HtmlControls.HtmlGenericControl ImageSet;
-        protected global::System.Web.UI.HtmlControls.HtmlGenericControl label1;
-        protected global::System.Web.UI.HtmlControls.HtmlGenericControl lblImg1;
-        protected global::System.Web.UI.HtmlControls.HtmlGenericControl SPAN1;
-        protected global::System.Web.UI.HtmlControls.HtmlGenericControl SPAN2;
-        protected global::System.Web.UI.HtmlControls.HtmlGenericControl SPAN3;
-        protected global::System.Web.UI.HtmlControls.HtmlGenericControl SPAN4;
+        protected System.Web.UI.WebControls.Literal Literal1;
+        protected System.Web.UI.WebControls.FileUpload Image;
+        protected System.Web.UI.HtmlControls.HtmlGenericControl ImageSet;
+        protected System.Web.UI.HtmlControls.HtmlGenericControl label1;
+        protected System.Web.UI.HtmlControls.HtmlGenericControl lblImg1;
+        protected System.Web.UI.HtmlControls.HtmlGenericControl SPAN1;
+        protected System.Web.UI.HtmlControls.HtmlGenericControl SPAN2;
+        protected System.Web.UI.HtmlControls.HtmlGenericControl SPAN3;
+        protected System.Web.UI.HtmlControls.HtmlGenericControl SPAN4;
 
-        protected global::System.Web.UI.WebControls.FileUpload Image1;
-        protected global::System.Web.UI.WebControls.FileUpload Image2;
+        protected System.Web.UI.WebControls.FileUpload Image1;
+        protected System.Web.UI.WebControls.FileUpload Image2;
 
-        protected global::System.Web.UI.WebControls.DropDownList projectType;
-        protected global::System.Web.UI.WebControls.DropDownList groupType;
-        protected global::System.Web.UI.WebControls.DropDownList city;
-        protected global::System.Web.UI.WebControls.DropDownList shanghu;
-        protected global::System.Web.UI.WebControls.DropDownList Conduse;
-        protected global::System.Web.UI.WebControls.DropDownList Buyonce;
+        protected System.Web.UI.WebControls.DropDownList projectType;
+        protected System.Web.UI.WebControls.DropDownList groupType;
+        protected System.Web.UI.WebControls.DropDownList city;
+        protected System.Web.UI.WebControls.DropDownList shanghu;
+        protected System.Web.UI.WebControls.DropDownList Conduse;
+        protected System.Web.UI.WebControls.DropDownList Buyonce;
         #endregion
     }
 }
