@@ -20,6 +20,7 @@ static class TSqlTranslator
 {
     static readonly string[] JoinWords = { "JOIN", "INNER", "LEFT", "RIGHT", "FULL", "CROSS", "OUTER" };
     static readonly string[] ClauseEnd = { "WHERE", "GROUP", "ORDER", "HAVING", "UNION", "EXCEPT", "INTERSECT", "LIMIT", "OFFSET", "FOR", "OPTION" };
+    static readonly string[] SelectListEnd = ClauseEnd.Concat(new[] { "FROM", "INTO" }).ToArray();
     static readonly string[] StringFunctions = { "ltrim", "rtrim", "trim", "lower", "upper", "substring", "substr", "left", "right", "replace", "reverse", "newid", "quotename" };
     static readonly string[] NotAlias = { "END", "NULL", "ASC", "DESC", "FROM", "AS", "DISTINCT", "ALL", "SELECT", "AND", "OR", "NOT", "IS", "THEN", "ELSE", "WHEN", "LIKE", "IN" };
 
@@ -174,6 +175,20 @@ static class TSqlTranslator
         return -1;
     }
 
+    /// <summary>Where the part of a statement from 'from' on ends: at the ')' that closes its group, or at a ';' or
+    /// one of the words in stop outside parentheses; t.Count when none comes.</summary>
+    static int EndOfClause(List<Token> t, int from, params string[] stop)
+    {
+        int depth = 0;
+        for (int i = from; i < t.Count; i++)
+        {
+            if (t[i].IsSym("(")) depth++;
+            else if (t[i].IsSym(")")) { if (depth == 0) return i; depth--; }
+            else if (depth == 0 && (t[i].IsSym(";") || t[i].Is(stop))) return i;
+        }
+        return t.Count;
+    }
+
     public static List<List<Token>> SplitTop(List<Token> t, int from, int to, string sep)
     {
         var parts = new List<List<Token>>();
@@ -293,13 +308,7 @@ static class TSqlTranslator
         for (int f = 0; f < t.Count; f++)
         {
             if (!t[f].Is("FROM")) continue;
-            int end = f + 1, depth = 0;
-            for (; end < t.Count; end++)
-            {
-                if (t[end].IsSym("(")) depth++;
-                else if (t[end].IsSym(")")) { if (depth == 0) break; depth--; }
-                else if (depth == 0 && (t[end].IsSym(";") || t[end].Is(ClauseEnd))) break;
-            }
+            int end = EndOfClause(t, f + 1, ClauseEnd);
             var clause = t.GetRange(f + 1, end - f - 1);
             if (!clause.Exists(k => k.Is("JOIN"))) continue;
             var result = new List<Token>();
@@ -399,13 +408,7 @@ static class TSqlTranslator
             if (k < t.Count && t[k].Is("PERCENT")) k++;
             if (k + 1 < t.Count && t[k].Is("WITH") && t[k + 1].Is("TIES")) k += 2;
             t.RemoveRange(j, k - j);
-            int end = i + 1, depth = 0;
-            for (; end < t.Count; end++)
-            {
-                if (t[end].IsSym("(")) depth++;
-                else if (t[end].IsSym(")")) { if (depth == 0) break; depth--; }
-                else if (depth == 0 && (t[end].IsSym(";") || t[end].Is("UNION", "EXCEPT", "INTERSECT"))) break;
-            }
+            int end = EndOfClause(t, i + 1, "UNION", "EXCEPT", "INTERSECT");
             t.Insert(end, W("LIMIT"));
             t.InsertRange(end + 1, count);
         }
@@ -521,13 +524,7 @@ static class TSqlTranslator
     {
         int start = select + 1;
         if (start < t.Count && t[start].Is("DISTINCT", "ALL")) start++;
-        int end = start, depth = 0;
-        for (; end < t.Count; end++)
-        {
-            if (t[end].IsSym("(")) depth++;
-            else if (t[end].IsSym(")") && --depth < 0) break;
-            else if (depth == 0 && (t[end].Is("FROM", "INTO", "LIMIT") || t[end].Is(ClauseEnd) || t[end].IsSym(";"))) break;
-        }
+        int end = EndOfClause(t, start, SelectListEnd);
         var items = new List<(List<Token>, string)>();
         var rebuilt = new List<Token>();
         foreach (List<Token> item in SplitTop(t, start, end, ","))
