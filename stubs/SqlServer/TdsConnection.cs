@@ -114,12 +114,7 @@ sealed class TdsConnection
         }
         string userName = Text(40);
         if (!string.Equals(userName, user, StringComparison.OrdinalIgnoreCase) || Encoding.Unicode.GetString(pw) != password)
-        {
-            WriteError(18456, 14, "Login failed for user '" + userName + "'.", "");
-            WriteDone(Done, DoneError, 0, 0);
-            w.Send();
-            return false;
-        }
+            return Refuse(18456, 14, "Login failed for user '" + userName + "'.");
         string database = Text(68);
         try
         {
@@ -127,10 +122,7 @@ sealed class TdsConnection
         }
         catch (Exception e)
         {
-            WriteError(4060, 11, "Cannot open database \"" + database + "\" requested by the login. " + e.Message, "");
-            WriteDone(Done, DoneError, 0, 0);
-            w.Send();
-            return false;
+            return Refuse(4060, 11, "Cannot open database \"" + database + "\" requested by the login. " + e.Message);
         }
         loginDatabase = session.Database;
         EnvChange(EnvDatabase, loginDatabase, "master");
@@ -153,6 +145,14 @@ sealed class TdsConnection
         w.Send();
         w.PacketSize = packetSize;
         return true;
+    }
+
+    bool Refuse(int number, byte cls, string message)
+    {
+        WriteError(number, cls, message, "");
+        WriteDone(Done, DoneError, 0, 0);
+        w.Send();
+        return false;
     }
 
     /// <summary>A pooled connection handed out again (RESETCONNECTION bit): open transaction rolled back unless the
