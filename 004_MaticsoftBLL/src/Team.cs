@@ -153,7 +153,7 @@ namespace Maticsoft.BLL
 				model.Begin_time = ToDate(row["Begin_time"]) ?? model.Begin_time;
 				model.End_time = ToDate(row["End_time"]) ?? model.End_time;
 				model.Reach_time = ToDate(row["Reach_time"]);
-				model.Close_time = ToDate(row["Close_time"]) ?? model.Close_time;
+				model.Close_time = ToDate(row["Close_time"]);
 				model.Time_state = ToInt(row["Time_state"]);
 				model.Update_value = ToInt(row["Update_value"]);
 				model.Time_interval = ToInt(row["Time_interval"]);

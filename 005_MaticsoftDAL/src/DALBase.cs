@@ -18,7 +18,7 @@ namespace Maticsoft.DAL
 
 		/// <param name="table">表名(保留字加方括号,如 [Order])</param>
 		/// <param name="key">主键列</param>
-		/// <param name="pageOrder">GetList(PageSize,PageIndex,strWhere) 的排序</param>
+		/// <param name="pageOrder">GetList(PageSize,PageIndex,strWhere) 的排序;空串时不加(条件可自带 order by)</param>
 		protected DALBase(string table, string key, string pageOrder)
 		{
 			this.table = table;
