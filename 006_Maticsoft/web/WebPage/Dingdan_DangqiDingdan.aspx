@@ -12,7 +12,7 @@
 <uc:ordermenu ID="ordermenu1" runat="server" />
 <uc:dingdansearch ID="dingdansearch1" runat="server" />
 <table id="orders-list" class="coupons-table">
-<!-- #include file="Dingdan_rows.inc" -->
+<tr><th>ID</th><th>项目</th><th>用户</th><th>数量</th><th>总款</th><th>余付</th><th>支付</th><th>递送</th><th>状态</th><th>操作</th></tr>
 <asp:Repeater ID="datacontainer" runat="server" OnItemDataBound="datacontainer_ItemDataBound"><ItemTemplate>
 <tr><td><%# Eval("order_id") %></td>
 <!-- #include file="Dingdan_teams.inc" -->
