@@ -1,6 +1,7 @@
 public partial class WebPage_DiaoCha
 {
     protected global::UserControls_HeaderControl HeaderControl1;
+    protected global::Maticsoft.Web.WebPage.UserControls.DiaoCha DiaoCha1;
     protected global::System.Web.UI.WebControls.Literal Literal1;
     protected global::System.Web.UI.WebControls.Literal Literal2;
 }

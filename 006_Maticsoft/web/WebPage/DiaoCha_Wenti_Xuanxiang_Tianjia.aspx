@@ -1,9 +1,10 @@
 <%@ Page Language="C#" Inherits="Maticsoft.Web.WebPage.DiaoCha_Wenti_Xuanxiang_Tianjia" %>
+<%@ Register TagPrefix="uc" TagName="DiaoCha" Src="~/WebPage/UserControls/DiaoCha.ascx" %>
 <!DOCTYPE html>
 <html>
 <head runat="server"><meta charset="utf-8" /><title></title></head>
 <body>
-<p><a href="DiaoCha.aspx">调查</a> <a href="DiaoCha_Wenti.aspx">问题</a> <a href="Diaocha_Fankui.aspx">反馈</a></p>
+<uc:DiaoCha ID="DiaoCha1" runat="server" />
 <asp:Literal ID="Literal1" runat="server" />
 <form method="post" action="">
 <asp:Literal ID="Literal2" runat="server" />
