@@ -1,4 +1,4 @@
-<%@ Control Language="C#" AutoEventWireup="true" Inherits="tuan.Web.UserControls.MyWebside" %>
+<%@ Control Language="C#" Inherits="tuan.Web.UserControls.MyWebside" %>
 <ul id="myaccount" style="<%= style %>">
   <li id="order" runat="server"><a href="/order/index.aspx">我的订单</a></li>
   <li id="coupon" runat="server"><a href="/coupon/index.aspx">我的优惠券</a></li>

@@ -1,4 +1,4 @@
-<%@ Control Language="C#" AutoEventWireup="true" Inherits="tuan.Web.UserControls.comment_right" %>
+<%@ Control Language="C#" Inherits="tuan.Web.UserControls.comment_right" %>
 <div class="sbox" id="comment-right"><h3>买家点评</h3>
 <ul>
   <li><a href="/buy/list_comments.aspx">全部点评</a></li>

@@ -8,7 +8,6 @@
 <uc:CHeaderControl ID="CHeaderControl1" runat="server" />
 <form id="form1" runat="server">
 <h2>未购买的好友</h2>
-<p><a href="/account/invite.aspx">邀请好友</a> <a href="/account/referpending.aspx">未购买的好友</a> <a href="/account/referdone.aspx">已购买的好友</a></p>
 <% string pay = "N"; %>
 <!-- #include file="referlist.inc" -->
 <webdiyer:AspNetPager ID="pager" runat="server" PageSize="20" OnPageChanged="pager_PageChanged" />

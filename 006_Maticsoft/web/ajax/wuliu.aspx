@@ -1,1 +1,1 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="tuan.Web.ajax.wuliu" %>
+<%@ Page Language="C#" Inherits="tuan.Web.ajax.wuliu" %>

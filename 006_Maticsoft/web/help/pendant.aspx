@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="Maticsoft.Web.help.pendant" %>
+<%@ Page Language="C#" Inherits="Maticsoft.Web.help.pendant" %>
 <%@ Register TagPrefix="uc" TagName="CHeaderControl" Src="~/UserControls/CHeaderControl.ascx" %>
 <%@ Register TagPrefix="uc" TagName="CFooterControl" Src="~/UserControls/CFooterControl.ascx" %>
 <%@ Register TagPrefix="uc" TagName="helpmenu" Src="~/UserControls/helpmenu.ascx" %>

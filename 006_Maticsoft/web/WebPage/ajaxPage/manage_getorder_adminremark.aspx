@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="tuan.Web.WebPage.ajaxPage.manage_getorder_adminremark" %>
+<%@ Page Language="C#" Inherits="tuan.Web.WebPage.ajaxPage.manage_getorder_adminremark" %>
 <%@ Import Namespace="System.Data" %>
 <table class="coupons-table">
 <% foreach (DataRow r in adminremark.Rows) { %>

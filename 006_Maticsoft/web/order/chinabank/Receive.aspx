@@ -1,2 +1,2 @@
-<%@ Page Language="C#" Inherits="tuan.Web.order.chinabank.Receive" AutoEventWireup="true" %>
+<%@ Page Language="C#" Inherits="tuan.Web.order.chinabank.Receive" %>
 <form id="form1" runat="server"></form>

@@ -1,2 +1,2 @@
-<%@ Page Language="C#" Inherits="Maticsoft.Web.order.mobile.callback" AutoEventWireup="true" %>
+<%@ Page Language="C#" Inherits="Maticsoft.Web.order.mobile.callback" %>
 <form id="form1" runat="server"></form>

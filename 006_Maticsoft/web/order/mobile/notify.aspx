@@ -1,2 +1,2 @@
-<%@ Page Language="C#" Inherits="Maticsoft.Web.order.mobile.notify" AutoEventWireup="true" %>
+<%@ Page Language="C#" Inherits="Maticsoft.Web.order.mobile.notify" %>
 <form id="form1" runat="server"></form>

@@ -1,2 +1,2 @@
-<%@ Page Language="C#" Inherits="tuan.Web.order.tenpay.retunUrl" AutoEventWireup="true" %>
+<%@ Page Language="C#" Inherits="tuan.Web.order.tenpay.retunUrl" %>
 <form id="form1" runat="server"></form>
