@@ -148,18 +148,46 @@ namespace Tests
             Assert.Equal("/index.aspx", b.Url);
             Assert.Contains("退订成功", b.Body);
             Assert.Equal(0, site.Sql("select count(*) from Mailer where Secret=@p0", tag));
-            b.Get("/city.aspx?ename=" + tag);
-            Assert.Contains("短信订阅 " + tag + " 每日团购", b.Get("/AjaxPage/ajax_dialog_smssub.aspx"));
+        }
+
+        [Fact]
+        public void SmsSubscribersFromTheDialogGetTheDealNotice()
+        {
+            int city = site.City(tag);
+            string[] mobiles = { "13811110001", "13811110002" };
+            using (site.Settings("Smssubscribe", 1, "smsuser", "corp", "smspass", "pw"))
+            {
+                Browser b = new Browser(site);
+                b.Get("/city.aspx?ename=" + tag);
+                Assert.Contains("<a class=\"ajaxlink\" href=\"/ajax/system.aspx?action=smssub\">短信订阅</a>", b.Get("/help/tour.aspx"));
+                b.Get("/ajax/system.aspx?action=smssub");
+                Assert.Contains("短信订阅 " + tag + " 每日团购", b.Body);
+                Assert.Contains("name=\\\"city_id\\\" value=\\\"" + city + "\\\"", b.Body);
+                Assert.Contains("请输入正确的手机号码", b.Get("/ajax/system.aspx?action=smssubscribe&city_id=" + city + "&mobile=1381111000"));
+                foreach (string m in mobiles) Assert.Contains("短信订阅成功", b.Get("/ajax/system.aspx?action=smssubscribe&city_id=" + city + "&mobile=" + m));
+                int deal = site.Deal("City_id", city);
+                int before = site.Sms().Count;
+                Assert.Contains("noticenextsms(" + deal + ",2)", site.User("{team}").Get("/ajax/manage.aspx?action=noticesmssubscribe&id=" + deal + "&nid=0"));
+                Assert.Equal("corp\t" + string.Join(",", mobiles) + "\t团购今日团购:" + site.Sql("select Product from Team where Id=@p0", deal), Assert.Single(site.Sms(before)));
+            }
         }
 
         [Fact]
         public void LocaleSwitchTogglesTraditional()
         {
             Browser b = new Browser(site);
-            b.Get("/ajax/system.aspx?action=locale");
-            Assert.Contains("<script>totw=true;</script>", b.Get("/help/faqs.aspx"));
-            b.Get("/ajax/system.aspx?action=locale");
-            Assert.Contains("<script>totw=false;</script>", b.Get("/help/faqs.aspx"));
+            using (site.Settings("Trsimple", 1))
+            {
+                Assert.Contains("<a href=\"/ajax/system.aspx?action=locale\">繁体</a>", b.Get("/help/faqs.aspx"));
+                b.Get("/ajax/system.aspx?action=locale");
+                Assert.Contains("<script>totw=true;</script>", b.Get("/help/faqs.aspx"));
+                Assert.Contains("<script src='/upfile/js/zhtotw.js'></script>", b.Body);
+                Assert.Contains("<a href=\"/ajax/system.aspx?action=locale\">简体</a>", b.Body);
+                Assert.Contains("cn2t.js", b.Get("/upfile/js/zhtotw.js"));
+                Assert.Contains("HTMLConverter", b.Get("/upfile/js/cn2t.js"));
+                b.Get("/ajax/system.aspx?action=locale");
+                Assert.Contains("<script>totw=false;</script>", b.Get("/help/faqs.aspx"));
+            }
         }
 
         [Fact]

@@ -6,7 +6,7 @@ namespace Maticsoft.DAL
 	public class Smssubscribe : TableDal<Maticsoft.Model.Smssubscribe>
 	{
 		public Smssubscribe()
-			: base("Smssubscribe", "Id", "Mobile", "City_id", "Secret")
+			: base("Smssubscribe", "Id", "Mobile", "City_id", "Secret", "Enable")
 		{}
 	}
 }

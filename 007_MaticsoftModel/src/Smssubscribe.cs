@@ -13,6 +13,7 @@ namespace Maticsoft.Model
 		public int Id { get; set; }
 		public string Mobile { get; set; }
 		public string Secret { get; set; }
+		public string Enable { get; set; }
 		#endregion Model
 	}
 }

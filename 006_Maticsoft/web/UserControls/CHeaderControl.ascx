@@ -3,6 +3,8 @@
   <div id="logo"><a href="/index.aspx"><%= abbreviation %></a></div>
   <div id="guides">
     <span><%= cityname %></span> <a href="/city.aspx">切换城市</a>
+    <% if (opensmssubscribe) { %> <a class="ajaxlink" href="/ajax/system.aspx?action=smssub">短信订阅</a><% } %>
+    <% if (trsimple) { %> <a href="/ajax/system.aspx?action=locale"><%= Utils.CookieHelper.GetCookieValue("totw") == "zh_tw" ? "简体" : "繁体" %></a><% } %>
   </div>
   <ul id="nav">
     <li><a href="/index.aspx">今日团购</a></li>

@@ -487,6 +487,16 @@ CREATE TABLE [template_print] (
 INSERT INTO [System] ([Id],[sitename],[sitetitle],[abbreviation],[Couponname],[Currency],[Currencyname],[Invitecredit],[Sideteam],[headlogo],[Footlogo],[Emaillogo],[Printlogo],[conduser],[partnerdown],[kefuqq],[Kefumsn],[Icp],[Statcode],[Navpartner],[Navseconds],[Navgoods],[navforum],[Displayfailure],[Teamask],[Creditseconds],[Smssubscribe],[Trsimple],[Moneysave],[teamwhole],[encodeid],[cateteam],[Catepartner],[Citypartner],[Cateseconds],[Categoods],[Emailverify],[Needmobile],[Gobalbulletin],[bulletin],[alipaymid],[Alipaysec],[alipayacc],[yeepaymid],[yeepaysec],[chinabankmid],[chinabanksec],[tenpaymid],[tenpaysec],[billmid],[billsec],[paypalmid],[paypalsec],[mailhost],[mailport],[mailuser],[mailpass],[mailfrom],[mailreply],[mailinterval],[subscribehelpphone],[subscribehelpemail],[smsuser],[smspass],[smsinterval],[skintheme],[Siteversion],[mailssl],[sinablog],[qqblog],[jobtime],[enablesohulogin],[sohuloginkey],[title],[keyword],[description],[gouwuche],[needmoretuan],[guowushu])
 VALUES (1,N'团购',N'团购',N'团购',N'优惠券',N'￥','CNY',0,5,'','','','',0,0,'','','','',0,0,0,0,0,1,0,0,0,0,0,0,0,0,0,0,0,0,0,'','','','','','','','','','','','','','','','127.0.0.1','25','','','','',0,'','','','','60','default',3.7,0,'','','',0,'',N'团购','','',0,0,0)
 ;
+INSERT INTO [Page] ([Id],[Value]) VALUES ('help_tour',N'<p>本站每天推出精选的本地团购项目，在团购时间内购买人数达到最低人数即团购成功。</p><p>选好项目后点击“购买”，登录后确认订单并付款，可用账户余额或网上支付。团购成功后，在“我的优惠券”中查看、打印优惠券，或把优惠券用短信发到手机，凭编号和密码到商家消费。</p>')
+;
+INSERT INTO [Page] ([Id],[Value]) VALUES ('help_faqs',N'<p>问：在哪里查看我买到的优惠券？<br />答：登录后打开“我的优惠券”，可以打印，也可以用短信发到手机。</p><p>问：可以用账户余额付款吗？<br />答：可以，余额足够时确认订单即可直接付款。</p><p>问：怎样每天收到团购信息？<br />答：在“邮件订阅”填写邮箱即可。</p>')
+;
+INSERT INTO [Page] ([Id],[Value]) VALUES ('help_tuan',N'<p>团购就是很多人一起以较低的折扣购买同一个商品或服务。本站和商家谈好价格与最低人数，每个项目在规定时间内购买人数达到最低人数即成功，大家都能享受团购价。</p>')
+;
+INSERT INTO [Page] ([Id],[Value]) VALUES ('help_api',N'<p>本站的团购项目可以由其他网站读取：</p><p>/API.aspx?key=deals&amp;city=城市英文名&amp;code=utf-8：按 apitemplate 目录中的模板（key 为模板文件名，如 deals）输出当前团购项目的 XML；code=gb2312 时以 GB2312 编码输出；不带 city 时输出全部城市。</p><p>/feed.aspx?ename=城市英文名：输出该城市正在进行的团购项目的 RSS，不带 ename 时输出全国的项目。</p>')
+;
+INSERT INTO [Page] ([Id],[Value]) VALUES ('about_us',N'<p>本站是一个本地生活团购网站，每天为您精选餐饮、娱乐、美容等本地商家的优惠项目。商家合作请通过“商务合作”页面与我们联系，意见和建议请通过“意见反馈”告诉我们。</p>')
+;
 CREATE PROCEDURE sp_GetListByPageAndFileds
 	@pageSize int,
 	@currentPage int,

@@ -1,9 +1,12 @@
 <%@ Page Language="C#" Inherits="Maticsoft.Web.feedback.suggest" %>
+<%@ Register TagPrefix="uc" TagName="CHeaderControl" Src="~/UserControls/CHeaderControl.ascx" %>
+<%@ Register TagPrefix="uc" TagName="CFooterControl" Src="~/UserControls/CFooterControl.ascx" %>
 <!DOCTYPE html>
 <html>
 <head runat="server"><meta charset="utf-8" /><title></title></head>
 <body>
 <form id="form1" runat="server">
+<uc:CHeaderControl ID="CHeaderControl1" runat="server" />
 <div id="feedback">
   <h2><%= strTitle %></h2>
   <asp:HiddenField ID="hfUID" runat="server" />
@@ -13,6 +16,7 @@
   <p>意见建议<br /><textarea id="feedbacksuggest" runat="server" rows="6" cols="60"></textarea></p>
   <p><input type="submit" id="feedbacksubmit" runat="server" value="提交" onserverclick="submit_ServerClick" /></p>
 </div>
+<uc:CFooterControl ID="CFooterControl1" runat="server" />
 </form>
 </body>
 </html>

@@ -37,6 +37,27 @@ namespace Maticsoft.Web.ajax
                 Response.End();
                 return;
             }
+            if ("smssub" == action)
+            {
+                Response.Write(WebSiteHelper.GetJson(WebSiteHelper.LoadPageString("~/ajaxpage/ajax_dialog_smssub.aspx"), "dialog"));
+                return;
+            }
+            if ("smssubscribe" == action)
+            {
+                string mobile = Helper.GetString(Request["mobile"], string.Empty).Trim();
+                if (!System.Text.RegularExpressions.Regex.IsMatch(mobile, @"^1\d{10}$"))
+                {
+                    Response.Write(WebSiteHelper.GetJson("请输入正确的手机号码!", "alert"));
+                    return;
+                }
+                Maticsoft.Model.Smssubscribe model = new Maticsoft.Model.Smssubscribe();
+                model.Mobile = mobile;
+                model.City_id = Helper.GetInt(Request["city_id"], 0);
+                model.Enable = "Y";
+                new Maticsoft.BLL.Smssubscribe().Add(model);
+                Response.Write(WebSiteHelper.GetJson("X.boxClose();alert('短信订阅成功!');", "eval"));
+                return;
+            }
         }
     }
 }
