@@ -178,6 +178,27 @@ namespace Tests
         }
 
         [Fact]
+        public void NoticeSmsTextsEachCouponDealBuyerAtTheMobileOfTheirAccount()
+        {
+            int deal = Deal("normal", "coupon", 10, 0, 0, 5);
+            string[] mobiles = { "13755550001", "13755550002" };
+            foreach (string mobile in mobiles)
+            {
+                Browser b = User(10);
+                site.Sql("update [User] set Mobile=@p1 where Id=@p0", b.Id, mobile);
+                b.PayFromBalance(b.Buy(deal, 1));
+            }
+            int before = site.Sms().Count;
+            using (site.Settings("smsuser", "corp", "smspass", "pw"))
+            {
+                Browser a = site.User("{team}");
+                Assert.Contains("X.misc.noticesms(" + deal + ",1)", a.Get("/ajax/manage.aspx?action=noticesms&id=" + deal + "&nid=0"));
+                Assert.Contains("X.misc.noticesms(" + deal + ",2)", a.Get("/ajax/manage.aspx?action=noticesms&id=" + deal + "&nid=1"));
+            }
+            Assert.Equal(mobiles, site.Sms(before).ConvertAll(l => l.Split('\t')[1]));
+        }
+
+        [Fact]
         public void ReviewsOnlyForPaidDealsAndOncePerDeal()
         {
             int deal = Deal("normal", "coupon", 10, 0, 0, 5);

@@ -101,6 +101,17 @@ namespace Tests
             Assert.Equal(expected, q[signField], true);
         }
 
+        [Fact]
+        public void CheckPageOffersYeepayAndMobilePayAndYeepayChosenThereReachesTheYeepayForm()
+        {
+            Browser b = site.User();
+            int order = b.Buy(site.Deal("Team_price", 50), 1);
+            Assert.Contains("<input type=\"radio\" name=\"paytype\" value=\"chinamobilepay\" />手机支付", b.Body);
+            b.PostBack("/order/check.aspx?id=" + order, "pd_FrpId", "", "btnPay", "确认订单，付款");
+            Assert.Equal("/order/pay.aspx?orderid=" + order + "&pd_FrpId=", b.Url);
+            Assert.Contains("<form action=\"/order/yeepay/pay.aspx\"", b.Body);
+        }
+
         [Theory]
         [InlineData("alipay")]
         [InlineData("tenpay")]

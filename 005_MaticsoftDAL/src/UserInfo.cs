@@ -10,7 +10,7 @@ namespace Maticsoft.DAL
 	/// </summary>
 	public class UserInfo : DALBase<Maticsoft.Model.UserInfo, int>
 	{
-		public UserInfo() : base("[user]", "Id", "")
+		public UserInfo() : base("[user]", "Id", "Id desc")
 		{}
 		#region  BasicMethod
 

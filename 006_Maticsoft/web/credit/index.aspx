@@ -17,7 +17,7 @@
   <tr><th>时间</th><th>详情</th><th>收支</th><th>金额</th></tr>
   <% foreach (Maticsoft.Model.Flow f in flowlist) { string[] ids = (f.Detail_id ?? "").Split(new string[] { "as" }, StringSplitOptions.None); %>
   <tr><td><%= f.Create_time %></td>
-    <td><% if (f.Action == "buy" && ids.Length > 2) { %>购买 <%= GetTeam(ids[0], ids[2]) %><% } else if (f.Action == "charge") { %>充值<% } else if (f.Action == "invite") { %>邀请返利 <%= Getname(f.Detail_id) %><% } else { %><%= f.Action %> <%= Server.HtmlEncode(f.Detail ?? "") %><% } %></td>
+    <td><% if (f.Action == "buy" && ids.Length > 2) { %>购买 <%= GetTeam(ids[0], ids[2]) %><% } else if (f.Action == "store") { %>线下充值<% } else if (f.Action == "charge") { %>在线充值<% } else if (f.Action == "cash") { %>现金支付<% } else if (f.Action == "refund") { %>退款<% } else if (f.Action == "invite") { %>邀请返利 <%= Getname(f.Detail_id) %><% } else { %><%= f.Action %> <%= Server.HtmlEncode(f.Detail ?? "") %><% } %></td>
     <td><%= f.Direction == "income" ? "收入" : "支出" %></td><td><%= ASSystem.Currency %><%= GetMoney(f.Money) %></td></tr>
   <% } %>
 </table>

@@ -93,6 +93,7 @@ namespace Maticsoft.Web.order
                     continue;
                 }
                 order.User_id = AsUser.Id;
+                if (order.Express != "Y") order.Mobile = AsUser.Mobile;
                 order.State = "unpay";
                 order.Price = team.Team_price;
                 order.Origin = team.Team_price * order.Quantity;
