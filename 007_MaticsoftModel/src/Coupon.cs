@@ -19,7 +19,7 @@ namespace Maticsoft.Model
 		public int Partner_id { get; set; }
 		public string Secret { get; set; }
 		public int Sms { get; set; }
-		public DateTime Sms_time { get; set; }
+		public DateTime? Sms_time { get; set; }
 		public DateTime? Start_time { get; set; }
 		public int Team_id { get; set; }
 		public string Type { get; set; }
