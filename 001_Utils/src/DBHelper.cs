@@ -448,9 +448,9 @@ namespace Utils
             {
                 DataRowObject dr = new DataRowObject(dt.Rows[i]);
                 // Each line is num times price, minus its card or credit amount, floored at 0. For
-                // example, 3 × 20.00 − 70 gives 0, not −10. The deduction is read as an int, so
-                // any fraction is lost.
-                totalprice += Math.Max(dr.ToInt("num") * dr.ToDecimal("price") - dr.ToInt("cardprice"), 0);
+                // example, 3 × 20.00 − 70 gives 0, not −10. The deduction is read as a decimal, so
+                // any fraction is kept.
+                totalprice += Math.Max(dr.ToInt("num") * dr.ToDecimal("price") - dr.ToDecimal("cardprice"), 0);
             }
             return totalprice;
         }
