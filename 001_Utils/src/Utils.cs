@@ -138,8 +138,8 @@ namespace Utils
 
         /// <summary>
         /// Rolls back unless Commit() was called first, so a using block that ends by exception
-        /// never commits. If the commit throws, a rollback is tried instead and the connection is
-        /// still closed.
+        /// never commits. If the commit throws, a rollback is tried instead, the connection is still
+        /// closed and the error is thrown on.
         /// </summary>
         public void Dispose()
         {
@@ -153,8 +153,15 @@ namespace Utils
                     }
                     catch
                     {
-                        _sqltran.Rollback();
-                       
+                        try
+                        {
+                            _sqltran.Rollback();
+                        }
+                        finally
+                        {
+                            _sqlconn.Close();
+                        }
+                        throw;
                     }
                 }
                 else
