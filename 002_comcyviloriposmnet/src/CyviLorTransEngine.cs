@@ -310,7 +310,7 @@ namespace com.cyvilor.iposm.net
                 String value = param[key];
                 if (!String.IsNullOrEmpty(key) && !String.IsNullOrEmpty(value))
                 {
-                    value = HttpUtility.UrlDecode(value, Encoding.UTF8);
+                    value = HttpUtility.UrlDecode(value.Replace("+", "%2B"), Encoding.UTF8);
                     if (!isFilter(key))
                     {
 
