@@ -60,8 +60,6 @@ namespace com.cyvilor.iposm.net
 
 		public static string MerchantCertSign(string source, string fileName, string password)
 		{
-            string filePath = AppDomain.CurrentDomain.BaseDirectory + "a.txt";
-            File.AppendAllText(filePath, source + "\r\n" + fileName + "\r\n");
 			byte[] fcbyte = File.ReadAllBytes(
 				NorneBexCert.getFullPath(fileName));
 			byte[] prinBytes = Encoding.Default.GetBytes(source);
