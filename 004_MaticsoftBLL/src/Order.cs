@@ -82,7 +82,7 @@ namespace Maticsoft.BLL
         /// <returns></returns>
         public static string orderid(string userid)
         {
-            return "0as" + userid + "as0as" + DateTime.Now.ToString("hhmmss");
+            return "0as" + userid + "as0as" + DateTime.Now.ToString("yyyyMMddHHmmss");
         }
 
         /// <summary>
