@@ -15,9 +15,9 @@ namespace Maticsoft.DAL
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("insert into System(");
-            strSql.Append("Id,sitename,sitetitle,abbreviation,Couponname,Currency,Currencyname,Invitecredit,Sideteam,headlogo,Footlogo,Emaillogo,Printlogo,conduser,partnerdown,kefuqq,Kefumsn,Icp,Statcode,Navpartner,Navseconds,Navgoods,navforum,Displayfailure,Teamask,Creditseconds,Smssubscribe,Trsimple,Moneysave,teamwhole,encodeid,cateteam,Catepartner,Citypartner,Cateseconds,Categoods,Emailverify,Needmobile,Gobalbulletin,bulletin,alipaymid,Alipaysec,alipayacc,yeepaymid,yeepaysec,chinabankmid,chinabanksec,tenpaymid,tenpaysec,billmid,billsec,paypalmid,paypalsec,mailhost,mailport,mailuser,mailpass,mailfrom,mailreply,mailinterval,subscribehelpphone,subscribehelpemail,smsuser,smspass,smsinterval,skintheme,Siteversion,sinablog,qqblog,jobtime,enablesohulogin,sohuloginkey,title,keyword,description)");
+            strSql.Append("Id,sitename,sitetitle,abbreviation,Couponname,Currency,Currencyname,Invitecredit,Sideteam,headlogo,Footlogo,Emaillogo,Printlogo,conduser,partnerdown,kefuqq,Kefumsn,Icp,Statcode,Navpartner,Navseconds,Navgoods,navforum,Displayfailure,Teamask,Creditseconds,Smssubscribe,Trsimple,Moneysave,teamwhole,encodeid,cateteam,Catepartner,Citypartner,Cateseconds,Categoods,Emailverify,Needmobile,Gobalbulletin,bulletin,alipaymid,Alipaysec,alipayacc,yeepaymid,yeepaysec,chinabankmid,chinabanksec,tenpaymid,tenpaysec,billmid,billsec,paypalmid,paypalsec,mailhost,mailport,mailuser,mailpass,mailfrom,mailreply,mailinterval,subscribehelpphone,subscribehelpemail,smsuser,smspass,smsinterval,skintheme,Siteversion,sinablog,qqblog,jobtime,enablesohulogin,sohuloginkey,title,keyword,description,mailssl,gouwuche,needmoretuan,guowushu)");
             strSql.Append(" values (");
-            strSql.Append("@Id,@sitename,@sitetitle,@abbreviation,@Couponname,@Currency,@Currencyname,@Invitecredit,@Sideteam,@headlogo,@Footlogo,@Emaillogo,@Printlogo,@conduser,@partnerdown,@kefuqq,@Kefumsn,@Icp,@Statcode,@Navpartner,@Navseconds,@Navgoods,@navforum,@Displayfailure,@Teamask,@Creditseconds,@Smssubscribe,@Trsimple,@Moneysave,@teamwhole,@encodeid,@cateteam,@Catepartner,@Citypartner,@Cateseconds,@Categoods,@Emailverify,@Needmobile,@Gobalbulletin,@bulletin,@alipaymid,@Alipaysec,@alipayacc,@yeepaymid,@yeepaysec,@chinabankmid,@chinabanksec,@tenpaymid,@tenpaysec,@billmid,@billsec,@paypalmid,@paypalsec,@mailhost,@mailport,@mailuser,@mailpass,@mailfrom,@mailreply,@mailinterval,@subscribehelpphone,@subscribehelpemail,@smsuser,@smspass,@smsinterval,@skintheme,@Siteversion,@sinablog,@qqblog,@jobtime,@enablesohulogin,@sohuloginkey,@title,@keyword,@description)");
+            strSql.Append("@Id,@sitename,@sitetitle,@abbreviation,@Couponname,@Currency,@Currencyname,@Invitecredit,@Sideteam,@headlogo,@Footlogo,@Emaillogo,@Printlogo,@conduser,@partnerdown,@kefuqq,@Kefumsn,@Icp,@Statcode,@Navpartner,@Navseconds,@Navgoods,@navforum,@Displayfailure,@Teamask,@Creditseconds,@Smssubscribe,@Trsimple,@Moneysave,@teamwhole,@encodeid,@cateteam,@Catepartner,@Citypartner,@Cateseconds,@Categoods,@Emailverify,@Needmobile,@Gobalbulletin,@bulletin,@alipaymid,@Alipaysec,@alipayacc,@yeepaymid,@yeepaysec,@chinabankmid,@chinabanksec,@tenpaymid,@tenpaysec,@billmid,@billsec,@paypalmid,@paypalsec,@mailhost,@mailport,@mailuser,@mailpass,@mailfrom,@mailreply,@mailinterval,@subscribehelpphone,@subscribehelpemail,@smsuser,@smspass,@smsinterval,@skintheme,@Siteversion,@sinablog,@qqblog,@jobtime,@enablesohulogin,@sohuloginkey,@title,@keyword,@description,@mailssl,@gouwuche,@needmoretuan,@guowushu)");
             SqlParameter[] parameters = {
 					new SqlParameter("@Id", SqlDbType.Int,4),
 					new SqlParameter("@sitename", SqlDbType.VarChar,100),
@@ -93,7 +93,11 @@ namespace Maticsoft.DAL
 					new SqlParameter("@sohuloginkey", SqlDbType.VarChar,500),
 					new SqlParameter("@title ", SqlDbType.VarChar),
 					new SqlParameter("@keyword", SqlDbType.VarChar,500),
-					new SqlParameter("@description ", SqlDbType.VarChar)};
+					new SqlParameter("@description ", SqlDbType.VarChar),
+					new SqlParameter("@mailssl",  SqlDbType.Int),
+					new SqlParameter("@gouwuche",SqlDbType.Int),
+					new SqlParameter("@needmoretuan",SqlDbType.Int),
+					new SqlParameter("@guowushu",SqlDbType.Int)};
             parameters[0].Value = model.Id;
             parameters[1].Value = model.sitename;
             parameters[2].Value = model.sitetitle;
@@ -169,6 +173,10 @@ namespace Maticsoft.DAL
             parameters[72].Value = model.Title;
             parameters[73].Value = model.KeyWord;
             parameters[74].Value = model.Description;
+            parameters[75].Value = model.MailSSL;
+            parameters[76].Value = model.GouwuChe;
+            parameters[77].Value = model.Needmoretuan;
+            parameters[78].Value = model.Guowushu;
 
             DbHelperSQL.ExecuteSql(strSql.ToString(), parameters);
         }
