@@ -170,7 +170,7 @@ public partial class WebPage_Project_ChenggongXiangmu : tuanWeb.TeamBBasePage
         {
             delProject(int.Parse(Request.QueryString["remove"].ToString()));
         }
-        if (Request.QueryString["add"] != null)
+        if (Request.QueryString["add"] != null && !IsPostBack)
         {//复制
              addProject(Convert.ToInt32(Request.QueryString["add"].ToString()));
         }
@@ -197,6 +197,11 @@ public partial class WebPage_Project_ChenggongXiangmu : tuanWeb.TeamBBasePage
                 //搜索项目编号
                 sql = " and Id=" + ToSafeId(uc_TeamTitle1.Id) + " ";
             }
+            ViewState["sql"] = sql;
+        }
+        else if (ViewState["sql"] != null)
+        {
+            sql = ViewState["sql"].ToString();
         }
 
         if (Request["pagenum"] != null)
