@@ -215,7 +215,7 @@ public class WebPage_Youhui_Daijinquan : tuanWeb.SystemBBasePage
                     }
                     else
                     {
-                        strBuilder.Append("<td>" + (crier - price).ToString() + "</td>");
+                        strBuilder.Append("<td>" + price.ToString() + "</td>");
                     }
 
 
