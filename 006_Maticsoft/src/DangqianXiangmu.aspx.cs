@@ -187,8 +187,13 @@ public partial class WebPage_Project_DangqianXiangmu : tuanWeb.TeamBBasePage
                 //搜索项目编号
                 sql = " and Id=" + ToSafeId(uc_TeamTitle1.Id) + " ";
             }
+            ViewState["sql"] = sql;
         }
-        if (Request["add"] != null)
+        else if (ViewState["sql"] != null)
+        {
+            sql = ViewState["sql"].ToString();
+        }
+        if (Request["add"] != null && !IsPostBack)
         {
             AddTeam(Convert.ToInt32(Request["add"]));
         }
