@@ -29,7 +29,7 @@ public partial class WebPage_DiaoCha_Fankui : SystemBBasePage
     }
     protected void AspNetPager1_PageChanging(Object src, PageChangingEventArgs e)
     {
-        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * text + " Id from Category where is_show=1) ";
+        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * text + " Id from vote_question where is_show=1) ";
         fanKui(text, 10, sql);
     }
     /// <summary>
@@ -61,7 +61,7 @@ public partial class WebPage_DiaoCha_Fankui : SystemBBasePage
                  strtitle.Append("<tr class='alt'>");
              }
              strtitle.Append("<td width='40'>"+vote.id+"</td>");
-             strtitle.Append("<td width='400'>" + vote.Title + "</td>");
+             strtitle.Append("<td width='400'>" + HttpUtility.HtmlEncode(vote.Title) + "</td>");
              if (voqu.GetModelList("question_id=" + vote.id + "").Count >= 0)
              {
                  strtitle.Append("<td width='100'>" + voqu.GetModelList("question_id=" + vote.id + "").Count + "(人次)</td>");
@@ -79,7 +79,7 @@ public partial class WebPage_DiaoCha_Fankui : SystemBBasePage
                  strtitle.Append("<td width='100'>隐藏</td>");
              }
              strtitle.Append("<td width='100'>" + vote.order+ "</td>");
-             strtitle.Append("<td width='300'>" + "<a href='Diaocha_Fankui_Xiangqing.aspx?xiangqing=" + vote.id + "&title=" + vote.Title + "'>详情</a>" + "</td>");
+             strtitle.Append("<td width='300'>" + "<a href='Diaocha_Fankui_Xiangqing.aspx?xiangqing=" + vote.id + "&title=" + HttpUtility.HtmlAttributeEncode(HttpUtility.UrlEncode(vote.Title)) + "'>详情</a>" + "</td>");
              strtitle.Append("</tr>");
              a++;
          }
