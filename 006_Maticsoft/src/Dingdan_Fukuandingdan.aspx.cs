@@ -409,6 +409,8 @@ public partial class WebPage_Dingdan_Fukuandingdan : OrderBBasePage
             {
                 
                 SetError("您输入的时间格式不正确");
+                sqlWhere = str;
+                return;
             }
             if (Request.Form["time"] != null && Request.Form["time"].ToString() != "")
             {
