@@ -215,6 +215,7 @@ namespace Tests
             Assert.Contains("友情提示：返利成功", admin.Body);
             admin.Get("/WebPage/Index-YaoqingFanli.aspx?confir=" + plain);
             Assert.Contains("对不起，被邀请人购买的项目没有邀请返利", admin.Body);
+            admin.Get("/WebPage/Index-YaoqingFanli.aspx?confir=" + rewarded);
             Assert.Equal(5m, site.Sql("select Money from [User] where Id=@p0", inviter));
 
             Assert.Contains("action=InviteView&id=" + inviter + "&pageIndex=1", admin.Get("/WebPage/Index_YaoqingFanli_Tongji.aspx"));

@@ -119,10 +119,10 @@ public partial class WebPage_Index_YaoqingFanli : tuanWeb.HelpBBasePage
             foreach (UserInfo umodel in userInfo.GetModelList("Id=" + i.User_id))
             {
                             sb2.Append("<td width='150' style='height: 42px'>");
-                sb2.Append( "<font style='color:red'>"+umodel.Email+"</font><br>");
-                           sb2.Append( "<a class='ajaxlink' href='/ajax/manage.aspx?action=userview&Id=" + umodel.Id + "'>" + umodel.Username + "</a><br>");
-                 sb2.Append( umodel.IP+"<br>");
-                 sb2.Append( "<font style='color:red'>" + umodel.Mobile + "</font>");
+                sb2.Append( "<font style='color:red'>"+HttpUtility.HtmlEncode(umodel.Email)+"</font><br>");
+                           sb2.Append( "<a class='ajaxlink' href='/ajax/manage.aspx?action=userview&Id=" + umodel.Id + "'>" + HttpUtility.HtmlEncode(umodel.Username) + "</a><br>");
+                 sb2.Append( HttpUtility.HtmlEncode(umodel.IP)+"<br>");
+                 sb2.Append( "<font style='color:red'>" + HttpUtility.HtmlEncode(umodel.Mobile) + "</font>");
             sb2.Append( "</td>");
             }              
             
@@ -132,10 +132,10 @@ public partial class WebPage_Index_YaoqingFanli : tuanWeb.HelpBBasePage
             // user exists.
             if (userInfo.GetModel(i.Other_user_id) != null)
             {
-                sb2.Append("<font style='color:red'>" + userInfo.GetModel(i.Other_user_id).Email + "</font><br>");
-                sb2.Append( "<a class='ajaxlink' href='/ajax/manage.aspx?action=userview&Id=" + userInfo.GetModel(i.Other_user_id).Id + "'>" + userInfo.GetModel(i.Other_user_id).Username + "</a><br>");
-                sb2.Append( userInfo.GetModel(i.Other_user_id).IP + "<br>");
-                sb2.Append("<font style='color:red'>" + userInfo.GetModel(i.Other_user_id).Mobile + "</font>");
+                sb2.Append("<font style='color:red'>" + HttpUtility.HtmlEncode(userInfo.GetModel(i.Other_user_id).Email) + "</font><br>");
+                sb2.Append( "<a class='ajaxlink' href='/ajax/manage.aspx?action=userview&Id=" + userInfo.GetModel(i.Other_user_id).Id + "'>" + HttpUtility.HtmlEncode(userInfo.GetModel(i.Other_user_id).Username) + "</a><br>");
+                sb2.Append( HttpUtility.HtmlEncode(userInfo.GetModel(i.Other_user_id).IP) + "<br>");
+                sb2.Append("<font style='color:red'>" + HttpUtility.HtmlEncode(userInfo.GetModel(i.Other_user_id).Mobile) + "</font>");
                 sb2.Append(  "</td>");
                 sb2.Append( "<td width='140' style='height: 42px'>" + i.Create_time + "</td>");
                 if (type == "Y")
@@ -165,6 +165,10 @@ public partial class WebPage_Index_YaoqingFanli : tuanWeb.HelpBBasePage
     public void GetFanli(int id)
     {
         invitemodel = invite.GetModel(id);
+        if (invitemodel.Credit > 0 || invitemodel.Pay == "C")
+        {
+            return;
+        }
         usermodel= userInfo.GetModel(invitemodel.User_id);
         ordermodel = orderbll.GetSuccessorder(invitemodel.Other_user_id );
                 if ((ordermodel!= null))
