@@ -76,6 +76,7 @@ public partial class WebPage_Index_CaiwuJilu : tuanWeb.HelpBBasePage
         {
             sqlWhere = " Order_id=0 ";
             DataTable dt = DbHelperSQL.SelectByPager("*", "Order_id=0", "Create_time desc", AspNetPager1.CurrentPageIndex, AspNetPager1.PageSize,"Pay","","").MyData;
+            AspNetPager1.RecordCount = Convert.ToInt32(DbHelperSQL.GetSingle("select count(1) from Pay where Order_id=0"));
             if (dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
