@@ -51,7 +51,7 @@ public class WebPage_Index_DuanxinDingyue :tuanWeb.SystemBBasePage
                 myTrContent.Append("<tr class='alt'>");
             }
             i++;
-            myTrContent.Append("<td width='350'>" + model.Mobile + "</td>");
+            myTrContent.Append("<td width='350'>" + HttpUtility.HtmlEncode(model.Mobile) + "</td>");
             if (caycle.GetModelList("Id=" + model.City_id).Count > 0)
             {
                 foreach (Maticsoft.Model.Category models in caycle.GetModelList("Id=" + model.City_id))
