@@ -130,7 +130,7 @@ namespace Tests
             b.Get("/API.aspx?key=deals&city=" + tag);
             Assert.Matches("<id>" + deal + "</id>\\s*<title><!\\[CDATA\\[" + tag + "deal]]></title>", b.Body);
             Assert.Contains("<rebate>4.4</rebate>", b.Body);
-            Assert.Contains("<partner>" + tag + "shop</partner>", b.Body);
+            Assert.Contains("<partner><![CDATA[" + tag + "shop]]></partner>", b.Body);
             Assert.DoesNotContain(tag + "past", b.Body);
         }
 

@@ -108,13 +108,13 @@ namespace Maticsoft.Web
                     item.Add("城市必", cn);
                 }
                 item.Add("项目地址", WWWprefix + "team.aspx?id=" + dr["teamid"]);
-                item.Add("商户名称", dr["title"].ToString());
-                item.Add("商户网站", dr["homepage"].ToString());
-                item.Add("商户联系人", dr["contact"].ToString());
-                item.Add("商户联系电话", dr["phone"].ToString());
-                item.Add("商户联系地址", dr["address"].ToString());
+                item.Add("商户名称", "<![CDATA[" + dr["title"].ToString() + "]]>");
+                item.Add("商户网站", "<![CDATA[" + dr["homepage"].ToString() + "]]>");
+                item.Add("商户联系人", "<![CDATA[" + dr["contact"].ToString() + "]]>");
+                item.Add("商户联系电话", "<![CDATA[" + dr["phone"].ToString() + "]]>");
+                item.Add("商户联系地址", "<![CDATA[" + dr["address"].ToString() + "]]>");
                 item.Add("优惠券过期时间", dr["Expire_time"].ToString());
-                item.Add("商圈", dr["area"].ToString());
+                item.Add("商圈", "<![CDATA[" + dr["area"].ToString() + "]]>");
                 string reps = strrepeat;
                 for (int i = 0; i < item.Keys.Count; i++)
                 {
