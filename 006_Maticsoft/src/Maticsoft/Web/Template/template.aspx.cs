@@ -30,9 +30,9 @@ namespace Maticsoft.Web.Template
             if (mailid > 0)
             {
                 Maticsoft.Model.Mailer mail_model = new Maticsoft.BLL.Mailer().GetModel(mailid);
-                this.mail = Helper.GetObjectProtery(mail_model);
+                if (mail_model != null) this.mail = Helper.GetObjectProtery(mail_model);
                 // City data is loaded only when the mailer has a city.
-                if (mail_model.City_id > 0)
+                if (mail_model != null && mail_model.City_id > 0)
                 {
                     Maticsoft.Model.Category city_model = new Maticsoft.BLL.Category().GetModel(mail_model.City_id);
                     this.city = Helper.GetObjectProtery(city_model);
@@ -41,9 +41,9 @@ namespace Maticsoft.Web.Template
             if (teamid > 0)
             {
                 Maticsoft.Model.Team team_model = new Maticsoft.BLL.Team().GetModel(teamid);
-                this.team = Helper.GetObjectProtery(team_model);
+                if (team_model != null) this.team = Helper.GetObjectProtery(team_model);
                 // Partner data is loaded only when the team has a partner.
-                if (team_model.Partner_id > 0)
+                if (team_model != null && team_model.Partner_id > 0)
                 {
                     Maticsoft.Model.Partner partner_model = new Maticsoft.BLL.Partner().GetModel(team_model.Partner_id);
                     this.partner = Helper.GetObjectProtery(partner_model);
