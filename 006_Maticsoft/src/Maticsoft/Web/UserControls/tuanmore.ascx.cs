@@ -58,7 +58,10 @@ namespace Maticsoft.Web.UserControls
             else
             {
                 CurrentTeam = base.CurrentTeam;//否则（id不对）加载进入该页面所在城市下的批发信息
-                Session["teamid"] = CurrentTeam.Id;
+                if (CurrentTeam != null)
+                {
+                    Session["teamid"] = CurrentTeam.Id;
+                }
             }
 
             if (CurrentTeam != null)
