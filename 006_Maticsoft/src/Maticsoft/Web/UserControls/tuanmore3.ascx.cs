@@ -74,7 +74,10 @@ namespace Maticsoft.Web.UserControls
           }else
           {
             CurrentTeam = base.CurrentTeam;
-            Session["teamid"] = CurrentTeam.Id;
+            if (CurrentTeam != null)
+            {
+              Session["teamid"] = CurrentTeam.Id;
+            }
           }
           if (CurrentTeam != null)
           {
