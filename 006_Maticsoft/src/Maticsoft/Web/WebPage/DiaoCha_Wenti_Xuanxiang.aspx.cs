@@ -71,7 +71,7 @@ namespace Maticsoft.Web.WebPage
                     builderBottom.Append("<tr class='alt'>");
                 }
                 builderBottom.Append("<td width='40'>" + vo.id + "</td>");
-                builderBottom.Append("<td width='300'>" + vo.name + "</td>");
+                builderBottom.Append("<td width='300'>" + HttpUtility.HtmlEncode(vo.name) + "</td>");
                 if (vo.is_show == 1)
                 {
                     builderBottom.Append("<td width='50'>显示</td>");
@@ -91,7 +91,7 @@ namespace Maticsoft.Web.WebPage
                     builderBottom.Append("<a href='DiaoCha_Wenti_Xuanxiang.aspx?action=0&opid=" + vo.id + "&id=" + Request.QueryString["id"] + "'>隐藏</a>");
                 }
                 builderBottom.Append("<a href='DiaoCha_Wenti_Xuanxiang_Bianji.aspx?question_id=" + Id + "&id=" + vo.id + "'>编辑</a>");
-                builderBottom.Append("<a href=\"javascript: if(confirm('确认删除？')) window.location.href = 'DiaoCha_Wenti_Xuanxiang.aspx?del=" + vo.id + "'\">删除</a>");
+                builderBottom.Append("<a href=\"javascript: if(confirm('确认删除？')) window.location.href = 'DiaoCha_Wenti_Xuanxiang.aspx?del=" + vo.id + "&id=" + Id + "'\">删除</a>");
                 builderBottom.Append("</td>");
                 builderBottom.Append("</tr>");
                 i++;
@@ -108,7 +108,7 @@ namespace Maticsoft.Web.WebPage
             List<Maticsoft.Model.vote_question> votet = voq.GetModelList("id=" + id);
             foreach (Maticsoft.Model.vote_question votet1 in votet)
             {
-                builderTop.Append("<h2>'" + votet1.Title + "'选项列表</h2>");
+                builderTop.Append("<h2>'" + HttpUtility.HtmlEncode(votet1.Title) + "'选项列表</h2>");
                 builderBottom.Append("<a href='DiaoCha_Wenti_Xuanxiang_Tianjia.aspx?add=" + id + "'>添加新选项</a>");
             }
             this.Literal1.Text = builderTop.ToString();
