@@ -21,7 +21,7 @@ namespace Maticsoft.Web.WebPage
                 if (Request.QueryString["xiangqing"] != null)
                 {
                     getXiangqing(Convert.ToInt32(Request.QueryString["xiangqing"].ToString()));
-                    Literal3.Text = "<h2>'" + Request.QueryString["title"].ToString() + "'反馈详情</h2>";
+                    Literal3.Text = "<h2>'" + HttpUtility.HtmlEncode(Request.QueryString["title"].ToString()) + "'反馈详情</h2>";
 
                 }
 
