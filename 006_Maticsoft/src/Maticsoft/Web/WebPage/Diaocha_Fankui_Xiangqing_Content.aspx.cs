@@ -53,7 +53,7 @@ namespace Maticsoft.Web.WebPage
                 sbvalue.Append("<p><strong><font color='red'>" + vfqs.options_id + "</font>");
                 foreach (Maticsoft.Model.vote_feedback_input vfis in vfbs.GetModelList("options_id=" + vfqs.options_id + " and feedback_id=" + vfqs.feedback_id + ""))
                 {
-                    sbvalue.Append(vfis.value);
+                    sbvalue.Append(HttpUtility.HtmlEncode(vfis.value));
                 }
                 sbvalue.Append("</strong></p>");
             }
