@@ -102,10 +102,14 @@ namespace Maticsoft.Web.WebPage
         public void Updateorder(int id)
         {
             ordermodel = orderbll.GetModel(id);
+            if (ordermodel.State == "pay")
+            {
+                return;
+            }
             teammodel = teambll.GetModel(ordermodel.Team_id);
             usermodel = userbll.GetModel(ordermodel.User_id);
             //是否券
-            if (teammodel.Delivery == "coupon")
+            if (teammodel != null && teammodel.Delivery == "coupon")
             {
                 for (int i = 0; i < ordermodel.Quantity; i++)
                 {
@@ -267,14 +271,14 @@ namespace Maticsoft.Web.WebPage
                             }
                             else
                             {
-                                sbrHtml.Append("<td>" + rows["Team_id"] + "&nbsp;(<a class='deal-title' href='/team.aspx?id=" + rows["Team_id"].ToString() + "' target='_blank'>" + teammodel.Title + "</a>)</td>");
+                                sbrHtml.Append("<td>" + rows["Team_id"] + "&nbsp;(<a class='deal-title' href='/team.aspx?id=" + rows["Team_id"].ToString() + "' target='_blank'>" + HttpUtility.HtmlEncode(teammodel.Title) + "</a>)</td>");
                             }
 
                             //会员
                             usermodel = userbll.GetModel(int.Parse(rows["User_id"].ToString())); ;
                             if (usermodel != null)
                             {
-                                sbrHtml.Append("<td><a href='/ajax/manage.aspx?action=userview&id=" + rows["User_id"] + "' class='ajaxlink'>" + usermodel.Email + "<br/>" + usermodel.Username + "</a>&nbsp;&raquo;&nbsp;<a href='/ajax/misc.aspx?action=sms&v=" + usermodel.Mobile + "' class='ajaxlink'>短信</a></td>");
+                                sbrHtml.Append("<td><a href='/ajax/manage.aspx?action=userview&id=" + rows["User_id"] + "' class='ajaxlink'>" + HttpUtility.HtmlEncode(usermodel.Email) + "<br/>" + HttpUtility.HtmlEncode(usermodel.Username) + "</a>&nbsp;&raquo;&nbsp;<a href='/ajax/misc.aspx?action=sms&v=" + HttpUtility.HtmlEncode(HttpUtility.UrlEncode(usermodel.Mobile)) + "' class='ajaxlink'>短信</a></td>");
 
                             }
                             else
