@@ -89,7 +89,7 @@ namespace Maticsoft.Web.WebPage
         /// </summary>
         private void getWeifu()
         {
-            string where = " 1=1 and State='" + SafeSql(typeValue) + "' ";
+            string where = " 1=1 ";
             if (uname.Value != "")
             {
                 where = where + "and username like '" + SafeSql(uname.Value) + "%'";
@@ -105,8 +105,9 @@ namespace Maticsoft.Web.WebPage
                 where = where + " and Team_id=" + teamId + "";
             }
             string day = SafeSql(time);
-            where = where + " and Create_time between '" + day + " 00:00:00' and '" + day + " 23:59:59'";
-            where = "(" + where + ")or( create_time between '" + day + " 00:00:00' and '" + day + " 23:59:59' and pay_time>'" + day + " 23:59:59')";
+            string filter = where;
+            where = where + " and State='" + SafeSql(typeValue) + "' and Create_time between '" + day + " 00:00:00' and '" + day + " 23:59:59'";
+            where = "(" + where + ")or(" + filter + " and create_time between '" + day + " 00:00:00' and '" + day + " 23:59:59' and pay_time>'" + day + " 23:59:59')";
             StringBuilder builderTop = new StringBuilder();
             StringBuilder builderBottom = new StringBuilder();
             builderTop.Append("<tr >");
@@ -169,7 +170,7 @@ namespace Maticsoft.Web.WebPage
                         user = bu.GetModel(int.Parse(dr["User_id"].ToString()));
                         if (user != null)
                         {
-                            builderBottom.Append("<td><a href='/ajax/manage.aspx?action=userview&id=" + dr["User_id"] + "' class='ajaxlink'>" + user.Email + "<br/>" + user.Username + "</a>&nbsp;&raquo;&nbsp;<a href='/ajax/misc.aspx?action=sms&v=" + user.Mobile + "' class='ajaxlink'>短信</a></td>");
+                            builderBottom.Append("<td><a href='/ajax/manage.aspx?action=userview&id=" + dr["User_id"] + "' class='ajaxlink'>" + HttpUtility.HtmlEncode(user.Email) + "<br/>" + HttpUtility.HtmlEncode(user.Username) + "</a>&nbsp;&raquo;&nbsp;<a href='/ajax/misc.aspx?action=sms&v=" + user.Mobile + "' class='ajaxlink'>短信</a></td>");
                         }
                         else
                         {
@@ -201,7 +202,7 @@ namespace Maticsoft.Web.WebPage
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if (Request["id"] != null)
+            if (Request["id"] != null && orderbll.GetModel(Convert.ToInt32(Request["id"].ToString())).State == "unpay")
             {
                 SetSuccess( "修改成功！");
                 UpdadteFlow(Convert.ToInt32(Request["id"].ToString()));
