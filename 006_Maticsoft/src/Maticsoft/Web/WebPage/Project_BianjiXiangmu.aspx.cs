@@ -79,6 +79,10 @@ namespace Maticsoft.Web.WebPage
             }
 
 
+            if (model == null)
+            {
+                return;
+            }
             update_value = model.Update_value;
             time_state = model.Time_state;
 
@@ -96,9 +100,9 @@ namespace Maticsoft.Web.WebPage
                     bulletin += "<td>";
                     //项目池
                     bulletin += "属性：<input type=\"text\" name=\"StuNamea" + j
-                        + "\" value=" + s.Split(':')[0] + ">数值：<input type=\"text\" name=\"Stuvaluea" + j + "\" value="
-                        + s.Split(':')[1].Replace("[", "").Replace("]", "")
-                        + "><input type=\"button\" value=\"删除\" onclick='deleteitem(this," + '"' + "tb" + '"' + ");'>";
+                        + "\" value=\"" + HttpUtility.HtmlAttributeEncode(s.Split(':')[0]) + "\">数值：<input type=\"text\" name=\"Stuvaluea" + j + "\" value=\""
+                        + HttpUtility.HtmlAttributeEncode(s.Split(':')[1].Replace("[", "").Replace("]", ""))
+                        + "\"><input type=\"button\" value=\"删除\" onclick='deleteitem(this," + '"' + "tb" + '"' + ");'>";
                     //项目池
                     bulletin += "</td>";
                     bulletin += "</tr>";
@@ -287,11 +291,11 @@ namespace Maticsoft.Web.WebPage
                 if (model.Image1 != "")
                 {
                     hfimg1.Value = model.Image1;
-                    lblImg1.InnerHtml = model.Image1 + "<span>&nbsp;&nbsp;</span><a href='Project_BianjiXiangmu.aspx?del=" + model.Id + "&image=1'>删除</a>";
+                    lblImg1.InnerHtml = HttpUtility.HtmlEncode(model.Image1) + "<span>&nbsp;&nbsp;</span><a href='Project_BianjiXiangmu.aspx?del=" + model.Id + "&image=1'>删除</a>";
                 }
                 if (model.Image2 != "")
                 {
-                    lblImg2.InnerHtml = model.Image2 + "<span>&nbsp;&nbsp;</span><a href=' Project_BianjiXiangmu.aspx?del=" + model.Id + "&image=2'>删除</a>";
+                    lblImg2.InnerHtml = HttpUtility.HtmlEncode(model.Image2) + "<span>&nbsp;&nbsp;</span><a href=' Project_BianjiXiangmu.aspx?del=" + model.Id + "&image=2'>删除</a>";
 
                 }
                 else
@@ -727,7 +731,7 @@ namespace Maticsoft.Web.WebPage
                 }
                 if (System.DateTime.Now > Convert.ToDateTime(endtime.Value))
                 {
-                    if (mun > model.Min_number && model.State != "soldout")
+                    if (mun >= model.Min_number && model.State != "soldout")
                     { model.State = "success"; }
                     else
                     { model.State = "failure"; }
@@ -750,7 +754,7 @@ namespace Maticsoft.Web.WebPage
                 {
                     if (System.DateTime.Now > Convert.ToDateTime(endtime.Value))
                     {
-                        if (o > model.Min_number && model.State != "soldout")
+                        if (o >= model.Min_number && model.State != "soldout")
                             model.State = "success";
                         else
                             model.State = "failure";
@@ -778,7 +782,7 @@ namespace Maticsoft.Web.WebPage
                     model.Now_number = s;
                     if (System.DateTime.Now > Convert.ToDateTime(endtime.Value))
                     {
-                        if (s > model.Min_number && model.State != "soldout")
+                        if (s >= model.Min_number && model.State != "soldout")
                             model.State = "success";
                         else
                             model.State = "failure";
