@@ -53,6 +53,7 @@ namespace Maticsoft.Web.WebPage
                 }
                 citys.Append("</select>&nbsp;");
                 categorys.Append("<select name='group_id' class='f-input' style='width:160px;'>");
+                categorys.Append("<option value=''>--选择分类--</option>");
                 foreach (Maticsoft.Model.Category cgy in category.GetModelList("Zone='partner'"))
                 {
                     if (cgy.Id == pt.Group_id)
@@ -64,7 +65,6 @@ namespace Maticsoft.Web.WebPage
                         categorys.Append("<option value='" + cgy.Id + "' >" + cgy.Name + "</option>");
                     }
                 }
-                categorys.Append("<option value=''>--选择分类--</option>");
                 categorys.Append("</select>");
 
                 Literal1.Text = citys.ToString();
@@ -191,7 +191,7 @@ namespace Maticsoft.Web.WebPage
                     {
 
                         int Length = bdname.LastIndexOf(".");
-                        string ext = bdname.Substring(Length);
+                        string ext = Length >= 0 ? bdname.Substring(Length) : "";
                         if (!IsImageExtension(ext))
                         {
                             SetError("只能上传 jpg、jpeg、gif、png、bmp 格式的图片!");
@@ -209,7 +209,8 @@ namespace Maticsoft.Web.WebPage
                     }
                     catch (Exception ex)
                     {
-                        Response.Write(ex);
+                        SetError("图片上传失败: " + ex.Message);
+                        return;
                     }
                     model.Image = "/upfile/user/" + newname;
                 }
@@ -234,7 +235,7 @@ namespace Maticsoft.Web.WebPage
                     {
 
                         int Length = bdname.LastIndexOf(".");
-                        string ext = bdname.Substring(Length);
+                        string ext = Length >= 0 ? bdname.Substring(Length) : "";
                         if (!IsImageExtension(ext))
                         {
                             SetError("只能上传 jpg、jpeg、gif、png、bmp 格式的图片!");
@@ -252,7 +253,8 @@ namespace Maticsoft.Web.WebPage
                     }
                     catch (Exception ex)
                     { 
-                        Response.Write(ex);
+                        SetError("图片上传失败: " + ex.Message);
+                        return;
                     }
                     model.Image1 = "/upfile/user/" + newname;
                 }
@@ -276,7 +278,7 @@ namespace Maticsoft.Web.WebPage
                     {
 
                         int Length = bdname.LastIndexOf(".");
-                        string ext = bdname.Substring(Length);
+                        string ext = Length >= 0 ? bdname.Substring(Length) : "";
                         if (!IsImageExtension(ext))
                         {
                             SetError("只能上传 jpg、jpeg、gif、png、bmp 格式的图片!");
@@ -294,7 +296,8 @@ namespace Maticsoft.Web.WebPage
                     }
                     catch (Exception ex)
                     {
-                        Response.Write(ex);
+                        SetError("图片上传失败: " + ex.Message);
+                        return;
                     }
                     model.Image2 = "/upfile/user/" + newname;
                 }
