@@ -292,7 +292,7 @@ namespace Maticsoft.Web.WebPage
                             // table.
                             if (dt.Rows[i]["Remark"].ToString() != "")
                             {
-                                strResult.Append("<td>" + dt.Rows[i]["Remark"] + "</td>"); //备注处理
+                                strResult.Append("<td>" + HttpUtility.HtmlEncode(dt.Rows[i]["Remark"].ToString()) + "</td>"); //备注处理
                             }
                             else
                             {
@@ -311,12 +311,12 @@ namespace Maticsoft.Web.WebPage
                                 strResult.Append("&nbsp;");
                             }
                             strResult.Append("</td>");
-                            strResult.Append("<td>" + dt.Rows[i]["Username"].ToString() + "</td>");
-                            strResult.Append("<td>" + dt.Rows[i]["Email"].ToString() + "</td>");
-                            strResult.Append("<td>" + dt.Rows[i]["Mobile"].ToString() + "</td>");
-                            strResult.Append("<td>" + dt.Rows[i]["Realname"] + "</td>");
-                            strResult.Append("<td>" + dt.Rows[i]["Zipcode"].ToString() + "</td>");
-                            strResult.Append("<td>" + dt.Rows[i]["Address"].ToString() + "</td>");
+                            strResult.Append("<td>" + HttpUtility.HtmlEncode(dt.Rows[i]["Username"].ToString()) + "</td>");
+                            strResult.Append("<td>" + HttpUtility.HtmlEncode(dt.Rows[i]["Email"].ToString()) + "</td>");
+                            strResult.Append("<td>" + HttpUtility.HtmlEncode(dt.Rows[i]["Mobile"].ToString()) + "</td>");
+                            strResult.Append("<td>" + HttpUtility.HtmlEncode(dt.Rows[i]["Realname"].ToString()) + "</td>");
+                            strResult.Append("<td>" + HttpUtility.HtmlEncode(dt.Rows[i]["Zipcode"].ToString()) + "</td>");
+                            strResult.Append("<td>" + HttpUtility.HtmlEncode(dt.Rows[i]["Address"].ToString()) + "</td>");
                             strResult.Append("<td>" + dt.Rows[i]["Pay_id"].ToString() + "</td>");
                             strResult.Append("</tr>");
                         }
