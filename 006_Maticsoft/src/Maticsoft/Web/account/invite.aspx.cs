@@ -62,7 +62,9 @@ namespace Maticsoft.Web.account
 
             strCount = new Maticsoft.BLL.Invite().GetCount("Count(*)", " User_id=" + strUserID);
 
-            strMoney = (int.Parse(strCount) * int.Parse((float.Parse(strInvitecredit)).ToString())).ToString();
+            float credit;
+            float.TryParse(strInvitecredit, out credit);
+            strMoney = (int.Parse(strCount) * credit).ToString();
         }
 
         private void GetTeamNow()
@@ -100,10 +102,10 @@ namespace Maticsoft.Web.account
                 GetTeamNow();
 
                 strWebSite = Request.Url.AbsoluteUri;
-                strWebSite = strWebSite.Substring(7);
-                strWebSite = "http://" + strWebSite.Substring(0, strWebSite.IndexOf('/'));
+                strWebSite = strWebSite.Substring(Request.Url.Scheme.Length + 3);
+                strWebSite = Request.Url.Scheme + "://" + strWebSite.Substring(0, strWebSite.IndexOf('/'));
             }
-            if (Request.HttpMethod == "POST")
+            if (Request.HttpMethod == "POST" && this.Page.User.Identity.IsAuthenticated && this.Page.User.Identity.Name != "")
             {
                 sentEmail();
             }
@@ -125,9 +127,9 @@ namespace Maticsoft.Web.account
             }
             string wwwPrefix = "";
 
-            wwwPrefix = Request.Url.AbsoluteUri.Substring(7);
+            wwwPrefix = Request.Url.AbsoluteUri.Substring(Request.Url.Scheme.Length + 3);
 
-            wwwPrefix = "http://" + wwwPrefix.Substring(0, wwwPrefix.IndexOf('/'));
+            wwwPrefix = Request.Url.Scheme + "://" + wwwPrefix.Substring(0, wwwPrefix.IndexOf('/'));
 
             NameValueCollection nvc = new NameValueCollection();
 
