@@ -14,7 +14,7 @@
 <h2>账户设置</h2>
 <p>账户余额 <%= strCurrency %><%= strMoney %></p>
 <p>Email <input type="text" id="emails" runat="server" readonly="readonly" /></p>
-<p>用户名 <input type="text" id="username" runat="server" /></p>
+<p>用户名 <input type="text" id="username" runat="server" readonly="readonly" /></p>
 <p>头像 <img id="avatar" runat="server" alt="" /> <input type="file" id="upload_image" runat="server" /></p>
 <p>新密码 <input type="password" id="password" runat="server" /> (不修改请留空)</p>
 <p>确认密码 <input type="password" id="passwordconfirm" runat="server" /></p>

@@ -92,9 +92,9 @@ namespace Maticsoft.Web.account
                     this.avatar.Src = ds.Tables[0].Rows[0]["Avatar"].ToString();
                 }
                 this.username.Value = ds.Tables[0].Rows[0]["Username"].ToString();
-                this.hPwd.Value = ds.Tables[0].Rows[0]["Password"].ToString();
-                this.password.Value = ds.Tables[0].Rows[0]["Password"].ToString();
-                this.passwordconfirm.Value = ds.Tables[0].Rows[0]["Password"].ToString();
+                this.hPwd.Value = string.Empty;
+                this.password.Value = string.Empty;
+                this.passwordconfirm.Value = string.Empty;
                 this.qq.Value = ds.Tables[0].Rows[0]["Qq"].ToString();
                 this.realname.Value = ds.Tables[0].Rows[0]["Realname"].ToString();
                 this.zipcode.Value = ds.Tables[0].Rows[0]["Zipcode"].ToString();
@@ -145,7 +145,7 @@ namespace Maticsoft.Web.account
             }
             Maticsoft.Model.UserInfo Model = new Maticsoft.Model.UserInfo();
             Model = userbll.GetModel(AsUser.Id);
-            Model.Username = this.username.Value;
+            Model.Username = this.Page.User.Identity.Name;
             //文件大小限制
             if (this.upload_image.PostedFile.ContentLength > 512000) {
                 SetError("请上传 512KB 以内的个人肖像图片!");
