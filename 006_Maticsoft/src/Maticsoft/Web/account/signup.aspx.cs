@@ -215,9 +215,9 @@ namespace Maticsoft.Web.account
             string slogan = "";
             string wwwPrefix = "";
 
-            wwwPrefix = Request.Url.AbsoluteUri.Substring(7);
+            wwwPrefix = Request.Url.AbsoluteUri.Substring(Request.Url.Scheme.Length + 3);
 
-            wwwPrefix = "http://" + wwwPrefix.Substring(0, wwwPrefix.IndexOf('/'));
+            wwwPrefix = Request.Url.Scheme + "://" + wwwPrefix.Substring(0, wwwPrefix.IndexOf('/'));
 
             NameValueCollection nvc = new NameValueCollection();
 
