@@ -372,6 +372,11 @@ namespace Maticsoft.Web.ajax
                         }
 						return;
 					case "updateorder":
+						if (!CheckUserAuth(tuanWeb.BasePage.order))
+						{
+							Response.Write(WebSiteHelper.GetJson("您没有项订单管理的操作权限", "alert"));
+							return;
+						}
 						int orderid_=Helper.GetInt(Request["orderid"],0);
 						int expressid_=Helper.GetInt(Request["expressid"],0);
 						if(DbHelperSQL.ExecuteSql("update [order] set Express_id='"+expressid_+"' where id="+orderid_)>0)
@@ -391,6 +396,11 @@ namespace Maticsoft.Web.ajax
 						Response.End();
 						return;
 					case "freightedit":
+						if (!CheckUserAuth(admin))
+						{
+							Response.Write(WebSiteHelper.GetJson("您不具备系统管理权限", "alert"));
+							return;
+						}
 						decimal oneprice=Helper.GetDecimal(Request["oneprice"],0);
 						decimal twoprice=Helper.GetDecimal(Request["twoprice"],0);
 						using(tuanDataBase dbHelper=new tuanDataBase(false)) {
@@ -408,6 +418,11 @@ namespace Maticsoft.Web.ajax
 						return;
 					case "nocitysedit":
                         Response.Clear();
+						if (!CheckUserAuth(admin))
+						{
+							Response.Write(WebSiteHelper.GetJson("您不具备系统管理权限", "alert"));
+							return;
+						}
 						if(Helper.GetInt(tid,0)>0)
                         {
 							int cityid=Helper.GetInt(Request["cityid"],0);
