@@ -60,13 +60,13 @@ namespace Maticsoft.Web.biz
                     }
                    
                     code.Append("<td>" + dr["id"] .ToString() + "</td>");
-                    Maticsoft.Model.Category CityMode = new Maticsoft.BLL.Category().GetModel(int.Parse(dr["City_id"].ToString()));
+                    Maticsoft.Model.Category CityMode = (dr["City_id"] == DBNull.Value) ? null : new Maticsoft.BLL.Category().GetModel(int.Parse(dr["City_id"].ToString()));
                     Maticsoft.Model.Team teamlist = new Maticsoft.BLL.Team().GetModel(int.Parse(dr["Team_id"].ToString()));
                     ///项目名称
-                    code.Append("<td>" + dr["Team_id"].ToString() + "&nbsp;(<a class=\"deal-title\" href=\"/team.aspx?id=" + dr["Team_id"].ToString() + "\" target=\"_blank\">" + teamlist.Title + "</a>)</td>");
+                    code.Append("<td>" + dr["Team_id"].ToString() + "&nbsp;(<a class=\"deal-title\" href=\"/team.aspx?id=" + dr["Team_id"].ToString() + "\" target=\"_blank\">" + (teamlist != null ? HttpUtility.HtmlEncode(teamlist.Title) : string.Empty) + "</a>)</td>");
                     //购买者
                     Maticsoft.Model.UserInfo buyuserList = new Maticsoft.BLL.UserInfo().GetModel(int.Parse(dr["User_id"].ToString()));
-                    code.Append("<td nowrap>" + buyuserList.Email + "<br/>" + buyuserList.Username + "</td>");
+                    code.Append("<td nowrap>" + (buyuserList != null ? HttpUtility.HtmlEncode(buyuserList.Email) : string.Empty) + "<br/>" + (buyuserList != null ? HttpUtility.HtmlEncode(buyuserList.Username) : string.Empty) + "</td>");
                     if (ASSystem != null)
                     {
                         if(ASSystem.partnerdown==1)
@@ -89,9 +89,9 @@ namespace Maticsoft.Web.biz
                     {
                         code.Append("<td nowrap>已消费<br/>");
                     }
-                    else if (dr["consume_time"] != null && dr["consume_time"].ToString() != "")
+                    else if (dr["expire_time"] != null && dr["expire_time"].ToString() != "")
                     {
-                        if (DateTime.Parse(dr["consume_time"].ToString()) < DateTime.Parse(dr["expire_time"].ToString()))
+                        if (DateTime.Parse(dr["expire_time"].ToString()).Date < DateTime.Today)
                         {
                             code.Append("<td nowrap>已过期</td>");
                         }
