@@ -38,7 +38,7 @@ namespace Maticsoft.Web
                 var category = new Maticsoft.BLL.Category();
                 if (category.GetModelList("Zone='city'").Count > 0)
                 {
-                    CookieHelper.SetCookie("cityid", "0", DateTime.Now.AddYears(1));
+                    CookieHelper.SetCookie("cityid", Request.QueryString["Id"], DateTime.Now.AddYears(1));
                     Response.Redirect("/index.aspx");
                     Response.End();
                     return;
