@@ -78,7 +78,7 @@ namespace Maticsoft.Web.credit
         public void GetUserfee()
         {
             usermodel = userbll.Getusername(this.User.Identity.Name);
-            sysmodel = sysbll.GetModel(userbll.Getuserid(this.User.Identity.Name));
+            sysmodel = sysbll.GetModel(1);
             int orders;
             flowlist = flowbll.SearchFlow(30, Convert.ToInt32(pagenum), "*", "Create_time desc", "User_id=" + userbll.Getuserid(this.User.Identity.Name) + "", out orders);
             if (flowlist.Count == 0)
