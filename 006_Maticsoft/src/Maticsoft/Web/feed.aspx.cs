@@ -22,8 +22,8 @@ namespace Maticsoft.Web
             {
                 Response.ContentType = "text/xml";
                 string wwwprefix = "";
-                wwwprefix = Request.Url.AbsoluteUri.Substring(7);//取的Http://开头后的字符
-                wwwprefix = "http://" + wwwprefix.Substring(0, wwwprefix.IndexOf('/'));//取的域名
+                wwwprefix = Request.Url.AbsoluteUri.Substring(Request.Url.Scheme.Length + 3);//取的Http://开头后的字符
+                wwwprefix = Request.Url.Scheme + "://" + wwwprefix.Substring(0, wwwprefix.IndexOf('/'));//取的域名
                 string ename = Utils.Helper.GetString(Request["ename"], "quanguo");
                 if (ename != string.Empty)
                 {
@@ -72,7 +72,7 @@ namespace Maticsoft.Web
                         Maticsoft.Model.UserInfo u = new Maticsoft.BLL.UserInfo().GetModel(int.Parse(dr["User_id"].ToString()));
                         if (u != null)
                         {
-                            output.Append("<author>" + u.Realname + "</author>\r\n");
+                            output.Append("<author>" + System.Security.SecurityElement.Escape(u.Realname) + "</author>\r\n");
                         }
 
                         output.Append("<city>" + dt.Rows[i]["cityname"].ToString() + "</city>\r\n");
