@@ -89,7 +89,7 @@ namespace Tests
             }
             else
             {
-                Assert.StartsWith("http://127.0.0.1:9/", location);
+                Assert.StartsWith(service == "alipay" ? site.Alipay.Url : "http://127.0.0.1:9/", location);
                 q = HttpUtility.ParseQueryString(new Uri(location).Query);
             }
             Assert.Equal(amount, q[amountField]);
@@ -127,6 +127,15 @@ namespace Tests
             bool get = service == "tenpay" || service == "yeepay";
             Send(path, tampered, get);
             Assert.Equal("unpay", site.Sql("select State from [Order] where Id=@p0", id));
+            if (service == "alipay")
+            {
+                // signed with the key, but a notification the gateway did not send
+                Dictionary<string, string> unsent = new Dictionary<string, string>(n);
+                unsent["notify_id"] = "N2";
+                unsent["sign"] = Md5(Sorted(unsent) + Key);
+                Send(path, unsent, get);
+                Assert.Equal("unpay", site.Sql("select State from [Order] where Id=@p0", id));
+            }
             Send(path, n, get);
             Assert.Equal("pay", site.Sql("select State from [Order] where Id=@p0", id));
             Assert.Equal(2, Convert.ToInt32(site.Sql("select count(*) from Coupon where Order_id=@p0", id)));

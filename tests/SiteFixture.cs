@@ -7,6 +7,7 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Web;
 using System.Xml;
 using Xunit;
 
@@ -21,6 +22,10 @@ namespace Tests
         public const string DbUser = "sa", DbPassword = "Tuan.2026", DbName = "tuan";
         public readonly int Port = LocalHttpServer.FreePort(), DbPort = LocalHttpServer.FreePort();
         public readonly string SiteRoot;
+        /// <summary>Alipay's gateway (appSettings AlipayGateway): it confirms the
+        /// notification it sent (notify_verify of notify_id N1).</summary>
+        public readonly LocalHttpServer Alipay = new LocalHttpServer((target, body) =>
+            HttpUtility.ParseQueryString(target.Substring(target.IndexOf('?') + 1))["notify_id"] == "N1" ? "true" : "false");
         readonly string temp;
         readonly Process process;
         readonly StringBuilder log = new StringBuilder();
@@ -36,7 +41,8 @@ namespace Tests
             File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", DbHost));
             int smsPort = LocalHttpServer.FreePort();
             string webConfig = Path.Combine(SiteRoot, "Web.config");
-            File.WriteAllText(webConfig, File.ReadAllText(webConfig).Replace("127.0.0.1:14332", "127.0.0.1:" + smsPort));
+            File.WriteAllText(webConfig, File.ReadAllText(webConfig).Replace("127.0.0.1:14332", "127.0.0.1:" + smsPort)
+                .Replace("<appSettings file=\"database.config\">", "<appSettings file=\"database.config\">\n    <add key=\"AlipayGateway\" value=\"" + Alipay.Url + "/gateway.do\" />"));
             ProcessStartInfo psi = new ProcessStartInfo(Path.Combine(TestSettings.Root, "start.sh"), Port.ToString());
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = psi.RedirectStandardError = true;

@@ -87,7 +87,7 @@ namespace Maticsoft.Web.order.alipay
                 string sign = Request.Form["sign"];//获取支付宝反馈回来的sign结果
                 string mysign = aliNotify.Mysign;  //获取本站根据相同的参数，通过相同的加密文件和密钥，加密之后的结果
 
-                if (sign == mysign)//比较支付宝反馈回来的sign验签结果和本站根据公钥计算出的验签结果是否相同
+                if (responseTxt == "true" && sign == mysign)//比较支付宝反馈回来的sign验签结果和本站根据公钥计算出的验签结果是否相同
                 {
                     //解析notify包含的参数
                     string trade_no = Request.Form["trade_no"];      //支付宝交易号
