@@ -13,6 +13,8 @@ namespace Maticsoft.Web.order.mobile
     /// </summary>
     public partial class notify : System.Web.UI.Page
     {
+        private static readonly object logLock = new object();
+
         /// <summary>
         /// 记录异步回调的请求参数，支付成功时更新订单。
         /// </summary>
@@ -22,8 +24,8 @@ namespace Maticsoft.Web.order.mobile
             {
                 //添加日志
                 string logpath = Server.MapPath("~/chinamobilepaylog");
-                object objLogPath = new object();
-                object objLogAppend = new object();
+                object objLogPath = logLock;
+                object objLogAppend = logLock;
                 
                 lock (objLogPath)
                 {
@@ -61,8 +63,12 @@ namespace Maticsoft.Web.order.mobile
                         Maticsoft.BLL.Order.Updateorder(merchantPayResult.orderId, merchantPayResult.amount.ToString(), "chinamobilepay");
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    lock (objLogAppend)
+                    {
+                        System.IO.File.AppendAllText(logfile, "&error=" + ex.ToString());
+                    }
                 }
             }
         }
