@@ -156,6 +156,8 @@ namespace Maticsoft.Web.partner
         }
         protected void pager_PageChanged(object sender, EventArgs e)
         {
+            initNav();
+            initWebName();
             initPage();
         }
     }
