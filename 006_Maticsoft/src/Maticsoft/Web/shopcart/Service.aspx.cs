@@ -90,8 +90,11 @@ namespace Maticsoft.Web.shopcart
             {
                 hiorderid.Value = Request["orderid"].ToString();
                 ordermodel = orderbll.GetModel(Convert.ToInt32(hiorderid.Value));
-                totalprice = ordermodel.Origin;
-                fare = ordermodel.Fare;
+                if (ordermodel != null)
+                {
+                    totalprice = ordermodel.Origin;
+                    fare = ordermodel.Fare;
+                }
             }
         }
 
@@ -103,7 +106,7 @@ namespace Maticsoft.Web.shopcart
             Maticsoft.Model.UserInfo uifo = new Maticsoft.Model.UserInfo();
             uifo = userbll.GetModel(userbll.Getuserid(UserName));
             om = orderbll.GetModel(Convert.ToInt32(hiorderid.Value));
-            if (om != null)
+            if (om != null && om.User_id == userbll.Getuserid(UserName))
             {
 
 
