@@ -102,6 +102,8 @@ namespace Tests
             b.PostBack(b.Url, "paytype", "tenpay", "btnadd", "确认订单，付款");
             Assert.Equal("/shopcart/pay.aspx?orderid=" + order + "&pd_FrpId=", b.Url);
             Assert.Equal("tenpay", site.Sql("select Service from [Order] where Id=@p0", int.Parse(order)));
+            User().PostBack(confirm, "realname", "X", "mobile", "138", "province", province, "address", "Elsewhere", "zipcode", "2", "btnadd", "确认订单，付款");
+            Assert.Equal("R", site.Sql("select Realname from [Order] where Id=@p0", int.Parse(order)));
         }
 
         [Fact]

@@ -80,7 +80,11 @@ namespace Maticsoft.Web.shopcart
                 }
                 else
                 {
-                    countnum += Convert.ToInt32(arry[k]);
+                    int itemnum;
+                    if (int.TryParse(arry[k], out itemnum))
+                        countnum += itemnum;
+                    else
+                        isRedirect = true;
                 }
             }
 
@@ -134,6 +138,8 @@ namespace Maticsoft.Web.shopcart
         {
 
             ordermodel = orderbll.GetModel(Convert.ToInt32(Request["orderid"]));
+            if (ordermodel.User_id != AsUser.Id)
+                return;
             ordermodel.Realname = Request["realname"];
             ordermodel.Mobile = Request["mobile"];
             ordermodel.Address = Request["county"] + Request["address"];
@@ -293,7 +299,7 @@ namespace Maticsoft.Web.shopcart
                 {
                     hiorderid.Value = Request["orderid"].ToString();
                     ordermodel = new Maticsoft.BLL.Order().GetModel(Convert.ToInt32(hiorderid.Value));
-                    if (ordermodel != null)
+                    if (ordermodel != null && ordermodel.User_id == AsUser.Id)
                     {
 
                         if (!this.Page.IsPostBack)
@@ -367,7 +373,7 @@ namespace Maticsoft.Web.shopcart
         public void setUserTable()
         {
             ordermodel = new Maticsoft.BLL.Order().GetModel(Convert.ToInt32(Request["orderid"]));
-          if (ordermodel != null)
+          if (ordermodel != null && ordermodel.User_id == AsUser.Id)
           {
               Maticsoft.Model.UserInfo UserInfo = new Maticsoft.BLL.UserInfo().GetModel(ordermodel.User_id);
               if (UserInfo != null&&Request.Form["realname"]!=null && Request.Form["mobile"]!=null &&Request.Form["address"]!=null && Request.Form["zipcode"]!=null)
