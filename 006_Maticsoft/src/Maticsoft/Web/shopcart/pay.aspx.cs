@@ -71,6 +71,10 @@ namespace Maticsoft.Web.shopcart
             if (Request["orderid"] != null)
             {
                 GetMoney(Request["orderid"].ToString());
+                if (ordermodel.User_id != AsUser.Id)
+                {
+                    Response.Redirect("/account/Login.aspx");
+                }
                 orderid = Request["orderid"].ToString();
             }
             else
