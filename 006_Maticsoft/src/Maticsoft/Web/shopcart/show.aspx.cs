@@ -20,6 +20,7 @@ namespace Maticsoft.Web.shopcart
         public int count = 0; //总的条数
         public Maticsoft.BLL.Order orderbll = new Maticsoft.BLL.Order();
         public Maticsoft.Model.Order ordermodel = new Maticsoft.Model.Order();
+        private static readonly object orderIdLock = new object();
 
         public Maticsoft.BLL.orderdetail orderdebll = new Maticsoft.BLL.orderdetail();
         public Maticsoft.Model.orderdetail orderdemodel = new Maticsoft.Model.orderdetail();
@@ -152,8 +153,12 @@ namespace Maticsoft.Web.shopcart
 
                     this.ordermodel.Ip_Address = CookieHelper.GetCookieValue("gourl");
                     this.ordermodel.Fromdomain = CookieHelper.GetCookieValue("fromdomain");
-                    orderbll.Add(ordermodel);
-                    int idi = orderbll.GetMaxId();
+                    int idi;
+                    lock (orderIdLock)
+                    {
+                        orderbll.Add(ordermodel);
+                        idi = orderbll.GetMaxId();
+                    }
                     foreach (Maticsoft.Model.Car carar in carlist)
                     {
                         Maticsoft.Model.Car car = carar;
