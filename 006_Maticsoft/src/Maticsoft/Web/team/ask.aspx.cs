@@ -176,7 +176,10 @@ namespace Maticsoft.Web.team
             }
             Maticsoft.BLL.Ask albll = new Maticsoft.BLL.Ask();
             Maticsoft.Model.Ask amodel = new Maticsoft.Model.Ask();
-            amodel.Team_id = int.Parse(team_id.Value);
+            if (team_id.Value != "")
+            {
+                amodel.Team_id = int.Parse(team_id.Value);
+            }
             string strUser = this.Page.User.Identity.Name;
             Maticsoft.BLL.UserInfo ubll = new Maticsoft.BLL.UserInfo();
             string strCond = "";
