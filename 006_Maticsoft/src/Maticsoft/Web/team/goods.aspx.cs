@@ -166,6 +166,7 @@ namespace Maticsoft.Web.team
 
         protected void pager_PageChanged(object sender, EventArgs e)
         {
+            initNav();
             initPage();
         }
     }
