@@ -156,6 +156,7 @@ namespace Maticsoft.Web.team
         #region 事件
         protected void pager_PageChanged(object sender, EventArgs e)
         {
+            initNav();
             initPage();
         }
         #endregion
