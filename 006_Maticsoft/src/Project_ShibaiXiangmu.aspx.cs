@@ -49,7 +49,7 @@ public class WebPage_Project_ShibaiXiangmu : TeamBBasePage
         {
             delProject(Int32.Parse(Request.QueryString["remove"].ToString()));
         }
-        if (Request.QueryString["add"] != null)
+        if (Request.QueryString["add"] != null && !IsPostBack)
         {
             addProject(Convert.ToInt32(Request.QueryString["add"].ToString()));
         }
@@ -72,6 +72,11 @@ public class WebPage_Project_ShibaiXiangmu : TeamBBasePage
                 sql = " and Id=" + Convert.ToInt32(uc_TeamTitle1.Id) + " ";
             }
         }
+        else if (IsPostBack && ViewState["sqlFilter"] != null)
+        {
+            sql = ViewState["sqlFilter"].ToString();
+        }
+        ViewState["sqlFilter"] = sql;
         if (Request["pagenum"] != null)
         {
             sqlWhere = Session["sql"].ToString();
