@@ -94,14 +94,14 @@ public class WebPage_User : tuanWeb.SystemBBasePage
                     strhtml.Append("<tr class=\"alt\"  id='team-list-id-" + dr["id"] + "'>");
                 }
                 strhtml.Append("<td style='width: 90px'>" + dr["Id"].ToString() + "</td>");
-                strhtml.Append("<td>" + dr["Email"].ToString() + "<br/>" + dr["Username"].ToString() + "</td>");
+                strhtml.Append("<td>" + HttpUtility.HtmlEncode(dr["Email"].ToString()) + "<br/>" + HttpUtility.HtmlEncode(dr["Username"].ToString()) + "</td>");
                 if (cty != null)
                 {
-                    strhtml.Append("<td>" + dr["Realname"].ToString() + "<br/>" + cty.Name + "</td>");
+                    strhtml.Append("<td>" + HttpUtility.HtmlEncode(dr["Realname"].ToString()) + "<br/>" + cty.Name + "</td>");
                 }
                 else
                 {
-                    strhtml.Append("<td>" + dr["Realname"].ToString() + "<br/>全部城市</td>");
+                    strhtml.Append("<td>" + HttpUtility.HtmlEncode(dr["Realname"].ToString()) + "<br/>全部城市</td>");
                 }
                 strhtml.Append("<td><span class='currency'>" + dr["Money"].ToString() + "</span></td>");
                 strhtml.Append("<td>" + dr["Zipcode"].ToString() + "</td>");
@@ -109,7 +109,7 @@ public class WebPage_User : tuanWeb.SystemBBasePage
                 //购买次数
                 strhtml.Append("<td>" + orderlist.GetModelList("State='pay' and User_id=" + dr["id"].ToString()).Count + "</td>");
                 //电话号码
-                strhtml.Append("<td>" + dr["Mobile"] + "</td>");
+                strhtml.Append("<td>" + HttpUtility.HtmlEncode(dr["Mobile"].ToString()) + "</td>");
                 strhtml.Append("<td class='op'>");
                 strhtml.Append("<a class='ajaxlink' href='/ajax/manage.aspx?action=userview&Id=" + dr["Id"].ToString() + "'>详情</a>｜");
                 strhtml.Append("<a href='User_Bianji.aspx?id=" + dr["Id"].ToString() + "'>编辑</a>");
