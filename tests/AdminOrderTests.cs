@@ -41,6 +41,11 @@ namespace Tests
             Assert.Equal("pay", State(paid));
             admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?id=" + paid);
             Assert.Contains("只有未付款的订单才能改为现金付款", admin.Body);
+            int cash = Buy(buyer, Deal("coupon"), 1);
+            admin.Get("/WebPage/Dingdan_WeifuDingdan.aspx?id=" + cash);
+            admin.Get("/WebPage/Dingdan_WeifuDingdan.aspx?id=" + cash);
+            Assert.Equal("pay", State(cash));
+            Assert.Equal(1, Convert.ToInt32(site.Sql("select count(*) from Flow where Detail_id=@p0 and Action='cash'", cash.ToString())));
             admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?delete=" + paid);
             Assert.Contains("已付款的订单不能删除", admin.Body);
             admin.Get("/WebPage/Dingdan_DangqiDingdan.aspx?key=3&selecttype=3&searchcontent=" + unpaid);

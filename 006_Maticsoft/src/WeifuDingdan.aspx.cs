@@ -56,7 +56,7 @@ public partial class WebPage_Dingdan_WeifuDingdan : OrderBBasePage
         base.OnLoad(e);
         this.Page.Header.Controls.Add(new LiteralControl("<script src='" + WebRoot + "upfile/js/datePicker/WdatePicker.js'></script>\r\n"));
         HeaderControl1.Select = tuanWeb.BasePage.order;
-        if (Request["id"] != null)
+        if (Request["id"] != null && IsUnpaidOrder(Convert.ToInt32(Request["id"].ToString())))
         {
             SetSuccess("修改成功！");
             UpdadteFlow(Convert.ToInt32(Request["id"].ToString()));
@@ -145,6 +145,7 @@ public partial class WebPage_Dingdan_WeifuDingdan : OrderBBasePage
                 }
 
             }
+            bllorder.Delete(orderid);
 
         }
         else
@@ -275,7 +276,7 @@ public partial class WebPage_Dingdan_WeifuDingdan : OrderBBasePage
                     localuser = localuserbll.GetModel(ordermodel.User_id);
                     if (localuser != null)
                     {
-                        dhtml.Append("<td><a href='/ajax/manage.aspx?action=userview&id=" + ordermodel.User_id + "' class='ajaxlink'>" + localuser.Email + "<br/>" + localuser.Username + "</a>&nbsp;&raquo;&nbsp;<a href='/ajax/misc.aspx?action=sms&v=" + localuser.Mobile + "' class='ajaxlink'>短信</a></td>");
+                        dhtml.Append("<td><a href='/ajax/manage.aspx?action=userview&id=" + ordermodel.User_id + "' class='ajaxlink'>" + HttpUtility.HtmlEncode(localuser.Email) + "<br/>" + HttpUtility.HtmlEncode(localuser.Username) + "</a>&nbsp;&raquo;&nbsp;<a href='/ajax/misc.aspx?action=sms&v=" + localuser.Mobile + "' class='ajaxlink'>短信</a></td>");
 
                     }
                     else
@@ -317,6 +318,12 @@ public partial class WebPage_Dingdan_WeifuDingdan : OrderBBasePage
     private static string SafeSql(string value)
     {
         return value == null ? value : value.Replace("'", "''");
+    }
+
+    private bool IsUnpaidOrder(int id)
+    {
+        Maticsoft.Model.Order order = orderbll.GetModel(id);
+        return order != null && order.State == "unpay";
     }
 
     public void setSqlWhere()
@@ -419,6 +426,8 @@ public partial class WebPage_Dingdan_WeifuDingdan : OrderBBasePage
                 catch (Exception)
                 {
                     SetError("您输入的时间格式不正确");
+                    SqlWhere = tempSqlWhere;
+                    return;
                 }
                 if (Request.Form["time"] != null && Request.Form["time"].ToString() != "")
                 {
