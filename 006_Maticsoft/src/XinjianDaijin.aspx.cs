@@ -59,11 +59,13 @@ public class WebPage_Youhui_XinjianDaijin : tuanWeb.SystemBBasePage
                         card.Begin_time = Convert.ToDateTime(Request.Form["begin_time"].ToString());
                     }else{
                         SetError("您没有设置开始时间");
+                        return;
                     }
                     if (Request.Form["end_time"] != null && Request.Form["end_time"].ToString() != ""){
                         card.End_time = Convert.ToDateTime(Request.Form["end_time"].ToString());
                     }else{
                         SetError("您没有设置结束时间");
+                        return;
                     }
 
                     card.Code = Request.Form["code"].ToString();
