@@ -339,7 +339,7 @@ public partial class Youhui_WeiDaijinquan : tuanWeb.SystemBBasePage
         {
             if (Request.QueryString["pagenum"] != null)
             {
-                sqlWhere = Session["sql"].ToString();
+                if (Session["sql"] != null) sqlWhere = Session["sql"].ToString(); else SelectWhere();
                 AspNetPager1.CurrentPageIndex = Convert.ToInt32(Request.QueryString["pagenum"]);
             }
             else
