@@ -34,9 +34,9 @@ public partial class WebPage_SheZhi_Shengji : tuanWeb.SystemBBasePage
                 down = string.Empty;
                 for (int i = 0; i < dt.Length; i++)
                 {
-                    down += "<a href=\"" + dt[i] + "\">" + dt[i].Substring(dt[i].LastIndexOf("/") + 1) + "</a><br>";
+                    down += "<a href=\"" + HttpUtility.HtmlAttributeEncode(dt[i]) + "\">" + HttpUtility.HtmlEncode(dt[i].Substring(dt[i].LastIndexOf("/") + 1)) + "</a><br>";
                 }
-                des = l[1].InnerText;
+                des = HttpUtility.HtmlEncode(l[1].InnerText);
             }
         }
         catch
