@@ -157,12 +157,12 @@ namespace tuan.Web.WebPage
                          {
                              sb.Append("<tr>");
                          }
-                         sb.Append("<td><a class='deal-title' href='../team.aspx?id=" + dr["team_id"] + "' target='_blank'>" + dr["Title"] + "</td>");
+                         sb.Append("<td><a class='deal-title' href='../team.aspx?id=" + dr["team_id"] + "' target='_blank'>" + Server.HtmlEncode(dr["Title"].ToString()) + "</td>");
                          sb.Append("<td>");
-                         sb.Append("<font style='color:red'>" + dr["Email"] + "</font><br>");
-                         sb.Append("<a class='ajaxlink' href='/ajax/manage.aspx?action=userview&Id=" + dr["user_id"] + "'>" + dr["username"] + "</a><br>");
+                         sb.Append("<font style='color:red'>" + Server.HtmlEncode(dr["Email"].ToString()) + "</font><br>");
+                         sb.Append("<a class='ajaxlink' href='/ajax/manage.aspx?action=userview&Id=" + dr["user_id"] + "'>" + Server.HtmlEncode(dr["username"].ToString()) + "</a><br>");
                          sb.Append("</td>");
-                         sb.Append("<td>" + dr["comment"] + "</td>");//评论内容
+                         sb.Append("<td>" + Server.HtmlEncode(dr["comment"].ToString()) + "</td>");//评论内容
                          sb.Append("<td>" + dr["rebate_price"] + "</td>");//返利金额
                          switch (Convert.ToInt32(dr["state"].ToString()))
                          {
@@ -208,7 +208,7 @@ namespace tuan.Web.WebPage
                          sb.Append("</td>");
                      }
 
-                     pagerhtml = getPageUrl(30, pagers.TotalRecords, curpage, "Index_list_comments.aspx?page={0}");
+                     pagerhtml = getPageUrl(30, pagers.TotalRecords, curpage, "Index_list_comments.aspx?page={0}" + (type == 1 ? "&s=Y" : type == 2 ? "&s=N" : ""));
                     
                  }
                  Literal2.Text = sb.ToString();
