@@ -94,20 +94,20 @@ namespace tuan.Web.WebPage
                 sb2.Append("<td>");
                 if (User.Email != "")
                 {
-                    sb2.Append(User.Email + "/");
+                    sb2.Append(HttpUtility.HtmlEncode(User.Email) + "/");
                 }
                 else
                 {
                     sb2.Append("&nbsp;/");
                 }
-                sb2.Append(User.Username ?? "");
+                sb2.Append(HttpUtility.HtmlEncode(User.Username ?? ""));
                 sb2.Append("</td>");
 
                 cate = cateList.GetModel(User.City_id);
 
                 if (User.Realname != "" && cate != null)
                 {
-                    sb2.Append("<td>" + User.Realname + "/" + cate.Name + "</td>");
+                    sb2.Append("<td>" + HttpUtility.HtmlEncode(User.Realname) + "/" + cate.Name + "</td>");
                 }
                 else if (User.Realname == "" && cate != null)
                 {
@@ -115,7 +115,7 @@ namespace tuan.Web.WebPage
                 }
                 else if (User.Realname != "" && cate == null)
                 {
-                    sb2.Append("<td>" + User.Realname + "</td>");
+                    sb2.Append("<td>" + HttpUtility.HtmlEncode(User.Realname) + "</td>");
                 }
                 else
                 {
@@ -131,7 +131,9 @@ namespace tuan.Web.WebPage
                     }
                     else
                     {
-                        sb2.Append("<td><div style='width:140px; overflow: hidden;';overflow:'hidden'><a target='_blank' href='" + User.IP_Address + "' alt='" + User.IP_Address + "'>" + User.IP_Address + "</a></td></td>");
+                        string ipText = HttpUtility.HtmlEncode(User.IP_Address).Replace("'", "&#39;");
+                        string ipHref = (User.IP_Address.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || User.IP_Address.StartsWith("https://", StringComparison.OrdinalIgnoreCase)) ? ipText : "#";
+                        sb2.Append("<td><div style='width:140px; overflow: hidden;';overflow:'hidden'><a target='_blank' href='" + ipHref + "' alt='" + ipText + "'>" + ipText + "</a></td></td>");
                     }
                 }
                 else
