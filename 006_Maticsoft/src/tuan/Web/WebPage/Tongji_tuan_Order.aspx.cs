@@ -699,7 +699,7 @@ namespace tuan.Web.WebPage
 					Maticsoft.Model.UserInfo userModel = new Maticsoft.BLL.UserInfo().GetModel(int.Parse(userid));
 					if (userModel != null)
 					{
-						e.Row.Cells[dr.Row.Table.Columns.IndexOf("用户名")].Text = "【" + userid + "】" + userModel.Username;
+						e.Row.Cells[dr.Row.Table.Columns.IndexOf("用户名")].Text = "【" + userid + "】" + HttpUtility.HtmlEncode(userModel.Username);
 					}
 				}
 				if (dr.Row.Table.Columns["购买次数"] != null)
