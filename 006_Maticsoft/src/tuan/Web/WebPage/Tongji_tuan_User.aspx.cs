@@ -87,10 +87,10 @@ namespace tuan.Web.WebPage
 
             if (strFromdomain != null && strFromdomain != "" && strFromdomain == "on")
             {
-                strFields = strFields + ",IP_Address as '来源地址' ";
+                strFields = strFields + ",fromdomain as '来源地址' ";
                 // 拼写group list
-                strGroupFields = strGroupFields + ",IP_Address";
-                strOrderFields = strOrderFields + ",IP_Address desc";
+                strGroupFields = strGroupFields + ",fromdomain";
+                strOrderFields = strOrderFields + ",fromdomain desc";
 
             }
 
@@ -360,7 +360,7 @@ namespace tuan.Web.WebPage
 
             if (strFromdomain != null && strFromdomain != "" && strFromdomain == "on")
             {
-                // Here the source column comes from fromdomain; the export reads IP_Address under
+                // Here the source column comes from fromdomain; the export reads fromdomain under
                 // the same header.
                 strFields = strFields + ",fromdomain as '来源地址' ";
                 // 拼写group list
