@@ -60,7 +60,7 @@ namespace tuan.Web.buy
             int userid = 0;
             userid = userinfobll.Getuserid(this.Page.User.Identity.Name);
             //连表sql
-            string str = "(select Team_id from (select isnull(teamid,team_id) as Team_id  from orderdetail right join [order] on [order].Id=orderdetail.order_id where [order].Id=" + id + " or orderdetail.Order_id=" + id + ")t)t1 left join team on t1.team_id=team.Id";
+            string str = "(select Team_id from (select isnull(teamid,team_id) as Team_id  from orderdetail right join [order] on [order].Id=orderdetail.order_id where ([order].Id=" + id + " or orderdetail.Order_id=" + id + ") and [order].User_id=" + userid + ")t)t1 left join team on t1.team_id=team.Id";
 
             //查询的字段
             string fieldShow = "Id,title";
