@@ -21,6 +21,7 @@ namespace tuan.Web.order.chinabank
         protected string v_oid;
         protected string v_amount;
         protected string status_msg;
+        private static readonly object logFileLock = new object();
 
         #region 保存日志信息
         /// <summary>
@@ -29,8 +30,8 @@ namespace tuan.Web.order.chinabank
         /// <param name="result"></param>
         private void log(string result)
         {
-            object objLock = new object();
-            object objLock2 = new object();
+            object objLock = logFileLock;
+            object objLock2 = logFileLock;
 
             lock (objLock)
             {
