@@ -24,7 +24,7 @@ namespace tuan.Web.order.tenpay
         private string user = System.Web.HttpContext.Current.User.Identity.Name.ToString();//当前登录名
         public static String getRealIp()
         {
-            if (System.Web.HttpContext.Current.Request.ServerVariables["HTTP_VIA"] != null)
+            if (System.Web.HttpContext.Current.Request.ServerVariables["HTTP_VIA"] != null && System.Web.HttpContext.Current.Request.ServerVariables["HTTP_X_FORWARDED_FOR"] != null)
                 return System.Web.HttpContext.Current.Request.ServerVariables["HTTP_X_FORWARDED_FOR"].ToString();
             else
                 return System.Web.HttpContext.Current.Request.ServerVariables["REMOTE_ADDR"].ToString();
