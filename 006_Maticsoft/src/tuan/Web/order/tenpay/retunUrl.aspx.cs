@@ -34,8 +34,8 @@ namespace tuan.Web.order.tenpay
                 
                 //根据编码规则创建对应的日志存放目录
                 string path = Server.MapPath("~/tenpaylog");
-                object locker = new object();
-                object locker2 = new object();
+                object locker = logLocker;
+                object locker2 = logLocker;
                 lock (locker)
                 {
                     if (!System.IO.Directory.Exists(path))
@@ -86,8 +86,8 @@ namespace tuan.Web.order.tenpay
             {
                 //根据编码规则创建对应的日志存放目录
                 string path = Server.MapPath("~/tenpaylog");
-                object locker = new object();
-                object locker2 = new object();
+                object locker = logLocker;
+                object locker2 = logLocker;
                 lock (locker)
                 {
                     if (!System.IO.Directory.Exists(path))
@@ -120,6 +120,7 @@ namespace tuan.Web.order.tenpay
         Maticsoft.BLL.System systems = new Maticsoft.BLL.System();
         Maticsoft.Model.UserInfo user = new Maticsoft.Model.UserInfo();
         Maticsoft.BLL.UserInfo userList = new Maticsoft.BLL.UserInfo();
+        private static readonly object logLocker = new object();
 
         protected void Page_Load(object sender, EventArgs e)
         {
