@@ -104,6 +104,7 @@ namespace tuanWeb
                 }
                 catch
                 {
+                    key = string.Empty;
                 }
             }
             return key;
