@@ -23,7 +23,7 @@ namespace tuanWeb
         /// <param name="e"></param>
         protected void AspNetPager1_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
         {
-            sql = sql + " and  Id not in(select top " + ((e.NewPageIndex - 1) * text) + " Id from vote_question where " + sql + "') ";
+            sql = (sql == "" ? "" : sql + " and ") + " Id not in(select top " + ((e.NewPageIndex - 1) * text) + " Id from vote_question" + (sql == "" ? "" : " where " + sql) + ") ";
             wenTi(text, 10, sql);
         }
 
@@ -108,7 +108,7 @@ namespace tuanWeb
                 }
                 tbody.Append("<td>" + model.id + "</td>");
 
-                tbody.Append("<td>" + model.Title + "</td>");
+                tbody.Append("<td>" + HttpUtility.HtmlEncode(model.Title) + "</td>");
                 if (model.is_show == 1)
                 {
                     tbody.Append("<td>显示</td>");
