@@ -121,7 +121,7 @@ namespace tuanWeb
             base.OnLoad(e);
             Page.Header.Controls.Add(new LiteralControl("<script src='" + WebRoot + "upfile/js/datePicker/WdatePicker.js'></script>\r\n"));
             HeaderControl1.Select = order;
-            if (Request["id"] != null && !Page.IsPostBack)
+            if (Request["id"] != null && !Page.IsPostBack && orderbll.GetModel(Convert.ToInt32(Request["id"].ToString())).State == "cancel")
             {
                 UpdadteFlow(Convert.ToInt32(Request["id"].ToString()));
                 Updateorder(Convert.ToInt32(Request["id"].ToString()));
@@ -228,6 +228,8 @@ namespace tuanWeb
                 catch (Exception e)
                 {
                     SetError("您输入的时间格式不正确");
+                    sqlWhere = " 1=1 and [order].State='cancel' " + where;
+                    return;
                 }
                 if (Request.Form["time"] != null && Request.Form["time"].ToString() != "" && Utils.Utility.IsNum(Request.Form["time"].ToString()))
                 {
@@ -377,7 +379,6 @@ namespace tuanWeb
 				          teambll.updateValue(ordermodel.Team_id.ToString(),"Reach_time",DateTime.Now.ToString());
 			           }
 
-                        Order.UpdateNumber(ordermodel.Team_id,ordermodel.Quantity);
 
 
                       sysmodel = sysbll.GetModelByCache(1);
@@ -532,7 +533,7 @@ namespace tuanWeb
                     {
                         foreach (Maticsoft.Model.UserInfo usermodel in userbll.GetModelList("Id=" + ordermodel.User_id))
                         {
-                            tbody.Append("<td><a href='/ajax/manage.aspx?action=userview&id=" + ordermodel.User_id + "' class='ajaxlink'>" + usermodel.Email + "<br/>" + usermodel.Username + "</a>&nbsp;&raquo;&nbsp;<a href='/ajax/misc.aspx?action=sms&v=" + usermodel.Mobile + "' class='ajaxlink'>短信</a></td>");
+                            tbody.Append("<td><a href='/ajax/manage.aspx?action=userview&id=" + ordermodel.User_id + "' class='ajaxlink'>" + HttpUtility.HtmlEncode(usermodel.Email) + "<br/>" + HttpUtility.HtmlEncode(usermodel.Username) + "</a>&nbsp;&raquo;&nbsp;<a href='/ajax/misc.aspx?action=sms&v=" + HttpUtility.HtmlAttributeEncode(usermodel.Mobile) + "' class='ajaxlink'>短信</a></td>");
                         }
                     }
                     else
