@@ -72,7 +72,7 @@ namespace tuan.Web.WebPage
             {
                 delProject(int.Parse(Request.QueryString["remove"].ToString()));
             }
-            if (Request.QueryString["add"] != null)//点击复制时 复制一个新的项目
+            if (Request.QueryString["add"] != null && !IsPostBack)//点击复制时 复制一个新的项目
             {
                 addProject(Convert.ToInt32(Request.QueryString["add"].ToString()));
             }
@@ -89,6 +89,11 @@ namespace tuan.Web.WebPage
                     sql = " and Title like '%" + title + "%' ";
                 else if (uc_TeamTitle1.Id != "")
                     sql = " and Id=" + Utils.Helper.GetInt(uc_TeamTitle1.Id, 0) + " ";
+                ViewState["sql"] = sql;
+            }
+            else if (ViewState["sql"] != null)
+            {
+                sql = ViewState["sql"].ToString();
             }
 
             if (Request["pagenum"] != null)
