@@ -12,7 +12,7 @@ using Wuqi.Webdiyer;
 public partial class WebPage_DiaoCha_Fankui : SystemBBasePage
 {
     private string sql = "";
-    private int text = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);
+    private int pageSize = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);
     private Maticsoft.BLL.vote_question voqt = new Maticsoft.BLL.vote_question();
     protected override void OnLoad(EventArgs e)
     {
@@ -22,15 +22,15 @@ public partial class WebPage_DiaoCha_Fankui : SystemBBasePage
         //初始化获取标题信息和内容信息
         if(!IsPostBack)
         {
-            fanKui(text,10,sql);
+            fanKui(pageSize,10,sql);
         }
         
-        pageSum(sql, text);
+        pageSum(sql, pageSize);
     }
     protected void AspNetPager1_PageChanging(Object src, PageChangingEventArgs e)
     {
-        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * text + " Id from vote_question where is_show=1) ";
-        fanKui(text, 10, sql);
+        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * pageSize + " Id from vote_question where is_show=1) ";
+        fanKui(pageSize, 10, sql);
     }
     /// <summary>
     /// 调赛反馈调查项目

@@ -14,7 +14,7 @@ using Wuqi.Webdiyer;
 public partial class WebPage_Index_YouqingLianjie : SystemBBasePage
 {
     private Maticsoft.BLL.Friendlink friendLink = new Maticsoft.BLL.Friendlink();
-    private int text = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);
+    private int pageSize = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);
     private string sql = "";
     private int pageIndex = 0;
     protected override void OnLoad(EventArgs e)
@@ -22,7 +22,7 @@ public partial class WebPage_Index_YouqingLianjie : SystemBBasePage
         base.OnLoad(e);
 
         HeaderControl1.Select = "index";
-        pageSum(sql, text);
+        pageSum(sql, pageSize);
         //初始化获取标题信息和内容信息
         if (!IsPostBack && Request.QueryString["del"] != null)
         {
@@ -43,13 +43,13 @@ public partial class WebPage_Index_YouqingLianjie : SystemBBasePage
             pageIndex = Convert.ToInt32(Request.QueryString["pageIndex"].ToString());
         }
 
-        getYouqingLianjie(text, 10, sql);
+        getYouqingLianjie(pageSize, 10, sql);
     }
     protected void AspNetPager1_PageChanging(Object src, PageChangingEventArgs e)
     {
         pageIndex = e.NewPageIndex;
-        sql = "  Id not in(select top " + (e.NewPageIndex - 1) * text + " Id from friendLink) "; 
-        getYouqingLianjie(text, 10, sql);
+        sql = "  Id not in(select top " + (e.NewPageIndex - 1) * pageSize + " Id from friendLink) "; 
+        getYouqingLianjie(pageSize, 10, sql);
     }
     private void getYouqingLianjie(int pageSum, int index, string where)
     {

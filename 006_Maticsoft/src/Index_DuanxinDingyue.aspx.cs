@@ -21,11 +21,11 @@ public class WebPage_Index_DuanxinDingyue :tuanWeb.SystemBBasePage
 
     Maticsoft.BLL.Smssubscribe smssubScribe = new Maticsoft.BLL.Smssubscribe();
     private string sql = "1=1 and Enable='Y'  ";//每次查询的选择条件
-    private int text = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);//设置显示的条数    
+    private int pageSize = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);//设置显示的条数    
     protected void AspNetPager1_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
     {
-        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * text + " Id from Smssubscribe where " + sql + ") ";//查询出从第几条开始的数据库
-        getDuanxin(text, 10, sql);
+        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * pageSize + " Id from Smssubscribe where " + sql + ") ";//查询出从第几条开始的数据库
+        getDuanxin(pageSize, 10, sql);
     }
 
     private void getDuanxin(int pageSum, int index, string where)
@@ -80,7 +80,7 @@ public class WebPage_Index_DuanxinDingyue :tuanWeb.SystemBBasePage
         {
             new Maticsoft.BLL.Smssubscribe().Delete(int.Parse(Request.QueryString["remove"].ToString()));
             SetSuccess( "删除成功");
-            getDuanxin(text, 10, sql);
+            getDuanxin(pageSize, 10, sql);
         }
         if (Request.HttpMethod == "POST")
         {
@@ -97,8 +97,8 @@ public class WebPage_Index_DuanxinDingyue :tuanWeb.SystemBBasePage
                 sql = sql + " and Mobile like '%" + this.txtmobile.Text.Replace("'", "''") + "%' ";
             }
         }
-        getDuanxin(text, 10, sql);
-        pageSum(sql, text);
+        getDuanxin(pageSize, 10, sql);
+        pageSum(sql, pageSize);
     }
 
     /// <summary>

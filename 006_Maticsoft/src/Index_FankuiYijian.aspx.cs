@@ -37,7 +37,7 @@ public class WebPage_Index_FankuiYijian : tuanWeb.SystemBBasePage
     private Maticsoft.BLL.Feedback feedBack = new Maticsoft.BLL.Feedback();
     private Maticsoft.Model.Feedback feed = new Maticsoft.Model.Feedback();
     private string sql = "1=1 ";
-    private int text = Convert.ToInt32(PageIndex.pageIndex);
+    private int pageSize = Convert.ToInt32(PageIndex.pageIndex);
     #endregion
 
     #region 属性
@@ -73,14 +73,14 @@ public class WebPage_Index_FankuiYijian : tuanWeb.SystemBBasePage
         {
             sql += " and Category='" + Helper.GetString(cate.SelectedValue, string.Empty).Replace("'", "''") + "' ";
         }
-        pageSum(sql, text);
+        pageSum(sql, pageSize);
         if (!IsPostBack)
         {
-            getFankui(text, 1, sql);
+            getFankui(pageSize, 1, sql);
         }
         else
         {
-            getFankui(text, 1, sql);
+            getFankui(pageSize, 1, sql);
         }
     }
     #endregion
@@ -89,7 +89,7 @@ public class WebPage_Index_FankuiYijian : tuanWeb.SystemBBasePage
     protected void AspNetPager1_PageChanging(Object src, PageChangingEventArgs e)
     {
         page = e.NewPageIndex + 1;
-        getFankui(text, e.NewPageIndex, sql);
+        getFankui(pageSize, e.NewPageIndex, sql);
     }
     #endregion
 

@@ -26,7 +26,7 @@ public class WebPage_Index_XiangmuDabian : tuanWeb.HelpBBasePage
     protected AspNetPager pager;
     private Maticsoft.BLL.Team team = new Maticsoft.BLL.Team();
     protected System.Web.UI.WebControls.TextBox txttitle;
-    private int text = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);
+    private int pageSize = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);
 
     protected override void OnLoad(EventArgs e)
     {

@@ -21,7 +21,7 @@ public partial class WebPage_ShangHu : tuanWeb.SystemBBasePage
     Maticsoft.BLL.Category cateGory = new Maticsoft.BLL.Category();
     Maticsoft.BLL.Partner patn = new Maticsoft.BLL.Partner();
     string sql = "1=1 ";
-    int text = Convert.ToInt32(PageIndex.pageIndex);
+    int pageSize = Convert.ToInt32(PageIndex.pageIndex);
     string where = "";
     bool result=false;
     bool result2 = false;
@@ -57,7 +57,7 @@ public partial class WebPage_ShangHu : tuanWeb.SystemBBasePage
             }
             
         }
-        pdbshow(text, 10);
+        pdbshow(pageSize, 10);
         
     }
 
@@ -69,9 +69,9 @@ public partial class WebPage_ShangHu : tuanWeb.SystemBBasePage
     protected void AspNetPager1_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
     {
         result2 = true;
-        page(sql, text);
-        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * text + " Id from Partner where " + sql + " order by Id desc) ";
-        pdbshow(text, 10);
+        page(sql, pageSize);
+        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * pageSize + " Id from Partner where " + sql + " order by Id desc) ";
+        pdbshow(pageSize, 10);
     }
 
     /// <summary>
@@ -175,7 +175,7 @@ public partial class WebPage_ShangHu : tuanWeb.SystemBBasePage
         Literal1.Text = strTotal.ToString();
         if (!result2)
         {                     
-            page(where, text);
+            page(where, pageSize);
         }                
     }
 

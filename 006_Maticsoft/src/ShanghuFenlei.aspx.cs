@@ -19,11 +19,11 @@ public class WebPage_Type_ShanghuFenlei : SystemBBasePage
 
     Maticsoft.BLL.Category cate = new Maticsoft.BLL.Category();
     private string sql = "";
-    int text = Convert.ToInt32(PageIndex.pageIndex);
+    int pageSize = Convert.ToInt32(PageIndex.pageIndex);
     protected void AspNetPager1_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
     {
-        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * text + " Id from Category where Zone='partner') ";
-        getShangType(text, 10, sql);
+        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * pageSize + " Id from Category where Zone='partner') ";
+        getShangType(pageSize, 10, sql);
     }
 
     //展示列表信息
@@ -112,12 +112,12 @@ public class WebPage_Type_ShanghuFenlei : SystemBBasePage
                 SetSuccess("删除成功");
                 Response.Redirect("Type_ShanghuFenlei.aspx");
             }
-            getShangType(text, 10, sql);
+            getShangType(pageSize, 10, sql);
 
 
         }
         //分页
-        pageSum(sql, this.text);
+        pageSum(sql, this.pageSize);
 
     }
 

@@ -28,11 +28,11 @@ public class WebPage_Type_YonghuDengji : tuanWeb.SystemBBasePage
     Maticsoft.BLL.Category cate = new Maticsoft.BLL.Category();
 
     //设置每页显示的数目
-    int text = Convert.ToInt32(PageIndex.pageIndex);
+    int pageSize = Convert.ToInt32(PageIndex.pageIndex);
     protected void AspNetPager1_PageChanging(object src, PageChangingEventArgs e)
     {
-        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * text + " Id from Category where Zone='grade') ";
-        type_dengji(text, 10, sql);
+        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * pageSize + " Id from Category where Zone='grade') ";
+        type_dengji(pageSize, 10, sql);
     }
     protected override void OnLoad(EventArgs e)
     {
@@ -50,11 +50,11 @@ public class WebPage_Type_YonghuDengji : tuanWeb.SystemBBasePage
                 Response.Redirect("Type_YonghuDengji.aspx");
 
             }
-            type_dengji(text, 10, sql);
+            type_dengji(pageSize, 10, sql);
 
         }
 
-        pageSum(sql, text);
+        pageSum(sql, pageSize);
 
     }
     private void pageSum(string where, int count)

@@ -10,11 +10,11 @@ public partial class WebPage_Type_KuaidiGongsi : SystemBBasePage
 {
     protected Maticsoft.BLL.Category cate = new Maticsoft.BLL.Category();
     protected string sql = " 1=1 and zone='express' ";
-    protected int text = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);
+    protected int pageSize = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);
     protected void AspNetPager1_PageChanging(object src, PageChangingEventArgs e)
     {
-        sql += " and  Id not in(select top " + (e.NewPageIndex - 1) * text + " Id from Category where Zone='express') ";
-        getNewType(text, 10, sql);
+        sql += " and  Id not in(select top " + (e.NewPageIndex - 1) * pageSize + " Id from Category where Zone='express') ";
+        getNewType(pageSize, 10, sql);
     }
 
     /// <summary>
@@ -89,8 +89,8 @@ public partial class WebPage_Type_KuaidiGongsi : SystemBBasePage
             SetSuccess("删除成功");
             Response.Redirect("Type_KuaidiGongsi.aspx", true);
         }
-        getNewType(text, 10, sql);
-        pageSum(sql, text);
+        getNewType(pageSize, 10, sql);
+        pageSum(sql, pageSize);
     }
 
     private void pageSum(string where, int count)

@@ -13,11 +13,11 @@ public partial class WebPage_Type_XiangmuFenlei : tuanWeb.SystemBBasePage
 {
     Maticsoft.BLL.Category cate = new Maticsoft.BLL.Category();
     string sql = "";
-    int text = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);
+    int pageSize = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);
     protected void AspNetPager1_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
     {
-        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * text + " Id from Category where Zone='group') ";
-        getTypeFenlei(text, 10, sql);
+        sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * pageSize + " Id from Category where Zone='group') ";
+        getTypeFenlei(pageSize, 10, sql);
     }
 
     /// <summary>
@@ -92,10 +92,10 @@ public partial class WebPage_Type_XiangmuFenlei : tuanWeb.SystemBBasePage
                 Response.Redirect("Type_XiangmuFenlei.aspx");
             }
 
-            getTypeFenlei(text, 10, sql);
+            getTypeFenlei(pageSize, 10, sql);
         }
 
-        pageSum(sql, text);
+        pageSum(sql, pageSize);
 
     }
 

@@ -15,7 +15,7 @@ namespace tuanWeb
     {
         Maticsoft.BLL.vote_question voqu = new Maticsoft.BLL.vote_question();
         private string sql = "";
-        private int text = Convert.ToInt32(PageIndex.pageIndex);
+        private int pageSize = Convert.ToInt32(PageIndex.pageIndex);
         /// <summary>
         /// 首页分页按钮事件
         /// </summary>
@@ -23,8 +23,8 @@ namespace tuanWeb
         /// <param name="e"></param>
         protected void AspNetPager1_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
         {
-            sql = (sql == "" ? "" : sql + " and ") + " Id not in(select top " + ((e.NewPageIndex - 1) * text) + " Id from vote_question" + (sql == "" ? "" : " where " + sql) + ") ";
-            wenTi(text, 10, sql);
+            sql = (sql == "" ? "" : sql + " and ") + " Id not in(select top " + ((e.NewPageIndex - 1) * pageSize) + " Id from vote_question" + (sql == "" ? "" : " where " + sql) + ") ";
+            wenTi(pageSize, 10, sql);
         }
 
         void delWenti(int id) {
@@ -52,7 +52,7 @@ namespace tuanWeb
 
 
 
-            pageSum(sql, text);
+            pageSum(sql, pageSize);
         }
 
         private void pageSum(string where, int count)

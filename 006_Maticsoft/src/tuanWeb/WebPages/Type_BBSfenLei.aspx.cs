@@ -10,13 +10,13 @@ namespace tuanWeb.WebPages
     {
         protected void AspNetPager1_PageChanging(Object src, Wuqi.Webdiyer.PageChangingEventArgs e)
         {
-            this.sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * text + " Id from Category where Zone='public') ";
-            bbsFenlei(text, 10, sql);
+            this.sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * pageSize + " Id from Category where Zone='public') ";
+            bbsFenlei(pageSize, 10, sql);
         }
         Maticsoft.BLL.Category cate = new Maticsoft.BLL.Category();
         string sql = "1=1 and Zone='public' ";
 
-        int text = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);
+        int pageSize = Convert.ToInt32(Maticsoft.Web.PageIndex.PageIndex.pageIndex);
 
         private void bbsFenlei(int pageSize, int indexPage, string where)
         {
@@ -85,10 +85,10 @@ namespace tuanWeb.WebPages
                     SetSuccess("删除成功");
                     Response.Redirect("Type_BBSfenLei.aspx");
                 }
-                bbsFenlei(text, 10, sql);
+                bbsFenlei(pageSize, 10, sql);
             }
 
-            pageSum(sql, text);
+            pageSum(sql, pageSize);
         }
 
 

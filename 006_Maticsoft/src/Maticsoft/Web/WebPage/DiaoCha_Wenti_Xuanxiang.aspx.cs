@@ -28,7 +28,7 @@ namespace Maticsoft.Web.WebPage
         Model.vote_options vo = new Model.vote_options();
         Model.vote_question vq = new Model.vote_question();
         private string sql = "1=1 ";//每次查询的选择条件
-        private int text = Convert.ToInt32(PageIndex.PageIndex.pageIndex);//设置显示的条数    
+        private int pageSize = Convert.ToInt32(PageIndex.PageIndex.pageIndex);//设置显示的条数    
 
         private int Id
         {
@@ -43,8 +43,8 @@ namespace Maticsoft.Web.WebPage
         }
         protected void AspNetPager1_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
         {
-            sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * text + " Id from vote_options where " + sql + ") ";//查询出从第几条开始的数据库
-            getQuationContent(text, 10, sql);
+            sql = sql + " and  Id not in(select top " + (e.NewPageIndex - 1) * pageSize + " Id from vote_options where " + sql + ") ";//查询出从第几条开始的数据库
+            getQuationContent(pageSize, 10, sql);
         }
 
         private void getQuationContent(int pageSum, int pageIndex, string where)
@@ -133,9 +133,9 @@ namespace Maticsoft.Web.WebPage
                 Id = int.Parse(Request.QueryString["id"].ToString());
                 getQuationTitleAndNewTitle(Id);
                 sql = sql + " and question_id='" + int.Parse(Request.QueryString["id"].ToString()) + "' ";
-                getQuationContent(text, 10, sql);
+                getQuationContent(pageSize, 10, sql);
             }
-            pageSum(sql, text);
+            pageSum(sql, pageSize);
         }
         /// <summary>
         /// 分页控件的显示的内容

@@ -31,7 +31,7 @@ namespace tuan.Web.WebPage
         #endregion
 
         #region 变量定义
-        private int text = Convert.ToInt32(PageIndex.pageIndex);
+        private int pageSize = Convert.ToInt32(PageIndex.pageIndex);
         public string type = "Y";
         private string where = " 1=1 ";
         public int pagenum = 0;
@@ -89,7 +89,7 @@ namespace tuan.Web.WebPage
             sqlWhere = where;
             System.Text.StringBuilder sbdatalist = new StringBuilder();
             string tables = "(select [User].Id,Username,email,Mobile,num,City_id,IP_Address from(select User_id,count(Other_user_id) as num from Invite group by User_id) t inner join [user] on([user].id=t.user_id)  ) t1 left join Category on Category.id=t1.City_id ";
-            Maticsoft.DBUtility.Pagers p1 = DbHelperSQL.SelectByPager("t1.Id,email,Mobile,IP_Address,Username,num,Name", this.sqlWhere, " num desc ", AspNetPager1.CurrentPageIndex, this.text, tables, "", "");
+            Maticsoft.DBUtility.Pagers p1 = DbHelperSQL.SelectByPager("t1.Id,email,Mobile,IP_Address,Username,num,Name", this.sqlWhere, " num desc ", AspNetPager1.CurrentPageIndex, this.pageSize, tables, "", "");
 
             AspNetPager1.RecordCount = p1.TotalRecords;
             #region 遍历
