@@ -24,7 +24,7 @@ namespace Maticsoft.Web.WebPage
             StringBuilder hid = new StringBuilder();
             foreach (Maticsoft.Model.vote_question vque in vqu.GetModelList("id=" + id))
             {
-                title.Append("<input type='text' size='30' name='title' class='f-input' value='"+System.Web.HttpUtility.HtmlEncode(vque.Title ?? "").Replace("'", "&#39;")+"'/>");
+                title.Append("<input type='text' size='30' name='title' class='f-input' value='"+System.Web.HttpUtility.HtmlEncode(vque.Title)+"'/>");
                 if (vque.Type == "radio")
                 {
                     dtype.Append("<input type='radio' name='type' value='radio' checked/>单选");

@@ -131,7 +131,7 @@ namespace tuan.Web.WebPage
                     }
                     else
                     {
-                        string ipText = HttpUtility.HtmlEncode(User.IP_Address).Replace("'", "&#39;");
+                        string ipText = HttpUtility.HtmlEncode(User.IP_Address);
                         string ipHref = (User.IP_Address.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || User.IP_Address.StartsWith("https://", StringComparison.OrdinalIgnoreCase)) ? ipText : "#";
                         sb2.Append("<td><div style='width:140px; overflow: hidden;';overflow:'hidden'><a target='_blank' href='" + ipHref + "' alt='" + ipText + "'>" + ipText + "</a></td></td>");
                     }

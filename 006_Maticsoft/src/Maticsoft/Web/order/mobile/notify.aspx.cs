@@ -24,10 +24,8 @@ namespace Maticsoft.Web.order.mobile
             {
                 //添加日志
                 string logpath = Server.MapPath("~/chinamobilepaylog");
-                object objLogPath = logLock;
-                object objLogAppend = logLock;
                 
-                lock (objLogPath)
+                lock (logLock)
                 {
                     if (!System.IO.Directory.Exists(logpath))
                     {
@@ -43,7 +41,7 @@ namespace Maticsoft.Web.order.mobile
                 {
                     sbReqStr.Append("&" + Request.QueryString.Keys[i] + "=" + Request.QueryString[i]);
                 }
-                lock (objLogAppend)
+                lock (logLock)
                 {
                     System.IO.File.AppendAllText(logfile, sbReqStr.ToString());
                 }
@@ -65,7 +63,7 @@ namespace Maticsoft.Web.order.mobile
                 }
                 catch (Exception ex)
                 {
-                    lock (objLogAppend)
+                    lock (logLock)
                     {
                         System.IO.File.AppendAllText(logfile, "&error=" + ex.ToString());
                     }

@@ -30,10 +30,8 @@ namespace tuan.Web.order.chinabank
         /// <param name="result"></param>
         private void log(string result)
         {
-            object objLock = logFileLock;
-            object objLock2 = logFileLock;
 
-            lock (objLock)
+            lock (logFileLock)
             {
                 if (!System.IO.Directory.Exists(Server.MapPath("~/chinabanklog")))
                 {
@@ -49,7 +47,7 @@ namespace tuan.Web.order.chinabank
                 strLog.Append("&" + Request.Form.Keys[i] + "=" + Request.Form[i]);
             }
             //把记录的参数和结果追加到日志文件中
-            lock (objLock2)
+            lock (logFileLock)
             {
                 System.IO.File.AppendAllText(path, strLog.ToString() + result);
             }

@@ -34,9 +34,7 @@ namespace tuan.Web.order.tenpay
                 
                 //根据编码规则创建对应的日志存放目录
                 string path = Server.MapPath("~/tenpaylog");
-                object locker = logLocker;
-                object locker2 = logLocker;
-                lock (locker)
+                lock (logLocker)
                 {
                     if (!System.IO.Directory.Exists(path))
                     {
@@ -50,7 +48,7 @@ namespace tuan.Web.order.tenpay
                 {
                     strb.Append("&" + Request.QueryString.Keys[i] + "=" + Request.QueryString[i]);
                 }
-                lock (locker2)
+                lock (logLocker)
                 {
                     System.IO.File.AppendAllText(filename, strb.ToString());
                 }
@@ -86,9 +84,7 @@ namespace tuan.Web.order.tenpay
             {
                 //根据编码规则创建对应的日志存放目录
                 string path = Server.MapPath("~/tenpaylog");
-                object locker = logLocker;
-                object locker2 = logLocker;
-                lock (locker)
+                lock (logLocker)
                 {
                     if (!System.IO.Directory.Exists(path))
                     {
@@ -104,7 +100,7 @@ namespace tuan.Web.order.tenpay
                     strb.Append("&" + Request.QueryString.Keys[i] + "=" + Request.QueryString[i]);
                 }
 
-                lock (locker2)
+                lock (logLocker)
                 {
                     System.IO.File.AppendAllText(filename, strb.ToString());
                 }
