@@ -5,7 +5,7 @@
 # Env: DB_PORT (14330), DB_USER (sa), DB_PASSWORD (Tuan.2026), FCGI_PORT (9000),
 #      SMS_PORT (14332: the SMS stand-in, which logs what it is sent to DATA_DIR/sms.log),
 #      DATA_DIR (./data: the stand-in's databases, kept out of git),
-#      SITE_ROOT (006_Maticsoft/web), NO_BUILD=1 (skip the build check).
+#      SITE_ROOT (Maticsoft.Web/web), NO_BUILD=1 (skip the build check).
 set -euo pipefail
 cd "$(dirname "$0")"
 PATH=$PATH:/usr/sbin  # nginx, for users whose PATH lacks it
@@ -17,9 +17,9 @@ db_password=${DB_PASSWORD:-Tuan.2026}
 fcgi_port=${FCGI_PORT:-9000}
 sms_port=${SMS_PORT:-14332}
 data=$(realpath -m "${DATA_DIR:-$repo/data}")
-site=$(realpath "${SITE_ROOT:-$repo/006_Maticsoft/web}")
+site=$(realpath "${SITE_ROOT:-$repo/Maticsoft.Web/web}")
 standin=$repo/stubs/SqlServer/bin/Debug/net10.0/SqlServerStandIn.dll
-stamp=$repo/006_Maticsoft/web/bin/.built
+stamp=$repo/Maticsoft.Web/web/bin/.built
 
 # Build when an output is missing or a source is newer than the last build.
 if [ "${NO_BUILD:-}" != 1 ]; then
@@ -80,7 +80,7 @@ connection() { grep -o 'key="ConnectionString" value="[^"]*"' "$site/database.co
 pids+=($!)
 
 sed -e "s|@PORT@|$port|g" -e "s|@FCGI_PORT@|$fcgi_port|g" -e "s|@ROOT@|$site|g" -e "s|@RUN@|$run|g" \
-  006_Maticsoft/nginx.conf.in > "$run/nginx.conf"
+  Maticsoft.Web/nginx.conf.in > "$run/nginx.conf"
 nginx -p "$run" -c "$run/nginx.conf" -e "$run/error.log" &
 pids+=($!)
 wait_port "$port" "$!" "nginx"

@@ -41,7 +41,7 @@ namespace Tests
         public void RestoreLoadsEveryTableAndTheSystemRow()
         {
             Assert.True(restored);
-            string script = File.ReadAllText(Path.Combine(TestSettings.Root, "006_Maticsoft", "web", "db", "db.sql"));
+            string script = File.ReadAllText(Path.Combine(TestSettings.Root, "Maticsoft.Web", "web", "db", "db.sql"));
             string[] expected = Regex.Matches(script, @"CREATE TABLE \[(\w+)\]").Cast<Match>().Select(m => m.Groups[1].Value).OrderBy(n => n).ToArray();
             string[] tables = DbHelperSQL.Query("select name from sysobjects where xtype='U'").Tables[0].Rows.Cast<DataRow>()
                 .Select(r => r["name"].ToString()).OrderBy(n => n).ToArray();

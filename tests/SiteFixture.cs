@@ -15,7 +15,7 @@ namespace Tests
 {
     /// <summary>
     /// Starts the SQL Server stand-in and the site with start.sh (as the README does) on free ports,
-    /// serving a copy of 006_Maticsoft/web, once for all tests of the "Site" collection.
+    /// serving a copy of Maticsoft.Web/web, once for all tests of the "Site" collection.
     /// </summary>
     public class SiteFixture : IDisposable
     {
@@ -34,7 +34,7 @@ namespace Tests
         {
             temp = Path.Combine(Path.GetTempPath(), "tuan-test-" + Guid.NewGuid().ToString("N"));
             SiteRoot = Path.Combine(temp, "web");
-            Copy(Path.Combine(TestSettings.Root, "006_Maticsoft", "web"), SiteRoot);
+            Copy(Path.Combine(TestSettings.Root, "Maticsoft.Web", "web"), SiteRoot);
             // the copy's database.config names this run's stand-in, as the tracked one names start.sh's
             // default, so installing changes nothing and start.sh does not restart the site under the tests
             string config = Path.Combine(SiteRoot, "database.config");

@@ -68,7 +68,7 @@ namespace Tests
             lock (schemas)
             {
                 if (!schemas.ContainsKey(database))
-                    schemas[database] = Utils.WebSiteHelper.Restore(File.ReadAllText(Path.Combine(TestSettings.Root, "006_Maticsoft", "web", "db", "db.sql")));
+                    schemas[database] = Utils.WebSiteHelper.Restore(File.ReadAllText(Path.Combine(TestSettings.Root, "Maticsoft.Web", "web", "db", "db.sql")));
                 return schemas[database];
             }
         }
