@@ -1,71 +1,58 @@
 using System;
+using System.Data;
 using System.Web;
+using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Utils;
+using System.Collections.Specialized;
 using tuanWeb;
-using Maticsoft.Model;
-using Maticsoft.BLL;
 
-
-public partial class UserControls_HeaderControl : BaseUserControl
-{
-    private string _Select;
-    public string Select { set { _Select = value; } get { return _Select; } }
-
-    protected override void OnLoad(EventArgs e)
+    public class UserControls_CHeaderControl : BaseUserControl
     {
-        base.OnLoad(e);
-        if (_Select == "index")
+        protected Literal Literal1;
+        protected string abbreviation = string.Empty;  //系统名称
+        protected string cityname = string.Empty; //名称
+        protected DataTable citys = new DataTable();
+        protected string cityshtml = string.Empty;  //城市
+        protected int count = 0;
+        protected string couponname = string.Empty;  //优惠额度券名称
+        protected string curcityid = string.Empty;
+        protected string menuhtml = string.Empty;       //菜单
+        protected NameValueCollection _system = new NameValueCollection();
+        protected Maticsoft.Web.SystemConfig sysmodel = new Maticsoft.Web.SystemConfig();
+        protected string url = string.Empty;
+        protected string headlogo = string.Empty;//首页logo图片路径
+        protected bool trsimple = false;
+        protected int invitecredit = 0;
+        protected bool opensmssubscribe = false;//开启短信订阅模块
+
+        protected override void OnLoad(EventArgs e)
         {
-            index.Attributes.Add("class", "dangqian");
+            base.OnLoad(e);
+            _system = sysmodel.GetSystem();//读取系统配置表中的配置值
+            if (CurrentCity != null)
+            {
+                cityname = CurrentCity.Name;
+                curcityid = CurrentCity.Id.ToString();
+            }
+            else
+            {
+                cityname = "全部城市";
+            }
+            if (ASSystem != null)
+            {
+                if (ASSystem.Trsimple > 0)
+                {
+                    trsimple = true;
+                }
+                couponname = ASSystem.Couponname;
+                invitecredit = Helper.GetInt(Math.Floor(ASSystem.Invitecredit), 0);
+                abbreviation = ASSystem.abbreviation;
+                headlogo = ASSystem.headlogo;
+                opensmssubscribe = Convert.ToBoolean(ASSystem.Smssubscribe);
+            }
         }
-        else if (_Select == "program")
-        {
-            program.Attributes.Add("class", "dangqian");
-        }
-        else if (_Select == "order")
-        {
-            order.Attributes.Add("class", "dangqian");
-        }
-        else if (_Select == "youhuiquan")
-        {
-            youhuiquan.Attributes.Add("class", "dangqian");
-        }
-        else if (_Select == "user")
-        {
-            user.Attributes.Add("class", "dangqian");
-        }
-        else if (_Select == "shanghu")
-        {
-            shanghu.Attributes.Add("class", "dangqian");
-        }
-        else if (_Select == "yingxiao")
-        {
-            yingxiao.Attributes.Add("class", "dangqian");
-        }
-        else if (_Select == "leibie")
-        {
-            leibie.Attributes.Add("class", "dangqian");
-        }
-        else if (_Select == "diaocha")
-        {
-            diaocha.Attributes.Add("class", "dangqian");
-        }
-        else if (_Select == "shezhi")
-        {
-            shezhi.Attributes.Add("class", "dangqian");
-        }
-        else if (_Select == "tongji")
-        {
-            tongji.Attributes.Add("class", "dangqian");
-        }
-        else if (_Select == "fuwu")
-        {
-            fuwu.Attributes.Add("class", "dangqian");
-        }
-        
-        
     }
-}
