@@ -147,7 +147,7 @@ public partial class WebPage_Index_YaoqingFanli : tuanWeb.HelpBBasePage
                 }
                 else
                 {
-                    sb2.Append("<td width='150' style='height: 42px'>" + AsUser.Username + "</td>");
+                    sb2.Append("<td width='150' style='height: 42px'>" + HttpUtility.HtmlEncode(AsUser.Username) + "</td>");
                 }
                 sb2.Append( "</tr>");                
             } 

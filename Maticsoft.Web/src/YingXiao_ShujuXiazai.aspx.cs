@@ -78,9 +78,9 @@ public partial class WebPage_YingXiao_ShujuXiazai : tuanWeb.MarketBBasePage
             }
             j++;
             i.Append("<td align='left'>" + model.Id + "</td>");
-            i.Append("<td align='left'>" + model.Email + "</td>");
-            i.Append("<td align='left'>" + model.Realname + "</td>");
-            i.Append("<td align='left'>" + model.Mobile + "</td>");
+            i.Append("<td align='left'>" + HttpUtility.HtmlEncode(model.Email) + "</td>");
+            i.Append("<td align='left'>" + HttpUtility.HtmlEncode(model.Realname) + "</td>");
+            i.Append("<td align='left'>" + HttpUtility.HtmlEncode(model.Mobile) + "</td>");
             i.Append("</tr>");
         }
 

@@ -82,18 +82,18 @@ namespace Maticsoft.Web.WebPage
                     sb.Append("<tr>");
                     sb.Append("<td>" + i++.ToString() + "</td>");
                     sb.Append("<td align='left'>" + item.Id + "</td>");
-                    sb.Append("<td>" + item.Email + "</td>");
-                    sb.Append("<td>" + item.Username + "</td>");
-                    sb.Append("<td>" + item.Realname + "</td>");
+                    sb.Append("<td>" + HttpUtility.HtmlEncode(item.Email) + "</td>");
+                    sb.Append("<td>" + HttpUtility.HtmlEncode(item.Username) + "</td>");
+                    sb.Append("<td>" + HttpUtility.HtmlEncode(item.Realname) + "</td>");
                     if (item.Gender.ToUpper() == "M")
                         sb.Append("<td>男</td>");
 
                     if (item.Gender.ToUpper() == "F")
                         sb.Append("<td>女</td>");
                     sb.Append("<td>" + item.Qq + "</td>");
-                    sb.Append("<td>" + item.Mobile + "</td>");
+                    sb.Append("<td>" + HttpUtility.HtmlEncode(item.Mobile) + "</td>");
                     sb.Append("<td>" + item.Zipcode + "</td>");
-                    sb.Append("<td>" + item.Address + "</td>");
+                    sb.Append("<td>" + HttpUtility.HtmlEncode(item.Address) + "</td>");
                     if (item.Newbie.ToUpper() == "Y")
                         sb.Append("<td>购买过</td>");
 

@@ -50,7 +50,7 @@ namespace Maticsoft.Web.WebPage
                     xmlstr.Append("<td>" + (a++).ToString() + "</td>");
                     xmlstr.Append("<td align='left'>" + model.Id + "</td>");
                     Maticsoft.Model.UserInfo memberitem = new Maticsoft.BLL.UserInfo().GetModel(model.User_id);
-                    xmlstr.Append("<td>" + memberitem.Username + "</td>");
+                    xmlstr.Append("<td>" + HttpUtility.HtmlEncode(memberitem.Username) + "</td>");
                     xmlstr.Append("<td>" + model.Secret + "</td>");
                     xmlstr.Append("<td>" + (model.Start_time.HasValue ? model.Start_time.Value.ToString("yyyy-MM-dd") : string.Empty) + "</td>");
                     xmlstr.Append("<td>" + DateTime.Parse(model.Expire_time.ToString()).ToString("yyyy-MM-dd") + "</td>");

@@ -73,7 +73,7 @@ namespace Maticsoft.Web.team
                         Maticsoft.BLL.UserInfo ubll = new Maticsoft.BLL.UserInfo();
                         Maticsoft.Model.UserInfo umodel = ubll.GetModel(int.Parse(drList["User_id"].ToString()));
                         // The date shows as two-digit year, month and day.
-                        sbResult.Append("<p class=\"user\"><strong>" + umodel.Username + "</strong><span>" + DateTime.Parse(drList["Create_time"].ToString()).ToString("yy-MM-dd") + "</span></p>");
+                        sbResult.Append("<p class=\"user\"><strong>" + HttpUtility.HtmlEncode(umodel.Username) + "</strong><span>" + DateTime.Parse(drList["Create_time"].ToString()).ToString("yy-MM-dd") + "</span></p>");
                         sbResult.Append("<div class=\"clear\"></div>");
                         sbResult.Append("<p class=\"text\">" + drList["Content"].ToString() + "</p>");
                         sbResult.Append("<p class=\"reply\"><strong>回复：</strong>" + drList["Comment"] + "</p>");

@@ -143,7 +143,7 @@ namespace tuan.Web.WebPage
 
                 if (User.Mobile != "")
                 {
-                    sb2.Append("<td>" + User.Mobile + "</td>");
+                    sb2.Append("<td>" + HttpUtility.HtmlEncode(User.Mobile) + "</td>");
                 }
                 else
                 {

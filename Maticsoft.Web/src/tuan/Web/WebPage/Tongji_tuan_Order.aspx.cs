@@ -514,7 +514,7 @@ namespace tuan.Web.WebPage
 						Maticsoft.Model.UserInfo userModel = new Maticsoft.BLL.UserInfo().GetModel(int.Parse(userid));
 						if (userModel != null)
 						{
-							stri.Append("<td align='left'>【" + userid + "】" + userModel.Username + "</td>");
+							stri.Append("<td align='left'>【" + userid + "】" + HttpUtility.HtmlEncode(userModel.Username) + "</td>");
 						}
 					}
 					if (ds.Tables[0].Columns["购买次数"] != null)
