@@ -77,6 +77,10 @@ namespace Maticsoft.Web.order
             if (Request["orderid"] != null)
             {
                 GetMoney(Request["orderid"].ToString());
+                if (ordermodel.User_id != AsUser.Id)
+                {
+                    Response.Redirect("/account/Login.aspx");
+                }
                 orderid = Request["orderid"].ToString();
             }
             else
