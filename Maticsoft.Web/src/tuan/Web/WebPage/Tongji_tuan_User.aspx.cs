@@ -360,8 +360,6 @@ namespace tuan.Web.WebPage
 
             if (strFromdomain != null && strFromdomain != "" && strFromdomain == "on")
             {
-                // Here the source column comes from fromdomain; the export reads fromdomain under
-                // the same header.
                 strFields = strFields + ",fromdomain as '来源地址' ";
                 // 拼写group list
                 strGroupFields = strGroupFields + ",fromdomain";
