@@ -106,7 +106,7 @@ namespace Maticsoft.Web.shopcart
             Maticsoft.Model.UserInfo uifo = new Maticsoft.Model.UserInfo();
             uifo = userbll.GetModel(userbll.Getuserid(UserName));
             om = orderbll.GetModel(Convert.ToInt32(hiorderid.Value));
-            if (om != null && om.User_id == userbll.Getuserid(UserName))
+            if (om != null && om.User_id == uifo.Id)
             {
 
 
