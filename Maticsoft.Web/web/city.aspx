@@ -10,7 +10,7 @@
 <uc:CHeaderControl ID="CHeaderControl1" runat="server" />
 <div id="citylist">
   <h2>选择您所在的城市（共 <%= letterscount %> 个）</h2>
-  <p><a href="/city.aspx?Id=all">全部城市</a></p>
+  <p><a href="/city.aspx?Id=0">全部城市</a></p>
   <dl>
   <% foreach (System.Data.DataRow letter in cityletters.Rows) { %>
     <dt><%= letter["letter"] %></dt>
