@@ -50,6 +50,7 @@ namespace Tests
             b.PostBack(b.Url, "quantity", "3", "btnBuy", "确认无误，购买");
             Assert.Contains("您购买本单产品的数量已经达到上限", b.Body);
             int order = b.Buy(limited, 2);
+            User().PostBack("/order/check.aspx", "order_id", order.ToString(), "cardcode", card, "submit", "确认使用");
             b.PostBack(b.Url, "cardcode", card, "submit", "确认使用");
             Assert.Contains("代金券使用成功", b.Body);
             Assert.Equal(15m, site.Sql("select Origin from [Order] where Id=@p0 and User_id=@p1 and State='unpay'", order, uid));
@@ -91,7 +92,9 @@ namespace Tests
 
             object line = site.Sql("select Id from orderdetail where Order_id=@p0 and Teamid=@p1", int.Parse(order), goods);
             Assert.Contains("name=\\\"cardcode\\\"", b.Get("/ajax/coupon.aspx?action=card&orderid=" + order + "&detailid=" + line));
-            b.Referer = confirm;
+            Browser stranger = User();
+            stranger.Referer = b.Referer = confirm;
+            stranger.Post("/UserControls/shopcart.aspx?detailid=" + line, "order_id", order, "cardcode", card, "submit", "确认使用");
             Assert.Contains("代金券使用成功", b.Post("/UserControls/shopcart.aspx?detailid=" + line, "order_id", order, "cardcode", card, "submit", "确认使用"));
             b.Referer = null;
             b.PostBack(confirm, "realname", "R", "mobile", "139", "address", "Road", "zipcode", "1", "btnadd", "确认订单，付款");
@@ -102,6 +105,7 @@ namespace Tests
             b.PostBack(b.Url, "paytype", "tenpay", "btnadd", "确认订单，付款");
             Assert.Equal("/shopcart/pay.aspx?orderid=" + order + "&pd_FrpId=", b.Url);
             Assert.Equal("tenpay", site.Sql("select Service from [Order] where Id=@p0", int.Parse(order)));
+            Assert.Contains("您的账户余额不足", b.Post(b.Url, "pay", "使用账户余额支付"));
             User().PostBack(confirm, "realname", "X", "mobile", "138", "province", province, "address", "Elsewhere", "zipcode", "2", "btnadd", "确认订单，付款");
             Assert.Equal("R", site.Sql("select Realname from [Order] where Id=@p0", int.Parse(order)));
         }
@@ -126,7 +130,7 @@ namespace Tests
             p.PostBack(p.Url, "btnPay", "确认订单，付款");
             Assert.Contains("请您选择支付方式", p.Body);
             p.PostBack("/order/check.aspx?id=" + unpaid, "paytype", "alipay", "btnPay", "确认订单，付款");
-            p.Post(p.Url, "pay", "使用账户余额支付");
+            Assert.Contains("您的账户余额不足", p.Post(p.Url, "pay", "使用账户余额支付"));
             Assert.Equal("unpay", site.Sql("select State from [Order] where Id=@p0", unpaid));
         }
 
@@ -169,6 +173,7 @@ namespace Tests
                 Assert.Equal(2, ids.Count);
                 string coupon = ids[0].Groups[1].Value, secret = Convert.ToString(site.Sql("select Secret from Coupon where Id=@p0", coupon));
                 Assert.Contains(secret, b.Get("/coupon/print.aspx?couponid=" + coupon));
+                Assert.DoesNotContain(secret, other.Get("/coupon/print.aspx?couponid=" + coupon));
                 Assert.DoesNotContain("couponid=", b.Get("/coupon/index.aspx?consum=Y"));
                 int before = site.Sms().Count;
                 Assert.Contains("已发送", b.Get("/ajax/coupon.aspx?action=sms&id=" + coupon));
@@ -212,6 +217,7 @@ namespace Tests
             string link = "/ajax/list_comments.aspx?Id=" + deal + "&uid=" + uid;
             Assert.Contains(".." + link, b.Body);
             Assert.Contains("\"type\":\"dialog\"", b.Get(link));
+            other.Get(link + "&content=x");
             Assert.Contains("refresh", b.Get(link + "&content=" + Uri.EscapeDataString("很好")));
             Assert.Equal("很好", site.Sql("select comment from userreview where user_id=@p0 and team_id=@p1", uid, deal));
             b.Get(link + "&content=again");

@@ -38,7 +38,7 @@ namespace Maticsoft.Web.UserControls
                 Maticsoft.Model.Card m_card = new Maticsoft.Model.Card();
                 m_card = b_card.GetModel(Request["cardcode"].ToString());
                 m_order = b_order.GetModel(orderid);
-                if (m_order != null)
+                if (m_order != null && AsUser != null && m_order.User_id == AsUser.Id)
                 {
                     if (m_order.Card > 0)
                     {

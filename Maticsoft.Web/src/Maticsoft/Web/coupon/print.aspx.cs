@@ -25,6 +25,10 @@ namespace Maticsoft.Web.coupon
       public void GetCoupon(string id)
       {
         couponmodel = couponbll.GetModel(id);
+        if (couponmodel != null && couponmodel.User_id != AsUser.Id)
+        {
+          couponmodel = null;
+        }
         if (couponmodel != null)
         {
           usermodel = userbll.Getusername(UserName);

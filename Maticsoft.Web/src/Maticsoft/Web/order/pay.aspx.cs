@@ -101,6 +101,11 @@ namespace Maticsoft.Web.order
                 {
                     Maticsoft.BLL.Order.Updateorder(ordermodel.Pay_id, "0", "credit");
                 }
+                else
+                {
+                    SetError("您的账户余额不足");
+                    Response.Redirect(Request.Url.AbsoluteUri);
+                }
                 Response.Redirect("success.aspx?id="+ordermodel.Pay_id);
                 Response.End();
             }

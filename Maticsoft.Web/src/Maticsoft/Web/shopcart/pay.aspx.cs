@@ -98,6 +98,11 @@ namespace Maticsoft.Web.shopcart
                 {
                     Maticsoft.BLL.Order.Updateorder(ordermodel.Pay_id, "0", "credit");
                 }
+                else
+                {
+                    SetError("您的账户余额不足");
+                    Response.Redirect(Request.Url.AbsoluteUri);
+                }
                  Response.Redirect("../order/success.aspx?id=" + orderbll.GetModel(Convert.ToInt32(Request["orderid"].ToString())).Pay_id);
                 Response.End();
             }

@@ -17,7 +17,7 @@ namespace tuan.Web.ajax
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if ((Request.QueryString["uid"] != null) && (Request.QueryString["uid"].ToString() != "")
+            if ((Request.QueryString["uid"] != null) && AsUser != null && (Request.QueryString["uid"].ToString() == AsUser.Id.ToString())
                 && (Request.QueryString["Id"] != null) && (Request.QueryString["Id"].ToString() != ""))
             {
                 string str = string.Empty;

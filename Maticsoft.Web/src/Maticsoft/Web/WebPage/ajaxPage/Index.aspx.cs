@@ -706,7 +706,7 @@ namespace Maticsoft.Web.UserControls
                 else
                 {
                     morder = orderoper.GetModel(order_id);
-                    if (morder != null)
+                    if (morder != null && AsUser != null && morder.User_id == AsUser.Id && detailmodel.Order_id == morder.Id)
                     {
                         if (detailmodel.Carno != string.Empty && detailmodel._Credit > 0)
                         {
