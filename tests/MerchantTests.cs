@@ -74,6 +74,7 @@ namespace Tests
             Assert.DoesNotContain(others, m.Body);
             Assert.Contains("有效", m.Get("/ajax/coupon.aspx?action=query&id=" + valid));
             Assert.Contains("编号密码不正确", m.Get("/ajax/coupon.aspx?action=consume&id=" + valid + "&secret=x"));
+            Assert.Contains("本次消费失败", site.User().Get("/ajax/coupon.aspx?action=consume&id=" + valid + "&secret=S" + valid));
             Assert.Contains("本次消费成功", m.Get("/ajax/coupon.aspx?action=consume&id=" + valid + "&secret=S" + valid));
             Assert.Equal("Y", site.Sql("select Consume from Coupon where Id=@p0", valid));
             Assert.Contains("已消费", m.Get("/ajax/coupon.aspx?action=consume&id=" + used + "&secret=S" + used));

@@ -97,9 +97,9 @@ namespace Maticsoft.Web.ajax
             }
             else if (action=="consume")
             {
-                //消费
+                //消费:只有商户或管理员可以消费
                 couponmodel = GetPartnerCoupon(id);
-                if (couponmodel != null)
+                if (couponmodel != null && (IsPartner || IsManage))
                 {
                     partnermodel = partnerBLL.GetModel(couponmodel.Partner_id);
                     teammodel = teambll.GetModel(couponmodel.Team_id);
