@@ -61,6 +61,7 @@ namespace Tests
             admin.Get("/ajax/manage.aspx?action=adminremark&id=" + paid);
             Assert.Contains("来电&lt;改期&gt;", Regex.Unescape(admin.Body));
             Assert.Contains("\"id\":\"adminremark\"", admin.Body);
+            Assert.DoesNotContain("改期", new Browser(site).Get("/WebPage/ajaxPage/manage_getorder_adminremark.aspx?id=" + paid));
         }
 
         [Fact]
@@ -117,6 +118,8 @@ namespace Tests
             admin.Get("/AjaxPage/ajax_dialog_printtemplate.aspx?action=print&oid=" + order);
             Assert.Contains("\"express_no\":\"WB" + order + "\"", admin.Body);
             Assert.Contains("\"textBlock7\":\"13911112222 \"", admin.Body);
+            string all = Regex.Match(admin.Get("/WebPage/Dingdan_Weidayin.aspx?selecttype=3&searchcontent=" + order), "printtemplate.aspx\\?action=print&amp;where=([^\"]+)").Groups[1].Value;
+            Assert.Contains("\"express_no\":\"WB" + order + "\"", admin.Get("/AjaxPage/ajax_dialog_printtemplate.aspx?action=print&where=" + all));
             Browser visitor = new Browser(site);
             visitor.Get("/AjaxPage/ajax_dialog_printtemplate.aspx?action=print&oid=" + order);
             Assert.DoesNotContain("WB" + order, visitor.Body);

@@ -96,9 +96,9 @@ namespace tuan.Web.AjaxPage
                 }
                 else
                 {
-                    //批量打印
+                    //批量打印:只打印本会话的未打印订单列表给出的条件
                     string where1 = Helper.GetString(Request["where"], string.Empty);
-                    if (where1.Length > 0)
+                    if (where1.Length > 0 && where1 == Convert.ToString(Session["printwhere"]))
                     {
                         where1 = HttpUtility.UrlDecode(Convert.FromBase64String(where1), System.Text.Encoding.UTF8);
                         DataTable dt = DbHelperSQL.Query("select order_realname as realname,t.order_mobile as mobile,order_zipcode as zipcode,order_address as address,t.Remark,t.result,template_print.template_value,template_print.id,express_no,order_id as orderid,t.Team_id as teamid,t.Quantity as quantity from (" + "select t.*,Category.Ename from (" + "select [Order].Id as order_id,User_id,Email,Username,Quantity,Origin,Service,Credit,[order].Money as order_money,Express,[Order].Create_time as order_create_time,Pay_time,[user].mobile as user_mobile,state,team_id,pay_id,Express_no,[order].mobile as order_mobile,Express_id,[order].Address as order_address,express_xx,[order].Realname as order_realname,[order].Zipcode as order_zipcode,Remark,result from [Order] inner join [User] on([Order].User_id=[User].Id) where " + where1 + ")t left join Category on([t].Express_id=Category.Id)" + ")t left join template_print on(t.Ename=template_print.template_name) order by pay_time asc").Tables[0];

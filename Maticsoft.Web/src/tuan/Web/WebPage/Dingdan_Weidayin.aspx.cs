@@ -47,6 +47,7 @@ namespace tuan.Web.WebPage
             where += " and state='pay' and Express='Y' and Express_id>0 and isnull(express_xx,'')<>'已打印' ";
 
             this.where = Convert.ToBase64String(HttpUtility.UrlEncodeToBytes(where, System.Text.Encoding.UTF8));
+            Session["printwhere"] = this.where;
 
             if (Request.HttpMethod == "GET")
             {

@@ -10,7 +10,7 @@ using Utils;
 
 namespace tuan.Web.WebPage.ajaxPage
 {
-    public partial class manage_getorder_adminremark : System.Web.UI.Page
+    public partial class manage_getorder_adminremark : tuanWeb.BBasepage
     {
         protected DataTable adminremark = new DataTable();
         protected void Page_Load(object sender, EventArgs e)
