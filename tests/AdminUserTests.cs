@@ -192,10 +192,12 @@ namespace Tests
             using (site.DataConfig("navUserreview", "1"))
             {
                 Thread.Sleep(1000);
-                Assert.Contains("Index_list_comments.aspx?Id=" + review + "'", admin.Get("/WebPage/Index_list_comments.aspx?s=N"));
-                admin.Get("/WebPage/Index_list_comments.aspx?Id=" + review);
+                string approve = Regex.Match(admin.Get("/WebPage/Index_list_comments.aspx?s=N"), "Index_list_comments.aspx\\?Id=" + review + "&key=\\w+'").Value.TrimEnd('\'');
+                admin.Get("/WebPage/Index_list_comments.aspx?del=" + review);
+                Assert.Equal(1, Convert.ToInt32(site.Sql("select count(*) from userreview where Id=@p0", review)));
+                admin.Get("/WebPage/" + approve);
                 Assert.Contains("处理成功", admin.Body);
-                admin.Get("/WebPage/Index_list_comments.aspx?Id=" + review);
+                admin.Get("/WebPage/" + approve);
                 Assert.Contains("评论已经处理过", admin.Body);
                 Assert.Equal(1, Convert.ToInt32(site.Sql("select state from userreview where Id=@p0", review)));
             }

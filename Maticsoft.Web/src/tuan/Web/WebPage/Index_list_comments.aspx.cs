@@ -26,6 +26,20 @@ namespace tuan.Web.WebPage
         public Maticsoft.Web.SystemConfig sysmodel = new SystemConfig();
         protected Maticsoft.BLL.System systembll = new Maticsoft.BLL.System();
         protected Maticsoft.Model.System systemmodel = new Maticsoft.Model.System();
+        /// <summary>
+        /// 本会话的操作码:处理、删除链接带上它,别的网站引来的链接没有它,不处理
+        /// </summary>
+        protected string ActionKey
+        {
+            get
+            {
+                if (Session["actionkey"] == null)
+                {
+                    Session["actionkey"] = Guid.NewGuid().ToString("N");
+                }
+                return Session["actionkey"].ToString();
+            }
+        }
         #region 页面初始化
 
         protected override void OnLoad(EventArgs e)
@@ -59,7 +73,7 @@ namespace tuan.Web.WebPage
             //处理评论
             if (Request.QueryString["Id"] != null && Request.QueryString["Id"].ToString() != "")
             {
-                if (GetCookie(admin) != null && GetCookie(admin).ToString() != "")
+                if (GetCookie(admin) != null && GetCookie(admin).ToString() != "" && Request.QueryString["key"] == ActionKey)
                 {
                     string user_id = GetCookie(admin);
                     resultMessage = ActionHelper.Manager_SetValidUserReview(Convert.ToInt32(Request.QueryString["Id"].ToString()), _system, Convert.ToInt32(GetCookie(admin)));
@@ -82,7 +96,7 @@ namespace tuan.Web.WebPage
             //删除评论
             if (Request.QueryString["del"] != null && Request.QueryString["del"].ToString() != "")
             {
-                if (GetCookie(admin) != null && GetCookie(admin).ToString() != "")
+                if (GetCookie(admin) != null && GetCookie(admin).ToString() != "" && Request.QueryString["key"] == ActionKey)
                 {
                     resultMessage = ActionHelper.Manager_DeleteUserReview(Convert.ToInt32(Request.QueryString["del"].ToString()),Convert.ToInt32(GetCookie(admin)));
                     if (resultMessage == "")
@@ -189,8 +203,8 @@ namespace tuan.Web.WebPage
                          sb.Append("<td >");
                          if (result == 0)
                          {
-                             sb.Append("<a href='Index_list_comments.aspx?Id="+dr["Id"].ToString()+"'>处理</a>|");
-                             sb.Append("<a href='Index_list_comments.aspx?del="+dr["Id"].ToString() + "'>删除</a>");
+                             sb.Append("<a href='Index_list_comments.aspx?Id="+dr["Id"].ToString()+"&key=" + ActionKey + "'>处理</a>|");
+                             sb.Append("<a href='Index_list_comments.aspx?del="+dr["Id"].ToString() + "&key=" + ActionKey + "'>删除</a>");
                          }
                          else if (result == 1)
                          {
