@@ -89,6 +89,7 @@ namespace Tests
             site.Sql("delete from Friendlink where Id=@p0", id);
             Assert.Contains("请选择您要恢复的数据库文件", a.Post("/webpage/index-shujuhuifu.aspx", "buttontype", "恢复"));
             string file = Regex.Match(a.Get("/webpage/index-shujuhuifu.aspx"), "name=\"filename\" value=\"(Friendlink_[^\"]+)\"").Groups[1].Value;
+            Assert.Contains("[Title] nvarchar(128) null,", File.ReadAllText(Path.Combine(site.SiteRoot, "backup", file)));
             Assert.Contains("恢复成功", a.Post("/webpage/index-shujuhuifu.aspx", "buttontype", "恢复", "filename", file));
             Assert.Equal(name, site.Sql("select Title from Friendlink where Id=@p0", id));
         }

@@ -70,7 +70,7 @@ namespace Utils
                     DataRow dr = dt.Rows[0];
                     sql += ";\r\nif(EXISTS(select * from sysobjects where  xtype='U' and name='" + dr["name"] + "'))drop table [" + dr["name"] + "]";
                     sql += ";\r\ncreate table [" + dr["name"] + "] \r\n (\r\n";
-                    DataTable dt2 = Maticsoft.DBUtility.DbHelperSQL.Query("select t3.*,t2.indid from(select t1.*,syscomments.text as syscomments_text from (select syscolumns.colid as syscolumns_colid, syscolumns.name as syscolumns_name,syscolumns.id as syscolumns_id,syscolumns.xtype as syscolumns_xtype,syscolumns.length as syscolumns_length,syscolumns.status as syscolumns_status,syscolumns.prec as syscolumns_prec,syscolumns.scale as syscolumns_scale, syscolumns.colstat as syscolumns_colstat,syscolumns.cdefault as syscolumns_cdefault,syscolumns.isnullable as syscolumns_isnullable,systypes.name as systypes_name from syscolumns  inner join systypes on(syscolumns.xtype=systypes.xtype) where syscolumns.id=" + dr["id"] + ") t1 left join syscomments on(t1.syscolumns_cdefault=syscomments.id))t3 left join (select sysindexes.id,sysindexes.indid,colid from sysindexes inner join sysindexkeys on(sysindexes.id=sysindexkeys.id) where sysindexes.id=" + dr["id"] + " and sysindexes.indid=1)t2 on(t3.syscolumns_colid=t2.colid) order by syscolumns_colid asc").Tables[0];
+                    DataTable dt2 = Maticsoft.DBUtility.DbHelperSQL.Query("select t3.*,t2.indid from(select t1.*,syscomments.text as syscomments_text from (select syscolumns.colid as syscolumns_colid, syscolumns.name as syscolumns_name,syscolumns.id as syscolumns_id,syscolumns.xtype as syscolumns_xtype,syscolumns.length as syscolumns_length,syscolumns.status as syscolumns_status,syscolumns.prec as syscolumns_prec,syscolumns.scale as syscolumns_scale, syscolumns.colstat as syscolumns_colstat,syscolumns.cdefault as syscolumns_cdefault,syscolumns.isnullable as syscolumns_isnullable,systypes.name as systypes_name from syscolumns  inner join systypes on(syscolumns.xusertype=systypes.xusertype) where syscolumns.id=" + dr["id"] + ") t1 left join syscomments on(t1.syscolumns_cdefault=syscomments.id))t3 left join (select sysindexes.id,sysindexes.indid,colid from sysindexes inner join sysindexkeys on(sysindexes.id=sysindexkeys.id) where sysindexes.id=" + dr["id"] + " and sysindexes.indid=1)t2 on(t3.syscolumns_colid=t2.colid) order by syscolumns_colid asc").Tables[0];
                     for (int i = 0; i < dt2.Rows.Count; i++)
                     {
                         DataRow dr2 = dt2.Rows[i];
@@ -83,9 +83,11 @@ namespace Utils
                                 break;
                             case "char":
                             case "varchar":
+                                sql += "(" + (Convert.ToInt32(dr2["syscolumns_length"]) == -1 ? "max" : dr2["syscolumns_length"]) + ")";
+                                break;
                             case "nchar":
                             case "nvarchar":
-                                sql += "(" + dr2["syscolumns_length"] + ")";
+                                sql += "(" + (Convert.ToInt32(dr2["syscolumns_length"]) == -1 ? "max" : (Convert.ToInt32(dr2["syscolumns_length"]) / 2).ToString()) + ")";
                                 break;
                         }
                         if (Convert.ToInt32(dr2["syscolumns_colstat"]) > 0)

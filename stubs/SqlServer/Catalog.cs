@@ -165,15 +165,17 @@ sealed class Catalog
     public void FillSystemTables()
     {
         NonQuery(@"CREATE TEMP TABLE IF NOT EXISTS sysobjects(id int, name nvarchar(128), xtype char(2), type char(2), uid smallint, parent_obj int, crdate datetime);
-CREATE TEMP TABLE IF NOT EXISTS syscolumns(id int, colid smallint, name nvarchar(128), xtype tinyint, length smallint, status tinyint, prec smallint, scale int, colstat smallint, cdefault int, isnullable int);
-CREATE TEMP TABLE IF NOT EXISTS systypes(xtype tinyint, name nvarchar(128), length smallint);
+CREATE TEMP TABLE IF NOT EXISTS syscolumns(id int, colid smallint, name nvarchar(128), xtype tinyint, xusertype smallint, length smallint, status tinyint, prec smallint, scale int, colstat smallint, cdefault int, isnullable int);
+CREATE TEMP TABLE IF NOT EXISTS systypes(xtype tinyint, xusertype smallint, name nvarchar(128), length smallint);
 CREATE TEMP TABLE IF NOT EXISTS syscomments(id int, colid smallint, text nvarchar(4000));
 CREATE TEMP TABLE IF NOT EXISTS sysindexes(id int, indid smallint, name nvarchar(128));
 CREATE TEMP TABLE IF NOT EXISTS sysindexkeys(id int, indid smallint, colid smallint, keyno smallint);
 DELETE FROM temp.sysobjects; DELETE FROM temp.syscolumns; DELETE FROM temp.systypes; DELETE FROM temp.syscomments; DELETE FROM temp.sysindexes; DELETE FROM temp.sysindexkeys;");
         string now = TSqlDates.Format(DateTime.Now);
         foreach ((int x, string name) in TypeNames)
-            NonQuery("INSERT INTO temp.systypes VALUES($0,$1,$2)", x, name, SqlServerType(name).length);
+            NonQuery("INSERT INTO temp.systypes VALUES($0,$0,$1,$2)", x, name, SqlServerType(name).length);
+        // sysname shares nvarchar's xtype; only xusertype tells the two apart
+        NonQuery("INSERT INTO temp.systypes VALUES(231,256,'sysname',256)");
         foreach (Table t in Tables)
         {
             NonQuery("INSERT INTO temp.sysobjects VALUES($0,$1,'U','U',1,0,$2)", t.Id, t.Name, now);
@@ -183,7 +185,7 @@ DELETE FROM temp.sysobjects; DELETE FROM temp.syscolumns; DELETE FROM temp.systy
                 Column col = t.Columns[i];
                 var ty = SqlServerType(col.Declared);
                 long defaultId = col.Default == null ? 0 : t.Id + 1 + i;
-                NonQuery("INSERT INTO temp.syscolumns VALUES($0,$1,$2,$3,$4,$5,$6,$7,$8,$9,$10)",
+                NonQuery("INSERT INTO temp.syscolumns VALUES($0,$1,$2,$3,$3,$4,$5,$6,$7,$8,$9,$10)",
                     t.Id, i + 1, col.Name, ty.xtype, ty.length, col.NotNull ? 0 : 8, ty.prec, ty.scale, col.Identity ? 1 : 0, defaultId, col.NotNull ? 0 : 1);
                 if (col.Default != null)
                 {
