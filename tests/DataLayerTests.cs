@@ -261,5 +261,17 @@ namespace Tests
             Assert.Contains("<td width='200'>" + Utils.WebSiteHelper.GetPayCnName(Utils.WebSiteHelper.GetPayType("alipay")) + "</td>", charge);
             Assert.StartsWith("<tr><td></td>", Maticsoft.BLL.Flow.GetContent(-1, "store", 9m, 0, DateTime.Now, "", 3).ToString());
         }
+
+        [Fact]
+        public void ATopicListedAfterAReplyKeepsItsLastReplyTimeApartFromItsCreationTime()
+        {
+            Maticsoft.BLL.topic bll = new Maticsoft.BLL.topic();
+            DateTime created = new DateTime(2026, 1, 2, 3, 4, 5);
+            int id = bll.Add(new Maticsoft.Model.topic { Title = "dl-topic", Content = "c", Last_time = created });
+            bll.update(id);
+            Maticsoft.Model.topic listed = bll.GetModelList("id=" + id).Single();
+            Assert.Equal(created, listed.Create_time);
+            Assert.Equal(bll.GetModel(id).Last_time.ToString(), listed.Last_time.ToString());
+        }
     }
 }

@@ -322,11 +322,9 @@ namespace Maticsoft.BLL
 						model.Last_time=DateTime.Parse(dt.Rows[n]["Last_time"].ToString());
 					}
 
-                    // Runs after the Last_time step, so a non-empty create_time replaces the value
-                    // set from Last_time.
                     if (dt.Rows[n]["create_time"].ToString() != "")
                     {
-                        model.Last_time = DateTime.Parse(dt.Rows[n]["create_time"].ToString());
+                        model.Create_time = DateTime.Parse(dt.Rows[n]["create_time"].ToString());
                     }
 
 

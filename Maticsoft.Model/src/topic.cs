@@ -11,6 +11,7 @@ namespace Maticsoft.Model
 		#region Model
 		public int City_id { get; set; }
 		public string Content { get; set; }
+		public DateTime Create_time { get; set; }
 		public int Head { get; set; }
 		public int id { get; set; }
 		public DateTime Last_time { get; set; }
