@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.IO;
 using System.Web;
 using com.cyvilor.iposm.net;
 using Xunit;
@@ -14,6 +15,14 @@ namespace Tests
     public class MobilePayTests
     {
         const string Key = "k3y";
+
+        static MobilePayTests()
+        {
+            // GlobalParam reads the merchant settings from BaseDirectory + config\data.config (on the site, the site root's)
+            string config = AppDomain.CurrentDomain.BaseDirectory + "config";
+            Directory.CreateDirectory(config);
+            File.Copy(Path.Combine(TestSettings.Root, "Maticsoft.Web", "web", "config", "data.config"), Path.Combine(config, "data.config"), true);
+        }
 
         static GlobalParam Merchant(string key, string commUrl)
         {

@@ -50,8 +50,7 @@ namespace com.cyvilor.iposm.net
 		}
 		
 		/// <summary>
-		/// Returns "" when the tag is absent and takes the first match anywhere under root. An
-		/// element with no child node makes FirstChild null, so this throws.
+		/// Returns "" when the tag is absent or empty and takes the first match anywhere under root.
 		/// </summary>
 		private string getXMLValue(System.Xml.XmlElement root, string name)
 		{
@@ -61,7 +60,7 @@ namespace com.cyvilor.iposm.net
             {
                 return "";
             }
-            return nl.Item(0).FirstChild.Value;
+            return nl.Item(0).InnerText;
 		}
 		
 		private void  init()
@@ -96,9 +95,9 @@ namespace com.cyvilor.iposm.net
 			}
 			catch (System.Exception)
 			{
-				// Any failure to load either file leaves every setting null without reporting an
-				// error. The instance is still cached, so the files are not retried.
-				return ;
+				// A failure to load either file is thrown on; no instance is cached, so the next
+				// request reads the files again.
+				throw;
 			}
 			
 			root = resourceDoc.DocumentElement;
