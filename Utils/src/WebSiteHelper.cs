@@ -83,11 +83,9 @@ namespace Utils
                                 break;
                             case "char":
                             case "varchar":
-                                sql += "(" + (Convert.ToInt32(dr2["syscolumns_length"]) == -1 ? "max" : dr2["syscolumns_length"]) + ")";
-                                break;
                             case "nchar":
                             case "nvarchar":
-                                sql += "(" + (Convert.ToInt32(dr2["syscolumns_length"]) == -1 ? "max" : (Convert.ToInt32(dr2["syscolumns_length"]) / 2).ToString()) + ")";
+                                sql += "(" + (Convert.ToInt32(dr2["syscolumns_prec"]) == -1 ? "max" : dr2["syscolumns_prec"]) + ")";
                                 break;
                         }
                         if (Convert.ToInt32(dr2["syscolumns_colstat"]) > 0)
