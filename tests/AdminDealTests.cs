@@ -76,6 +76,10 @@ namespace Tests
             a.PostBack("/WebPage/Project_BianjiXiangmu.aspx?id=" + id, DealFields(title + "x", "90"));
             Assert.Contains("更新成功", a.Body);
             Assert.Equal(90m, site.Sql("select Market_price from Team where Id=@p0 and Title=@p1 and Image=@p2", id, title + "x", image));
+            string[] noExpiry = DealFields(title + "x", "90");
+            noExpiry[Array.IndexOf(noExpiry, "expiretime") + 1] = "";
+            a.PostBack("/WebPage/Project_BianjiXiangmu.aspx?id=" + id, noExpiry);
+            Assert.Equal(DateTime.Today.AddDays(3), site.Sql("select Expire_time from Team where Id=@p0", id));
 
             string json = a.Multipart("/upload.aspx?immediate=1", "filedata", "b.png", Png);
             Match url = Regex.Match(json, "\"err\":\"\",\"msg\":\"!(/upfile/team/[^\"]+)\"");

@@ -494,7 +494,7 @@ namespace Maticsoft.Web.WebPage
             if (expiretime.Value != "")
                 model.Expire_time = Convert.ToDateTime(expiretime.Value + " 23:59:59");
             else
-                model.Expire_time = Convert.ToDateTime(DateTime.Now.AddDays(1).ToString("yyyy-MM-dd") + " 23:59:59");
+                model.Expire_time = model.End_time;
 
             model.Summary = createsummary.Value;
             model.Notice = creatnotice.Value;
