@@ -105,10 +105,8 @@ namespace com.cyvilor.iposm.net
             isTrue = (root != null);
 			if (isTrue)
 			{
-				// SelectSingleNode returns null for a missing path, so InnerText would throw out
-				// of the constructor.
-				_merchantId = merchantDoc.SelectSingleNode("/root/system/chinamobilepay_id").InnerText;
-                _signKey = merchantDoc.SelectSingleNode("/root/system/chinamobilepay_sec").InnerText;
+				_merchantId = getXMLValue(merchantDoc.DocumentElement, "chinamobilepay_id");
+                _signKey = getXMLValue(merchantDoc.DocumentElement, "chinamobilepay_sec");
                 
 				_webUrl = getXMLValue(root, "webUrl");
 				_tokenUrl = getXMLValue(root, "tokenUrl");
