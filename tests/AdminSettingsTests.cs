@@ -95,6 +95,28 @@ namespace Tests
         }
 
         [Fact]
+        public void BackupKeepsBinaryValuesAndALargeRestoreKeepsTextSplitAcrossItsChunks()
+        {
+            Browser a = Admin();
+            string table = NewName();
+            site.Sql("create table [" + table + "] (Id int identity(1,1) primary key, Data varbinary(16) null)");
+            site.Sql("insert into [" + table + "] (Data) values (0x00FF10)");
+            Assert.Contains("备份成功", a.Post("/WebPage/Index_ShujuBeifen.aspx", "buttontype", "开始备份", "bfzl", "one", "tablename", table));
+            string file = Regex.Match(a.Get("/webpage/index-shujuhuifu.aspx"), "name=\"filename\" value=\"(" + table + "_[^\"]+)\"").Groups[1].Value;
+            site.Sql("delete from [" + table + "]");
+            Assert.Contains("恢复成功", a.Post("/webpage/index-shujuhuifu.aspx", "buttontype", "恢复", "filename", file));
+            Assert.Equal(new byte[] { 0, 255, 16 }, site.Sql("select Data from [" + table + "]"));
+            site.Sql("drop table [" + table + "]");
+
+            // the restore reads 512000 bytes at a time; the title's first character starts one byte before that
+            string name = "链接" + NewName(), insert = ";\r\ninsert into [Friendlink] (Title,Url,Logo,Sort_order) values ('";
+            File.WriteAllText(Path.Combine(site.SiteRoot, "backup", name + ".sql"),
+                insert.Insert(3, new string(' ', 511999 - insert.Length)) + name + "','http://example.com','',0);\r\n", new System.Text.UTF8Encoding(false));
+            Assert.Contains("恢复成功", a.Post("/webpage/index-shujuhuifu.aspx", "buttontype", "恢复", "filename", name + ".sql"));
+            Assert.Equal(1, site.Sql("select count(*) from Friendlink where Title=@p0", name));
+        }
+
+        [Fact]
         public void SurveyQuestionMadeHereIsAnsweredOnTheVotePageAndCountedHere()
         {
             Browser a = Admin();

@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Web;
 using Utils;
 using Xunit;
@@ -10,7 +14,7 @@ namespace Tests
 {
     /// <summary>
     /// Rules of Utils the pages rest on: parsing request values, reading data rows, the cookie
-    /// cart and cookies, the shipping fees.
+    /// cart and cookies, the shipping fees, fetching a page.
     /// </summary>
     public class UtilsTests
     {
@@ -119,6 +123,47 @@ namespace Tests
                 request.Cookies.Add(new HttpCookie(cookie.Name, cookie.Value));
             }
             HttpContext.Current = new HttpContext(request, new HttpResponse(new StringWriter()));
+        }
+
+        [Fact]
+        public void GetHtmlPointsRelativeLinksAtThePageAndReleasesEachConnection()
+        {
+            string prefix = "http://127.0.0.1:" + LocalHttpServer.FreePort() + "/";
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add(prefix);
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext c = listener.GetContext();
+                        byte[] page = Encoding.UTF8.GetBytes("<img src=\"a.png\"><a href='/b.html'>b</a><a href=c/d.html>c</a><a href=\"https://example.com/x\">x</a>");
+                        c.Response.ContentLength64 = page.Length;
+                        c.Response.OutputStream.Write(page, 0, page.Length);
+                        c.Response.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                    // listener stopped
+                }
+            }) { IsBackground = true }.Start();
+            try
+            {
+                // three fetches from one host: a response left open would hold one of its two connections
+                for (int i = 0; i < 3; i++)
+                {
+                    Task<string> html = Task.Run(() => WebSiteHelper.GetHtml(prefix + "dir/page.html", "utf-8"));
+                    Assert.True(html.Wait(10000));
+                    Assert.Equal("<img src=\"" + prefix + "dir/a.png\"><a href='" + prefix + "b.html'>b</a><a href=" + prefix + "dir/c/d.html>c</a><a href=\"https://example.com/x\">x</a>", html.Result);
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
     }
 }

@@ -85,6 +85,8 @@ namespace Utils
                             case "varchar":
                             case "nchar":
                             case "nvarchar":
+                            case "binary":
+                            case "varbinary":
                                 sql += "(" + (Convert.ToInt32(dr2["syscolumns_prec"]) == -1 ? "max" : dr2["syscolumns_prec"]) + ")";
                                 break;
                         }
@@ -132,6 +134,10 @@ namespace Utils
                             if (dr3[dr2["syscolumns_name"].ToString()] is System.DBNull)
                             {
                                 values += ",null";
+                            }
+                            else if (dr3[dr2["syscolumns_name"].ToString()] is byte[])
+                            {
+                                values += ",0x" + BitConverter.ToString((byte[])dr3[dr2["syscolumns_name"].ToString()]).Replace("-", "");
                             }
                             else if (val == string.Empty)
                             {
@@ -244,10 +250,12 @@ namespace Utils
             myHttpWebRequest.KeepAlive = false;
             StreamReader reader = new StreamReader(myHttpWebResponse.GetResponseStream(), Encoding.GetEncoding(encode));
             html = reader.ReadToEnd();
-            Regex r = new Regex(@"(?is)(?<=src=(['""]?))(?!http://)(?=[^'""\s>]+\1)", RegexOptions.Compiled);
-            Regex r2 = new Regex(@"(?is)(?<=href=(['""]?))(?!http://)(?=[^'""\s>]+\1)", RegexOptions.Compiled);
-            string h = r.Replace(html, url);
-            return r2.Replace(h, url);
+            reader.Close();
+            myHttpWebResponse.Close();
+            Regex r = new Regex(@"(?is)(?<=src=(['""]?))(?!https?://)[^'""\s>]+(?=\1)", RegexOptions.Compiled);
+            Regex r2 = new Regex(@"(?is)(?<=href=(['""]?))(?!https?://)[^'""\s>]+(?=\1)", RegexOptions.Compiled);
+            string h = r.Replace(html, m => new Uri(uriResult, m.Value).AbsoluteUri);
+            return r2.Replace(h, m => new Uri(uriResult, m.Value).AbsoluteUri);
         }
         public static string GetJson(Json json)
         {
@@ -483,13 +491,16 @@ namespace Utils
                             string[] sql = null;
                             long sqllength = file.Length;
                             int start = 0;
+                            // one decoder for the whole file keeps a character split across two chunks whole
+                            System.Text.Decoder utf8 = Encoding.UTF8.GetDecoder();
+                            char[] chars = new char[Encoding.UTF8.GetMaxCharCount(512000)];
                             while (sqllength > 0)
                             {
                                 if (sqllength > 512000)
                                 {
                                     byte[] buffer = new byte[512000];
                                     start += file.Read(buffer, 0, buffer.Length);
-                                    query += Encoding.UTF8.GetString(buffer);
+                                    query += new string(chars, 0, utf8.GetChars(buffer, 0, buffer.Length, chars, 0));
                                     string[] sp = new String[] { ";\r\n" };
                                     sql = query.Split(sp, StringSplitOptions.RemoveEmptyEntries);
                                     if (sql.Length > 1)
@@ -517,7 +528,7 @@ namespace Utils
                                 {
                                     byte[] buffer = new byte[sqllength];
                                     start += file.Read(buffer, 0, (int)sqllength);
-                                    query += Encoding.UTF8.GetString(buffer);
+                                    query += new string(chars, 0, utf8.GetChars(buffer, 0, buffer.Length, chars, 0));
                                     string[] sp = new String[] { ";\r\n" };
                                     sql = query.Split(sp, StringSplitOptions.RemoveEmptyEntries);
                                     if (sql.Length > 1)

@@ -91,6 +91,10 @@ static class TSqlLexer
                 {
                     i += 2;
                     while (i < n && Uri.IsHexDigit(sql[i])) i++;
+                    // a 0x constant is binary in SQL Server, a blob literal in SQLite
+                    string hex = sql.Substring(start + 2, i - start - 2);
+                    list.Add(new Token(Tok.Num, "X'" + (hex.Length % 2 == 1 ? "0" : "") + hex + "'"));
+                    continue;
                 }
                 else
                 {
