@@ -80,6 +80,9 @@ namespace Tests
             noExpiry[Array.IndexOf(noExpiry, "expiretime") + 1] = "";
             a.PostBack("/WebPage/Project_BianjiXiangmu.aspx?id=" + id, noExpiry);
             Assert.Equal(DateTime.Today.AddDays(3), site.Sql("select Expire_time from Team where Id=@p0", id));
+            string created = noExpiry[Array.IndexOf(noExpiry, "title") + 1] = NewName("deal");
+            PostDeal(a, "/WebPage/Project_XinjianXiangmu.aspx", "a.png", Png, noExpiry);
+            Assert.Equal(DateTime.Today.AddDays(3), site.Sql("select Expire_time from Team where Title=@p0", created));
 
             string json = a.Multipart("/upload.aspx?immediate=1", "filedata", "b.png", Png);
             Match url = Regex.Match(json, "\"err\":\"\",\"msg\":\"!(/upfile/team/[^\"]+)\"");

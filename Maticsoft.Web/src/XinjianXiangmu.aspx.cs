@@ -123,7 +123,7 @@ public partial class WebPage_Project_XinjianXiangmu : tuanWeb.TeamBBasePage
                 }
                 else
                 {
-                    t.Expire_time = Convert.ToDateTime(begintime.Value.ToString());
+                    t.Expire_time = Convert.ToDateTime(endtime.Value.ToString());
                 }
             }
 
